@@ -1,0 +1,11 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Bird variants of an animated element.
+	/// </summary>
+	public enum AnimatedBirdType
+	{
+		Bird,
+		Crow
+	}
+}

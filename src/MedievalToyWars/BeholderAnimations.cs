@@ -1,0 +1,11 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Beholder animations.
+	/// </summary>
+	public enum BeholderAnimations
+	{
+		Dying,
+		Flying
+	}
+}

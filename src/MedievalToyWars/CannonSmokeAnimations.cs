@@ -1,0 +1,10 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Cannon smoke animations.
+	/// </summary>
+	public enum CannonSmokeAnimations
+	{
+		SmokeNormal
+	}
+}

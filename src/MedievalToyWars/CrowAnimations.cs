@@ -1,0 +1,12 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Crow animation states.
+	/// </summary>
+	public enum CrowAnimations
+	{
+		Dying,
+		Flying,
+		Turning
+	}
+}

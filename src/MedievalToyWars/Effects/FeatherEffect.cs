@@ -1,0 +1,13 @@
+using peldador.NewToyWars.Effects;
+using peldador.Utils;
+
+namespace peldador.MedievalToyWars.Effects
+{
+    /// <summary>
+    /// Feathers particle effect. Pooled with five instances.
+    /// </summary>
+    [PoolElementDescriptor("Prefabs/Effects/Feathers", 5)]
+    public class FeatherEffect : ParticleSystemEffect
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Flash animation.
+	/// </summary>
+	public enum FlashAnimations
+	{
+		Flash
+	}
+}

@@ -1,0 +1,10 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Gate animations.
+	/// </summary>
+	public enum GateAnimations
+	{
+		OpeningPadlock
+	}
+}

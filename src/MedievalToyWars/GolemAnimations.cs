@@ -1,0 +1,10 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Golem animations.
+	/// </summary>
+	public enum GolemAnimations
+	{
+		GolemIdle
+	}
+}

@@ -1,0 +1,11 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Grey dwarf statue animation states.
+	/// </summary>
+	public enum GreyDwarfStatueAnimations
+	{
+		Dying,
+		Flying
+	}
+}

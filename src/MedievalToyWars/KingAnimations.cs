@@ -1,0 +1,11 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// King animation states.
+	/// </summary>
+	public enum KingAnimations
+	{
+		Idle,		
+		Talking
+}
+}

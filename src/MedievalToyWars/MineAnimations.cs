@@ -1,0 +1,14 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Mine animation states.
+	/// </summary>
+	public enum MineAnimations
+	{
+		DiamondAvailable,
+		Idle,
+		Shinning,
+		Showing,
+		Undiscovered
+	}
+}

@@ -1,0 +1,11 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Orc animation states.
+	/// </summary>
+	public enum OrcAnimations
+	{
+		OrcIdle,
+		OrcDying
+	}
+}

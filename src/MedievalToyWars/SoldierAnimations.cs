@@ -1,0 +1,12 @@
+namespace peldador.MedievalToyWars
+{
+	/// <summary>
+	/// Soldier animation states.
+	/// </summary>
+	public enum SoldierAnimations
+	{
+		SoldierIdle,
+		SoldierDying,
+		SoldierShield
+	}
+}

@@ -1,0 +1,36 @@
+using System;
+using peldador.NewToyWars;
+using peldador.Utils;
+using UnityEngine;
+
+namespace peldador.MedievalToyWars.TutorialSystem
+{
+	public static class TutorialManager
+	{
+		public static bool NeedsToPlayTutorial(Tutorials tutorialIdentifier)
+		{
+			return SaveManagerAdditions.NeedsToPlayTutorial(tutorialIdentifier);
+		}
+
+		public static void SetNeedsToPlayTutorial(Tutorials tutorialIdentifier, bool needsToPlay)
+		{
+			SaveManagerAdditions.SetNeedsToPlayTutorial(tutorialIdentifier, needsToPlay);
+		}
+
+		public static Tutorial GetTutorial(Tutorials tutorialIdentifier)
+		{
+			// The prefab path ends in the enum name, so each Tutorials value needs a prefab of
+			// that exact name.
+			var prefab = Resources.Load<TutorialAnimation>(Folders.Prefabs + "/" + SpecialFolders.Tutorials + "/" + tutorialIdentifier);
+			var tutorial = (TutorialAnimation) UnityEngine.Object.Instantiate(prefab);
+			tutorial.TutorialToPlay = tutorialIdentifier;
+
+			// Text keys follow the pattern TUTORIAL_<name>_TITLE and TUTORIAL_<name>, read from
+			// the KING table.
+			var title = LocalizationManager.GetText("KING", string.Format("TUTORIAL_{0}_TITLE", tutorialIdentifier));
+			var speech = LocalizationManager.GetText("KING", string.Format("TUTORIAL_{0}", tutorialIdentifier));
+
+			return new Tutorial(tutorial, title, speech);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using peldador.NewToyWars.Tutorials;
+
+namespace peldador.MedievalToyWars.Views {
+	/// <summary>
+	/// Names which tutorial to run.
+	/// </summary>
+	public class TutorialDatapack {
+		private Tutorials _mTutorialIdentifier;
+		
+		public TutorialDatapack(Tutorials tutorialIdentifier) {
+			_mTutorialIdentifier = tutorialIdentifier;
+		}
+		
+		public Tutorials TutorialIdentifier {
+			get {
+				return _mTutorialIdentifier;
+			}
+		}
+	}
+}

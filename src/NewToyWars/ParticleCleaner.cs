@@ -1,0 +1,64 @@
+using UnityEngine;
+
+namespace peldador.NewToyWars
+{
+    [DisallowMultipleComponent]
+    public class ParticleCleaner : MonoBehaviour
+    {
+        private ParticleSystem[] mParticleSystems;
+        private TrailRenderer[] mTrailRenderers;
+        private float[] mTrailFadeTimes;
+
+        private void Awake()
+        {
+            // Arrays are cached once, including inactive children, so the enable and disable
+            // handlers never search the hierarchy again.
+            this.mParticleSystems = base.GetComponentsInChildren<ParticleSystem>(true);
+            this.mTrailRenderers = base.GetComponentsInChildren<TrailRenderer>(true);
+            this.mTrailFadeTimes = new float[this.mTrailRenderers.Length];
+            for (uint i = 0u; (ulong)i < (ulong)((long)this.mTrailRenderers.Length); i += 1u)
+            {
+                // Keeps each trail's authored time, because the disable handler zeroes it and the
+                // enable handler must put it back.
+                this.mTrailFadeTimes[(int)i] = this.mTrailRenderers[(int)i].time;
+            }
+        }
+
+        private void OnEnable()
+        {
+            ParticleSystem[] array = this.mParticleSystems;
+            for (int i = 0; i < array.Length; i++)
+            {
+                ParticleSystem particleSystem = array[i];
+                particleSystem.Play();
+            }
+            for (uint i = 0u; (ulong)i < (ulong)((long)this.mTrailRenderers.Length); i += 1u)
+            {
+                // Restores the authored trail length that the disable handler set to zero, so
+                // trails draw normally again.
+                this.mTrailRenderers[(int)i].time = this.mTrailFadeTimes[(int)i];
+            }
+        }
+
+        private void OnDisable()
+        {
+            ParticleSystem[] array = this.mParticleSystems;
+            for (int i = 0; i < array.Length; i++)
+            {
+                ParticleSystem particleSystem = array[i];
+                // Stop and then Clear, so that when the object is re-enabled it starts fresh and
+                // not with particles left from the last use.
+                particleSystem.Stop();
+                particleSystem.Clear();
+            }
+            TrailRenderer[] array2 = this.mTrailRenderers;
+            for (int i = 0; i < array2.Length; i++)
+            {
+                TrailRenderer trailRenderer = array2[i];
+                // A zero time drops every trail segment, so no streak jumps from the old position
+                // when the object is enabled again.
+                trailRenderer.time = 0f;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace peldador.Purchasing
+{
+	/// <summary>
+	/// Reports whether purchasing initialized.
+	/// </summary>
+	public delegate void InitializeHandler(bool success);
+}

@@ -1,0 +1,10 @@
+namespace peldador.Utils.UpdateSystem
+{
+    public interface IUpdate
+    {
+        /// <summary>
+        /// Runs one update step.
+        /// </summary>
+        void Run();
+    }
+}
