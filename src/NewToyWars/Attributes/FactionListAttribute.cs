@@ -1,0 +1,11 @@
+using System;
+namespace peldador.NewToyWars.Attributes
+{
+	/// <summary>
+	/// Marks a field that holds a faction list; read by the inspector only.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Field)]
+	public class FactionListAttribute : Attribute
+	{
+	}
+}
