@@ -132,16 +132,16 @@ namespace peldador.MedievalToyWars
 				{
 					GameObject popUpLayer = ViewLoader.Instance.LoadView (ViewsNames.PopupView);
 					LayerManager.Instance.AddLayerOnTop (popUpLayer, true, new PopupDatapack (popupType: PopupType.SimpleMessage,
-					                                                                           maxLabelWidth: 350,
-					                                                                           labelText: Utils.LocalizationManager.GetText ("INTERFACE", "NO_VIDEO_AVAILABLE_TEXT")));
+					                                                                           width: 350,
+					                                                                           text: Utils.LocalizationManager.GetText ("INTERFACE", "NO_VIDEO_AVAILABLE_TEXT")));
 				}
 			}
 			else
 			{
 				GameObject popUpLayer = ViewLoader.Instance.LoadView (ViewsNames.PopupView);
 				LayerManager.Instance.AddLayerOnTop (popUpLayer, true, new PopupDatapack (popupType: PopupType.SimpleMessage,
-				                                                                               maxLabelWidth: 350,
-				                                                                               labelText: Utils.LocalizationManager.GetText ("INTERFACE", "CONNECTION_ERROR_TEXT")));
+				                                                                               width: 350,
+				                                                                               text: Utils.LocalizationManager.GetText ("INTERFACE", "CONNECTION_ERROR_TEXT")));
 			}
 			return false;
 		}

@@ -4,7 +4,7 @@ using peldador.MedievalToyWars.Databases;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Map;
-using peldador.NewToyWars.PersistenceBridge;
+using static peldador.NewToyWars.PersistenceBridge;
 
 namespace peldador.MedievalToyWars
 {

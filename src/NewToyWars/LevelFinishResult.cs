@@ -6,6 +6,7 @@ namespace peldador.NewToyWars
 		/// Whether finishing a level completed it for the first time or improved its result.
 		/// </summary>
 		Accomplish,
-		Upgrade
+		Upgrade,
+		Won = Accomplish
 	}
 }

@@ -11,6 +11,9 @@ namespace peldador.NewToyWars
 		Invisible, //Level is not able to accept a touch to choose it.
 		Blocked, //Level needs completion of the previous one to be accepted.
 		Available, //Level needs to be played.
-		Accomplished //Level is already played at least ones.
+		Accomplished, //Level is already played at least ones.
+		Unknown = Invisible,
+		Locked = Blocked,
+		Unlocked = Available
 	}
 }

@@ -9,6 +9,7 @@ namespace peldador.NewToyWars
         /// Sets whether speed is a distance per second or a fixed duration for the whole path.
         /// </summary>
         PixelPerSecond, //Considers the number of pixels to walk inside the scene independently time elapsed
-        Time //Considers the played time independently of the distance traveled
+        Time, //Considers the played time independently of the distance traveled
+        VelocityPerUnitPerSecond = PixelPerSecond
 	}
 }

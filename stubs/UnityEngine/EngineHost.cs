@@ -39,7 +39,11 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in s_Objects.ToArray())
+			{
 				go.m_Destroyed = true;
+				foreach (Component c in go.m_Components)
+					c.m_Destroyed = true;
+			}
 			s_Objects.Clear();
 			s_PendingStart.Clear();
 			s_Coroutines.Clear();
@@ -318,9 +322,9 @@ namespace UnityEngine
 				if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroy)
 					DestroyNow(go);
 			Application.SetLoadedLevel(name);
+			build();
 			if (SceneLoaded != null)
 				SceneLoaded(name);
-			build();
 		}
 
 		// ----- coroutines -----
@@ -334,6 +338,7 @@ namespace UnityEngine
 			public object Waiting;
 			public float WaitUntil;
 			public bool Done;
+			public int SteppedFrame;
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -370,7 +375,7 @@ namespace UnityEngine
 				}
 				if ((r.Waiting is WaitForEndOfFrame) != endOfFrame)
 					continue;
-				if (!Ready(r))
+				if ((r.SteppedFrame == Time.frameCount && !endOfFrame) || !Ready(r))
 					continue;
 				Step(r);
 				if (r.Done)
@@ -392,6 +397,7 @@ namespace UnityEngine
 
 		static void Step(CoroutineRunner r)
 		{
+			r.SteppedFrame = Time.frameCount;
 			while (r.Stack.Count > 0)
 			{
 				IEnumerator top = r.Stack.Peek();

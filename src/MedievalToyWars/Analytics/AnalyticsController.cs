@@ -1,6 +1,5 @@
 using System;
 using peldador.Analytics;
-using peldador.Flurry;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.Analytics.Events;
 using peldador.MedievalToyWars.Views;

@@ -1,8 +1,6 @@
 using peldador.Analytics;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Databases;
-using peldador.MedievalToyWars.SavesManagement;
-using peldador.NewToyWars.Levels.Selection;
 
 namespace peldador.MedievalToyWars.Analytics
 {

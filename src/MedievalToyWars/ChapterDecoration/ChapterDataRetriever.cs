@@ -37,7 +37,7 @@ namespace peldador.MedievalToyWars.ChapterDecoration
 			return chapterStoreItem.SpriteId;
 		}
 		
-		public static string GetSpecificGuiElementsCollectionName(ChapterIdentification chapterIdentification)
+		public static string GetSpecificGuiElementsCollectionName(this ChapterIdentification chapterIdentification)
 		{
 			return string.Format(SPECIFIC_GUI_ELEMENTS_COLLECTION_NAME_FORMAT, chapterIdentification.ChapterId);
 		}

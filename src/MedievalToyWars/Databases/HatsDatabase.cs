@@ -1,6 +1,5 @@
 using peldador.MedievalToyWars.Serializables;
 using peldador.NewToyWars.Databases;
-using peldador.Subfactions.Serializables;
 using peldador.Utils;
 namespace peldador.MedievalToyWars.Databases
 {

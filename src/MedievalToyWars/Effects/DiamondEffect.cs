@@ -3,7 +3,6 @@ using peldador.Utils;
 using peldador.Utils.Animations;
 using System;
 using UnityEngine;
-using peldador.NewToyWars.Effects;
 
 namespace peldador.MedievalToyWars.Effects
 {

@@ -1,4 +1,3 @@
-using peldador.NewToyWars.Finance.Shopping.Currencies;
 using UnityEngine;
 
 namespace peldador.MedievalToyWars.InterfaceElements

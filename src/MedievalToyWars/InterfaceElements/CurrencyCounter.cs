@@ -1,6 +1,5 @@
 using System;
 using peldador.NewToyWars.Finance;
-using peldador.NewToyWars.SceneProvisoryFixers;
 using UnityEngine;
 using peldador.tk2d;
 using peldador.tk2d.Animations;

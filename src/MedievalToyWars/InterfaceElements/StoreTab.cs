@@ -1,7 +1,5 @@
 using UnityEngine;
-using tk2dRuntime.TileMap;
 using peldador.MedievalToyWars.Levels.Elements;
-using peldador.MedievalToyWars.Levels.Elements.Materials;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Elements;
@@ -49,7 +47,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 		
 		public void SetSelected(bool selected)
 		{
-			_animator.Play(selected ? FlagTabAnimations.Selected.ToString() : FlagTabAnimations.Deselected.ToString());
+			_animator.Play(selected ? FlagTabAnimations.Select.ToString() : FlagTabAnimations.Normal.ToString());
 			_icon.spriteId = selected ? _selectedIconIndex : _deselectedIconIndex;
 
 			// Only the first selection while the marker is visible writes the viewed flag, so

@@ -8,7 +8,6 @@ using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Map;
 using peldador.NewToyWars.Messaging;
 using peldador.NewToyWars.Views;
-using peldador.Utils.Attributes;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
 
@@ -81,7 +80,7 @@ namespace peldador.MedievalToyWars.Messaging
 
                         // End-of-campaign messages sell with AFTERCAMPAIGN intent, all others with
                         // AFTERFREELEVELS.
-                        var datapack = new ChapterAdvertisingDatapack(this._mLevelConstraint, mIsAfterFreeText, mIsFromEndOfCampaign ? SellChapterIntent.AFTERCAMPAIGN : SellChapterIntent.AFTERFREELEVELS);
+                        var datapack = new ChapterAdvertisingDatapack(this._mLevelConstraint, mIsAfterFreeText, mIsFromEndOfCampaign ? SellChapterIntent.FromOtherCampaignOffer : SellChapterIntent.FromFreeLevelsEndOffer);
                         LayerManager.Instance.AddLayerOnTop(chapterAdvertisingView.gameObject, true, datapack, false, false);
                     });
                     break;

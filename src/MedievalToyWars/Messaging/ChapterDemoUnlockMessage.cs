@@ -1,6 +1,5 @@
 using peldador.MedievalToyWars.Analytics;
 using peldador.NewToyWars.Levels.Identification;
-using peldador.Utils.Attributes;
 using System;
 
 namespace peldador.MedievalToyWars.Messaging

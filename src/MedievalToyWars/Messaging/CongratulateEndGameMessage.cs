@@ -7,7 +7,6 @@ using peldador.NewToyWars.Messaging;
 using peldador.NewToyWars.Serializables;
 using peldador.NewToyWars.Views;
 using peldador.Utils;
-using peldador.Utils.Attributes;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
 
@@ -134,7 +133,7 @@ namespace peldador.MedievalToyWars.Messaging
             {
                 Chapter currentChapter = inOrder.Dequeue();
 
-                LevelIdentification lastAvailableLevel = currentChapter.GetLastAvailableLevel(considerPremiumStatus: false);
+                LevelIdentification lastAvailableLevel = currentChapter.GetLastAvailableLevel(includingAccomplished: false);
                 if (lastAvailableLevel != null)
                 {
                     return lastAvailableLevel;

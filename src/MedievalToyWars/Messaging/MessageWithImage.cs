@@ -1,7 +1,6 @@
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Messaging;
-using peldador.Utils.Attributes;
 using peldador.Utils.LayerSystem;
 using System;
 

@@ -5,7 +5,6 @@ using peldador.MedievalToyWars.Store;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars.Messaging;
 using peldador.Utils;
-using peldador.Utils.Attributes;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
 

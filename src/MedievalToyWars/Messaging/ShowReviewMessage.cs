@@ -5,7 +5,7 @@ using UnityEngine;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.Analytics.Events;
 using peldador.MedievalToyWars.Views;
-using peldador.MedievalToyWars.Views.PopupDatapack;
+using static peldador.MedievalToyWars.Views.PopupDatapack;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Messaging;
 using peldador.Utils;
@@ -70,7 +70,7 @@ namespace peldador.MedievalToyWars.Messaging
             popupButtons.Add(new ButtonDefinition(LocalizationManager.GetText("INTERFACE", "LATER_TEXT").ToUpperInvariant(), OnLaterClick, true));
             popupButtons.Add(new ButtonDefinition(LocalizationManager.GetText("INTERFACE", "SURE_TEXT").ToUpperInvariant(), OnYesClick));
             LayerManager.Instance.AddLayerOnTop(mPopup, true,
-                new PopupDatapack(mShowNeverButton ? PopupType.OptionsPopup : PopupType.DecisionPopup, PopupSizes.Medium,
+                new PopupDatapack(mShowNeverButton ? PopupType.ThreeButtons : PopupType.TwoButtons, PopupSizes.Medium,
                                   ReviewTextProvider.GetReviewText(), OnCloseView, popupButtons.ToArray()));
             return true;
         }

@@ -7,10 +7,7 @@ using peldador.NewToyWars.Finance.Shopping;
 using peldador.NewToyWars.Levels;
 using peldador.Utils.Text;
 using peldador.MedievalToyWars.Store;
-using peldador.Utils.Strings;
-using StringExtensions = peldador.MedievalToyWars.Skins.StringExtensions;
 using peldador.MedievalToyWars.Skins;
-using peldador.Utils.Attributes;
 using peldador.NewToyWars.Finance;
 using peldador.MedievalToyWars.Finance.Shopping;
 using peldador.MedievalToyWars.Views;
@@ -353,7 +350,7 @@ namespace peldador.MedievalToyWars.Store
         /// diamond price was found there. The press handlers are the second callbacks; the first
         /// ones are left empty.
         /// </summary>
-        public void RegisterInputs(IInputReceivable inputReceivable, Action<BaseSkinCard<TStoreItem, TDurableGood>> onBuyAction, Action<BaseSkinCard<TStoreItem, TDurableGood>> onEquipAction, Action<BaseSkinCard<TStoreItem, TDurableGood>> onBeginOpeningStoreAction, Action<StoreView> onStoreOpenedAction)
+        public void RegisterInputs(IInputReceivable inputReceivable, Action<BaseSkinCard<TStoreItem, TDurableGood>> onBuyAction, Action<BaseSkinCard<TStoreItem, TDurableGood>> onEquipAction, Action<BaseSkinCard<TStoreItem, TDurableGood>> onBeginOpeningStoreAction = null, Action<StoreView> onStoreOpenedAction = null)
         {
             if (mHasDiamondPrice)
             {

@@ -1,4 +1,3 @@
-using peldador.Utils.Strings;
 
 namespace peldador.MedievalToyWars.Store
 {

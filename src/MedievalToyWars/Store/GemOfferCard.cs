@@ -1,6 +1,5 @@
 using peldador.Ads;
 using peldador.MedievalToyWars.Finance.Shopping.Consumables;
-using peldador.MedievalToyWars.Purchasing;
 using peldador.NewToyWars.Destroyer;
 using peldador.NewToyWars.Finance.Shopping;
 using peldador.NewToyWars.Store;

@@ -10,7 +10,6 @@ namespace peldador.MedievalToyWars.Views {
 	using peldador.tk2d;
 	using peldador.Utils.Text;
 	
-	using peldador.NewToyWars.NewInterfaceElements;
 	
 	[RestrictNumberOfUsedCollections(3)]
 	public class ChapterAdvertisingView : BaseKingChatView {
@@ -113,7 +112,7 @@ namespace peldador.MedievalToyWars.Views {
 			kingChat.Initialize(
 				this,
 				KingChatMode.TypingMachine,
-				kingText
+				kingText, false, null
 			);
 		}
 		

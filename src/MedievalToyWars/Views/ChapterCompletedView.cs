@@ -7,7 +7,6 @@ namespace peldador.MedievalToyWars.Views {
 	using peldador.tk2d;
 	using peldador.Utils.Text;
 	
-	using peldador.NewToyWars.NewInterfaceElements;
 	
 	[RestrictNumberOfUsedCollections(3)]
 	public class ChapterCompletedView : IInputReceivable {

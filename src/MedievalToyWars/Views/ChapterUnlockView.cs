@@ -12,7 +12,6 @@ namespace peldador.MedievalToyWars.Views {
 	using peldador.tk2d;
 	using peldador.Utils.Text;
 	
-	using peldador.NewToyWars.NewInterfaceElements;
 	
 	[RestrictNumberOfUsedCollections(4)]
 	public class ChapterUnlockView : BaseKingChatView {

@@ -1,6 +1,5 @@
 using System;
 using peldador.MedievalToyWars.InterfaceElements;
-using peldador.NewToyWars.Analytics;
 using peldador.NewToyWars.Finance;
 using peldador.Utils.LayerSystem;
 using peldador.Utils.Text;
@@ -130,7 +129,7 @@ namespace peldador.MedievalToyWars.Views
 				{
 					new PopupDatapack.ButtonDefinition(
 						LocalizationManager.GetText("INTERFACE", "NO_TEXT").ToUpperInvariant(),
-						onUp: () => 
+						actionToDo: () => 
 						{
 							// Choosing No only removes the popup; Yes quits the application.
 							LayerManager.Instance.RemoveLayer(popupView, false, true);
@@ -138,7 +137,7 @@ namespace peldador.MedievalToyWars.Views
 						true),
 					new PopupDatapack.ButtonDefinition(
 						LocalizationManager.GetText("INTERFACE", "YES_TEXT").ToUpperInvariant(),
-						onUp: () =>
+						actionToDo: () =>
 						{
 							Application.Quit();
 						},

@@ -1,7 +1,6 @@
 using System;
 
 using peldador.MedievalToyWars.Store;
-using peldador.NewToyWars.Rewarding;
 
 namespace peldador.MedievalToyWars.Views {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 
-using peldador.NewToyWars.Rewarding;
 
 namespace peldador.MedievalToyWars.Views {
 	/// <summary>

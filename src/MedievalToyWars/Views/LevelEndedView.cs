@@ -380,7 +380,7 @@ namespace peldador.MedievalToyWars.Views
                 {
                     // An interstitial is considered only after a loss and once the retry counter
                     // threshold is reached.
-                    if (RetryCounters.LevelRetryCounter.IsCounterReached(R.RETRY_COUNTER_FOR_INTERSTITIAL))
+                    if (RetryCounters.LevelRetryCounter.IsCounterReached(RetryCounters.LevelCountersAliases.INTERSTITIAL_COUNTER))
                     {
                         InterstitialVerificationResult result = AdsManager.IsInterstitialAndInternetAvailable();
                         if (result == InterstitialVerificationResult.CanShow)

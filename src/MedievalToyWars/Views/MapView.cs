@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.mansion.iap;
-using com.mansion.iap.data;
 using peldador.MedievalToyWars.Analytics;
 using peldador.MedievalToyWars.InterfaceElements;
 using peldador.MedievalToyWars.Levels;
@@ -13,13 +11,11 @@ using peldador.NewToyWars.Loading;
 using peldador.NewToyWars.Map;
 using peldador.NewToyWars.Messaging;
 using peldador.NewToyWars.Serializables;
-using peldador.NewToyWars.ToyTemplates.Interfaces;
+using peldador.NewToyWars.Views;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using peldador.tk2d;
 using UnityEngine;
-using peldador.MedievalToyWars.Consumable;
-using peldador.NewToyWars.Interfaces.Audio;
 using peldador.Utils.Pause;
 
 namespace peldador.MedievalToyWars.Views

@@ -6,7 +6,6 @@ using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using peldador.Utils.Text;
 using UnityEngine;
-using peldador.NewToyWars.Interfaces.Audio;
 
 namespace peldador.MedievalToyWars.Views
 {

@@ -3,9 +3,7 @@ using peldador.NewToyWars.Attributes;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
-using peldador.NewToyWars.Controllers;
 using peldador.NewToyWars.Loading;
-using peldador.NewToyWars.Interfaces.Audio;
 
 namespace peldador.MedievalToyWars.Views
 {

@@ -1,17 +1,12 @@
 using peldador.MedievalToyWars.InterfaceElements;
 using peldador.NewToyWars.Attributes;
 using peldador.NewToyWars.Databases;
-using peldador.NewToyWars.Languages;
 using peldador.NewToyWars.Loading;
-using peldador.NewToyWars.Scheduling;
 using peldador.NewToyWars.Serializables;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using peldador.Utils.Pause;
-using peldador.NewToyWars.ToyTemplates.Interfaces;
 using UnityEngine;
-using peldador.NewToyWars.Interfaces.Audio;
-using com.mansion.iap;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.tk2d;
 using peldador.NewToyWars.Levels;

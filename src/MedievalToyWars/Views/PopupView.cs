@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
-using peldador.MedievalToyWars.Toys.Misc;
 using peldador.NewToyWars.Attributes;
-using peldador.NewToyWars.Scheduling;
-using peldador.NewToyWars.ToyTemplates.Interfaces;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using peldador.Utils.Pause;
 using peldador.Utils.Text;
 using peldador.tk2d;
 using UnityEngine;
-using peldador.MedievalToyWars.Tutorial;
-using peldador.NewToyWars.Interfaces.Audio;
-using com.mansion.iap;
 
 namespace peldador.MedievalToyWars.Views
 {

@@ -1,7 +1,6 @@
 using System;
-using peldador.MedievalToyWars.Purchasing;
 using peldador.NewToyWars.Attributes;
-using peldador.NewToyWars.PersistenceBridge;
+using static peldador.NewToyWars.PersistenceBridge;
 using peldador.Purchasing;
 using peldador.Utils.LayerSystem;
 using UnityEngine;

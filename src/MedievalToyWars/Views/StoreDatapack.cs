@@ -1,4 +1,3 @@
-using peldador.NewToyWars.Rewarding;
 
 namespace peldador.MedievalToyWars.Views {
 	public class StoreDatapack {

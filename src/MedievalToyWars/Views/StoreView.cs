@@ -7,7 +7,6 @@ using peldador.MedievalToyWars.Store;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Attributes;
 using peldador.NewToyWars.Finance.Shopping;
-using peldador.NewToyWars.Finance.Shopping.Durables;
 using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using peldador.Utils.Pause;
@@ -225,7 +224,7 @@ namespace peldador.MedievalToyWars.Views
             float x = localx;
 
             #region Chapter Card Presentation
-            ChapterCard[] chapters = StoreConfiguration.CHAPTER_STORE_BUILDER.BuildAll();
+            ChapterCard[] chapters = StoreConfiguration.CHAPTER_STORE_BUILDER.BuildAll().ToArray();
             foreach (ChapterCard chapterCard in chapters)
             {
                 Vector3 size = chapterCard.gameObject.GetSize();
@@ -254,7 +253,7 @@ namespace peldador.MedievalToyWars.Views
             #region Coin Presentation
             // The free gems pack is listed only when the ad manager can play videos. Every other
             // pack is always listed.
-            GemOfferCard[] coins = StoreConfiguration.COIN_STORE_BUILDER.BuildFiltering(coinStoreItem => coinStoreItem.Alias != ShopPackages.FreeGems.ToString() || AdsManager.SupportsVideo());
+            GemOfferCard[] coins = StoreConfiguration.COIN_STORE_BUILDER.BuildFiltering(coinStoreItem => coinStoreItem.Alias != ShopPackages.FreeGems.ToString() || AdsManager.SupportsVideo()).ToArray();
             foreach (GemOfferCard gemCard in coins)
             {
                 Vector3 size = gemCard.gameObject.GetSize(ignoreYScale: true);
@@ -279,7 +278,7 @@ namespace peldador.MedievalToyWars.Views
             x = localx;
 
             #region Hat Presentation
-            HatCard[] hatCards = StoreConfiguration.HAT_STORE_BUILDER.BuildAll();
+            HatCard[] hatCards = StoreConfiguration.HAT_STORE_BUILDER.BuildAll().ToArray();
             foreach (HatCard hatCard in hatCards)
             {
                 Vector3 size = hatCard.gameObject.GetSize(ignoreYScale: true);
@@ -303,7 +302,7 @@ namespace peldador.MedievalToyWars.Views
             x = localx;
 
             #region Cannons Presentation
-            CannonCard[] cannonCards = StoreConfiguration.CANNON_STORE_BUILDER.BuildAll();
+            CannonCard[] cannonCards = StoreConfiguration.CANNON_STORE_BUILDER.BuildAll().ToArray();
             foreach (CannonCard cannonCard in cannonCards)
             {
                 Vector3 size = cannonCard.gameObject.GetSize(ignoreYScale: true);

@@ -1,4 +1,3 @@
-using peldador.NewToyWars.Tutorials;
 
 namespace peldador.MedievalToyWars.Views {
 	/// <summary>

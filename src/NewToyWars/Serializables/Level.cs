@@ -1,7 +1,6 @@
 using UnityEngine;
 using FullInspector;
 using peldador.NewToyWars.Serializables.Actions;
-using peldador.NewToyWars.Levels.Configs;
 using peldador.NewToyWars.Attributes;
 using peldador.NewToyWars.Levels.Elements;
 

@@ -6,7 +6,7 @@ namespace peldador.NewToyWars.Store
 	/// <summary>
 	/// Exposes the id of an item's sprite.
 	/// </summary>
-	public interface ISpriteItem
+	public interface ISpriteItem : IStoreItem
 	{
 		int SpriteId
 		{

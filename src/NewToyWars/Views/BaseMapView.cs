@@ -1,5 +1,4 @@
     using System;
-    using peldador.NewToyWars.Core;
     using peldador.NewToyWars.Levels;
     using peldador.NewToyWars.Levels.Identification;
     using peldador.NewToyWars.Loading;

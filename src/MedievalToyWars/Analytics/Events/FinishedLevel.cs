@@ -2,7 +2,6 @@ using System.Linq;
 using peldador.Analytics;
 using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Levels.Identification;
-using peldador.NewToyWars.Localization;
 using peldador.Utils;
 
 namespace peldador.MedievalToyWars.Analytics.Events

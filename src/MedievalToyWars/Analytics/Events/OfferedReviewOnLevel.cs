@@ -1,7 +1,6 @@
 using peldador.Analytics;
 using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Levels.Identification;
-using peldador.NewToyWars.Levels.Selection;
 
 namespace peldador.MedievalToyWars.Analytics.Events
 {

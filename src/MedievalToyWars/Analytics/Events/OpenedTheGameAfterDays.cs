@@ -1,11 +1,6 @@
 using peldador.Analytics;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Databases;
-using peldador.MedievalToyWars.SavesManagement;
-using peldador.NewToyWars.Levels.Selection;
-using peldador.NewToyWars.Localization;
-using peldador.NewToyWars.Levels.ManualOpening;
-using peldador.NewToyWars.Levels.Starting;
 using peldador.Utils;
 
 namespace peldador.MedievalToyWars.Analytics.Events

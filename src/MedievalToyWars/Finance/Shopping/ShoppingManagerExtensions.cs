@@ -3,8 +3,6 @@ using peldador.NewToyWars.Finance.Shopping;
 using System;
 using peldador.Utils;
 using System.Collections.Generic;
-using peldador.Utils.Time;
-using peldador.MedievalToyWars.Views.Popups;
 using UnityEngine;
 using peldador.MedievalToyWars.Views;
 
@@ -43,13 +41,13 @@ namespace peldador.MedievalToyWars.Finance.Shopping
 			return result.ToArray ();
 		}
 
-		public static bool HasNonGemPrice(string itemAlias)
+		public static bool HasNonGemPrice(this string itemAlias)
 		{
 			var nonGemPrices = GetNonGemPrices (itemAlias);
 			return nonGemPrices.Length > 0;
 		}
 
-		public static Price GetNonGemPrice(string itemAlias)
+		public static Price GetNonGemPrice(this string itemAlias)
 		{
             // Throws InvalidOperationException when the item has no non-diamond price; check
             // HasNonGemPrice first.
@@ -72,19 +70,19 @@ namespace peldador.MedievalToyWars.Finance.Shopping
 			return null;
 		}
 
-		public static bool HasPriceInDiamonds(string itemAlias)
+		public static bool HasPriceInDiamonds(this string itemAlias)
 		{
 			return GetPriceInDiamondsInternal (itemAlias) != null;
 		}
 
-		public static Price GetPriceInDiamonds(string itemAlias)
+		public static Price GetPriceInDiamonds(this string itemAlias)
 		{
 			// Throws InvalidOperationException when the item has no diamond price; check
 			// HasPriceInDiamonds first.
 			return GetPriceInDiamondsInternal (itemAlias).Value;
 		}
 
-		public static void TryBuyItWithDiamonds(IInputReceivable parentLayer, string itemAlias, bool offerVideo, bool offerStore, Action onBuy, Action onFail)
+		public static void TryBuyItWithDiamonds(this IInputReceivable parentLayer, string itemAlias, bool offerVideo, bool offerStore, Action onBuy, Action onFail)
 		{
 			//Não tem diamantes equivalentes porque a única forma de se conseguir diamantes é indo na loja :)
 			if(BuyWithDiamonds(itemAlias))

@@ -70,7 +70,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
 
         private void OnCollisionEnter(Collision collision)
         {
-            if (CurrentCharacterState == CharacterStates.Alive)
+            if (CurrentCharacterState == CharacterState.Alive)
             {
                 if (IsFalling && Time.frameCount > mFrameNumberWhenHit)
                 {
@@ -97,7 +97,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
 
         private void OnExplosionReceivedEvent(Vector3 point, float radius)
         {
-            if (CurrentCharacterState == CharacterStates.Alive)
+            if (CurrentCharacterState == CharacterState.Alive)
             {
                 OnExplosionReceived(point, radius);
             }

@@ -7,7 +7,6 @@ using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Elements;
 using peldador.Utils;
 using peldador.Utils.Pause;
-using tk2dRuntime.TileMap;
 using UnityEngine;
 
 namespace peldador.MedievalToyWars.Levels.Elements

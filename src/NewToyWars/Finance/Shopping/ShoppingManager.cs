@@ -28,7 +28,7 @@ namespace peldador.NewToyWars.Finance.Shopping
 
         public static bool CanBuy(string alias, string currency)
         {
-            return true;
+            return CanBuy(GetShopPackage(alias), currency);
         }
 
         public static bool IsDurableGoodBuyed(DurableGood durableGood)
@@ -36,9 +36,26 @@ namespace peldador.NewToyWars.Finance.Shopping
             return SaveManager.IsDurableGoodBuyed(durableGood);
         }
 
+        /// <summary>
+        /// True when the package has a local price in the currency, the first one as Buy charges,
+        /// and the balance covers it.
+        /// </summary>
         private static bool CanBuy(ShopPackage shopPackage, string currency)
         {
-            return true;
+            Price[] prices = GetLocalPrices(shopPackage);
+
+            if (prices != null)
+            {
+                foreach (Price price in prices)
+                {
+                    if (price.CurrencyAlias.Equals(currency))
+                    {
+                        return CurrencyManager.Instance.GetValue(currency) >= price.Amount;
+                    }
+                }
+            }
+
+            return false;
         }
 
         /// <summary>
@@ -124,7 +141,7 @@ namespace peldador.NewToyWars.Finance.Shopping
         }
 
         /// <summary>
-        /// First throws when no good matches, rather than returning null.
+        /// First gives null when no good matches, and so does this method.
         /// </summary>
         public static TBuyableGood SearchBuyableGood<TBuyableGood>(string alias) where TBuyableGood : BuyableGood
         {

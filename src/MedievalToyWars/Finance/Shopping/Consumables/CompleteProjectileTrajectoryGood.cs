@@ -12,7 +12,7 @@ namespace peldador.MedievalToyWars.Finance.Shopping.Consumables
     {
         protected override void InternalDoEffect()
         {
-            AimListener aimListener = FindObjectOfType<AimListener>();
+            AimListener aimListener = Object.FindObjectOfType<AimListener>();
             aimListener.TrajectoryDelimiter = new CompleteTrajectoryDelimiter();
             SoundController.PlayTargetSound();
         }

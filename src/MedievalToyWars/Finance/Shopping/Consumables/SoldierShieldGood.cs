@@ -11,7 +11,7 @@ namespace peldador.MedievalToyWars.Finance.Shopping.Consumables
         /// </summary>
         protected override void InternalDoEffect()
         {
-            foreach (var shielded in FindObjectsOfType<Shielded>())
+            foreach (var shielded in Object.FindObjectsOfType<Shielded>())
             {
                 shielded.UseShield();
             }

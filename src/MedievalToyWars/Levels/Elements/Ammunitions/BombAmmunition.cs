@@ -2,7 +2,6 @@ using UnityEngine;
 using peldador.MedievalToyWars.Effects;
 using peldador.NewToyWars.Levels.Elements;
 using peldador.Utils;
-using peldador.NewToyWars.Levels.Elements.Ammunitions;
 
 namespace peldador.MedievalToyWars.Levels.Elements.Ammunitions
 {

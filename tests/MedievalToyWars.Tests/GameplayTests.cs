@@ -1,0 +1,721 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using peldador.MedievalToyWars;
+using peldador.MedievalToyWars.Effects;
+using peldador.MedievalToyWars.InterfaceElements;
+using peldador.MedievalToyWars.Levels;
+using peldador.MedievalToyWars.Levels.Elements;
+using peldador.MedievalToyWars.Levels.Elements.Ammunitions;
+using peldador.MedievalToyWars.Levels.TrajectoryDrawers;
+using peldador.MedievalToyWars.Skins;
+using peldador.MedievalToyWars.TutorialSystem;
+using peldador.MedievalToyWars.Views;
+using peldador.NewToyWars;
+using peldador.NewToyWars.Finance;
+using peldador.NewToyWars.Levels;
+using peldador.NewToyWars.Levels.Elements;
+using peldador.NewToyWars.Levels.Elements.Pieces;
+using peldador.NewToyWars.Levels.Identification;
+using peldador.NewToyWars.Levels.TrajectoryDelimiters;
+using peldador.TextureLoader;
+using peldador.Utils.LayerSystem;
+using UnityEngine;
+using UnityPlayer;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace MedievalToyWars.Tests
+{
+	/// <summary>
+	/// A level played as the player plays it: the game is booted, then a level scene is built as a
+	/// level's scene would be (the level root with its gameplay view, camera and controller, a
+	/// cannon, the characters) and driven through touches, buttons and blasts.
+	/// </summary>
+	public class GameplayTests : IDisposable
+	{
+		private const string DIAMONDS = "Diamonds";
+
+		/// <summary>
+		/// Rock, Rock, Bomb, and no start action.
+		/// </summary>
+		private static readonly LevelIdentification PLAIN_LEVEL = new LevelIdentification(0, 0, 2);
+
+		/// <summary>
+		/// Rock three times, and the Rock tutorial at start.
+		/// </summary>
+		private static readonly LevelIdentification TUTORIAL_LEVEL = new LevelIdentification(0, 0, 0);
+
+		private static readonly Vector3 CANNON_POSITION = new Vector3(-1.2f, -0.7f, 0f);
+
+		/// <summary>
+		/// The aimed point, the top of the shot's parabola.
+		/// </summary>
+		private static readonly Vector3 TARGET = new Vector3(0.3f, 0.2f, 0f);
+
+		/// <summary>
+		/// What the gameplay view adds to a touch while the bomb leaves from the turret itself.
+		/// </summary>
+		private static readonly Vector3 TOUCH_OFFSET = new Vector3(0f, 0.5f, 0f);
+
+		/// <summary>
+		/// The starting colour of the weakest shots' line.
+		/// </summary>
+		private static readonly Color ORANGE = new Color(1f, 0.7529f, 0.0157f, 1f);
+
+		private readonly string mSaveFolder = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+
+		public GameplayTests()
+		{
+			EngineHost.Reset();
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "MedievalToyWars.Tests", Guid.NewGuid().ToString("N")));
+			SceneTable.Register();
+			Application.LoadLevel(SceneTable.Boot);
+			EngineHost.Frame();
+			// The retry counters live for the whole run of the game, which here spans the tests.
+			RetryCounters.LevelRetryCounter.ClearAllCounters();
+			// The map's content is another area's; here it is only a scene to go to.
+			EngineHost.Scenes[Scenes.Map.ToString()] = () => { };
+			GivePrefabsTheirContent();
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mSaveFolder);
+		}
+
+		#region Jobs
+
+		[Fact]
+		public void AimingAndReleasingFiresTheQueuedShotWhichExplodesAndHurtsWhatItReaches()
+		{
+			Golem golem = null;
+			MutablePiece crack = null;
+			FlyingPiece rock = null;
+			LoadLevel(PLAIN_LEVEL, root =>
+			{
+				golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
+				crack = AddChild<tk2dBaseSprite>(golem.transform, "Crack").gameObject.AddComponent<MutablePiece>();
+				SetField(crack, "_spriteIndex", 7);
+				rock = AddChild<FlyingPiece>(golem.transform, "Rock");
+			});
+			HudGameplayView hud = Object.FindObjectOfType<HudGameplayView>();
+			Assert.Equal(3, hud.GetComponentsInChildren<DemoAmmunition>().Length);
+
+			Aim(TARGET);
+			LineRenderer line = Object.FindObjectOfType<TexturedLineRendererTrajectoryDrawer>().GetComponent<LineRenderer>();
+			Assert.Equal(21, line.Positions.Count);
+			AssertNear(new Vector3(TARGET.x, TARGET.y, 8.45f), line.Positions.Last());
+			Release(TARGET);
+
+			RockAmmunition shot = Object.FindObjectOfType<RockAmmunition>();
+			Assert.NotNull(shot.rigidbody);
+			// The top of the parabola 1.5 across and 0.9 up: vy = √(2·9.81·0.9), vx = 1.5·9.81 / vy.
+			AssertNear(new Vector3(3.5f, 4.2f, 0f), shot.rigidbody.velocity, 0.05f);
+			Assert.Empty(line.Positions);
+			Assert.Equal(2, hud.GetComponentsInChildren<DemoAmmunition>().Length);
+
+			EngineHost.RunSeconds(1f);
+			// The first blast only cracks the golem.
+			Assert.False(shot.gameObject.activeInHierarchy);
+			Assert.Contains(Object.FindObjectsOfType<ExplosionEffect>(), explosion => explosion.ExplosionType == ExplosionTypes.WeakExplosion);
+			Assert.Equal(CharacterState.Alive, golem.CurrentCharacterState);
+			Assert.Equal(7, crack.GetComponent<tk2dBaseSprite>().spriteId);
+			Assert.True(rock.rigidbody.isKinematic);
+
+			Aim(TARGET);
+			Release(TARGET);
+			EngineHost.RunSeconds(0.5f);
+			Assert.Equal(CharacterState.Dead, golem.CurrentCharacterState);
+			Assert.False(rock.rigidbody.isKinematic);
+			Assert.NotEqual(Vector3.zero, rock.rigidbody.velocity);
+		}
+
+		[Fact]
+		public void KillingEveryEnemyWinsAndTheLevelEndedViewShowsTheStarsWithRetryMapAndNext()
+		{
+			TutorialManager.SetNeedsToPlayTutorial(Tutorials.Rock, false);
+			Golem golem = null;
+			LoadLevel(TUTORIAL_LEVEL, root => golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET));
+
+			Kill(golem);
+			EngineHost.RunSeconds(2f);
+
+			LevelEndedView levelEnded = TopLayer<LevelEndedView>();
+			Assert.True(levelEnded.HasWon);
+			Assert.Equal(3f, CurrencyManager.Instance.GetValue(TypeOfCurrencies.Stars.ToString()));
+			foreach (string star in new[] { "_leftStar", "_middleStar", "_rightStar" })
+			{
+				Assert.True(((Component)GetField(levelEnded, star)).gameObject.activeSelf);
+			}
+			foreach (string button in new[] { "_retryButton", "_mapButton", "_nextLevelButton" })
+			{
+				Assert.True(((GameObject)GetField(levelEnded, button)).activeInHierarchy);
+			}
+			Assert.Equal(GameGUISpritesIndexes.MAP, ((tk2dBaseSprite)GetField(levelEnded, "_mapSprite")).spriteId);
+			Assert.Null(Object.FindObjectOfType<HudGameplayView>());
+		}
+
+		[Fact]
+		public void ALevelThatOpensANewGroupHidesNextAndCallsToTheMap()
+		{
+			Golem golem = null;
+			LoadLevel(PLAIN_LEVEL, root => golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET));
+
+			Kill(golem);
+			EngineHost.RunSeconds(2f);
+
+			LevelEndedView levelEnded = TopLayer<LevelEndedView>();
+			Assert.True(levelEnded.HasWon);
+			Assert.False(((GameObject)GetField(levelEnded, "_nextLevelButton")).activeSelf);
+			Assert.Equal(GameGUISpritesIndexes.MAP_HEALING, ((tk2dBaseSprite)GetField(levelEnded, "_mapSprite")).spriteId);
+		}
+
+		[Fact]
+		public void PauseFromTheHudFreezesTheShotAndPlayResumesItWhileRetryAndMapLoadTheirScenes()
+		{
+			LoadLevel(PLAIN_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, new Vector3(1.5f, -0.8f, 0f)));
+			BallisticLevelController firstController = Object.FindObjectOfType<BallisticLevelController>();
+			FireAt(new Vector3(-0.5f, 0.8f, 0f));
+			Ammunition shot = Object.FindObjectOfType<RockAmmunition>();
+
+			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			EngineHost.RunFrames(2);
+			PauseView pause = TopLayer<PauseView>();
+			Vector3 frozenPosition = shot.transform.position;
+			EngineHost.RunSeconds(0.5f);
+			Assert.Equal(frozenPosition, shot.transform.position);
+
+			Press(pause, "_playButton");
+			EngineHost.RunFrames(5);
+			Assert.NotEqual(frozenPosition, shot.transform.position);
+
+			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			EngineHost.RunFrames(2);
+			Press(TopLayer<PauseView>(), "_retryButton");
+			EngineHost.RunFrames(3);
+			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(PLAIN_LEVEL), Application.loadedLevelName);
+			Assert.True(firstController == null);
+			Assert.NotNull(Object.FindObjectOfType<BallisticLevelController>());
+
+			EngineHost.RunFrames(2);
+			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			EngineHost.RunFrames(2);
+			Press(TopLayer<PauseView>(), "_mapButton");
+			EngineHost.RunFrames(3);
+			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void TheShieldAndTheCompleteTrajectoryBoughtFromTheHudTakeTheirPriceAndWork()
+		{
+			Villager villager = null;
+			LoadLevel(PLAIN_LEVEL, root =>
+			{
+				villager = AddCharacter<Villager>(root, "Villager", Factions.Ally, new Vector3(1.4f, -0.8f, 0f));
+				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
+			});
+			SetDiamonds(25f);
+			HudGameplayView hud = Object.FindObjectOfType<HudGameplayView>();
+
+			Press(hud, "ShieldIcon");
+			Assert.Equal(15f, CurrencyManager.Instance.GetValue(DIAMONDS));
+			Assert.True(villager.GetComponent<Shielded>().IsUsingShield);
+			Assert.Equal(VillagerAnimations.VillagerShield.ToString(), villager.GetComponent<Animator>().CurrentState);
+			// The shield takes the blast in the villager's place, so the level goes on.
+			ExplosionManager.Make(villager.transform.position, 0.1f);
+			EngineHost.RunFrames(2);
+			Assert.Equal(CharacterState.Alive, villager.CurrentCharacterState);
+			Assert.False(villager.GetComponent<Shielded>().IsUsingShield);
+			Assert.Null(TopLayerOrNull<LevelEndedView>());
+
+			Press(hud, "TrajectoryIcon");
+			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
+			Assert.IsType<CompleteTrajectoryDelimiter>(Object.FindObjectOfType<AimListener>().TrajectoryDelimiter);
+			Aim(TARGET);
+			LineRenderer line = Object.FindObjectOfType<TexturedLineRendererTrajectoryDrawer>().GetComponent<LineRenderer>();
+			// Up to the aimed point and down again to the height the shot leaves from.
+			Assert.Equal(41, line.Positions.Count);
+			AssertNear(new Vector3(TARGET.x, TARGET.y, 8.45f), line.Positions[20]);
+			Assert.Equal(CANNON_POSITION.y, line.Positions.Last().y, 3);
+			Release(TARGET);
+
+			// Each consumable serves once a level.
+			CurrencyManager.Instance.AddValue(DIAMONDS, 20f);
+			Press(hud, "ShieldIcon");
+			Assert.Equal(25f, CurrencyManager.Instance.GetValue(DIAMONDS));
+			Assert.All(hud.GetComponentsInChildren<ConsumableIcon>(), icon => Assert.False(icon.CanUse));
+		}
+
+		[Fact]
+		public void WithTooFewDiamondsTheHudOffersTheStoreAndNothingIsUsed()
+		{
+			Villager villager = null;
+			LoadLevel(PLAIN_LEVEL, root =>
+			{
+				villager = AddCharacter<Villager>(root, "Villager", Factions.Ally, new Vector3(1.4f, -0.8f, 0f));
+				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
+			});
+			SetDiamonds(5f);
+
+			Press(Object.FindObjectOfType<HudGameplayView>(), "ShieldIcon");
+
+			TopLayer<PopupView>();
+			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
+			Assert.False(villager.GetComponent<Shielded>().IsUsingShield);
+		}
+
+		[Fact]
+		public void TheStartActionOfALevelPlaysItsTutorialOverThePausedLevel()
+		{
+			LoadLevel(TUTORIAL_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET));
+			EngineHost.RunSeconds(2f);
+
+			TopLayer<TutorialView>();
+			TutorialAnimation tutorial = Object.FindObjectOfType<TutorialAnimation>();
+			Assert.Equal(Tutorials.Rock, tutorial.TutorialToPlay);
+			Assert.True(tutorial.GetComponent<Animator>().enabled);
+			Assert.Equal(Tutorials.Rock.ToString(), tutorial.GetComponent<Animator>().CurrentState);
+			Assert.True(Object.FindObjectOfType<BallisticLevelController>().GetComponent<peldador.Utils.Pause.PausableBehaviour>().IsPaused);
+		}
+
+		[Fact]
+		public void AGnomeMayAppearAndItsDiamondBoxPaysItsDiamondsWhenTapped()
+		{
+			Gnome gnome = null;
+			SetDiamonds(0f);
+			LoadLevel(PLAIN_LEVEL, root =>
+			{
+				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
+				// The gnome draws its appearance (one chance in ten) right after its idle timer draws
+				// its first delay.
+				UnityEngine.Random.seed = FindSeed(() => { UnityEngine.Random.Range(0f, 1f); return UnityEngine.Random.Range(0f, 1f) <= 0.1f; });
+				gnome = AddGnome(root, new Vector3(1.2f, -0.8f, 0f));
+			});
+			Assert.False(gnome.GetComponent<Renderer>().enabled);
+			EngineHost.RunSeconds(1f);
+			Assert.True(gnome.GetComponent<Renderer>().enabled);
+
+			ExplosionManager.Make(gnome.transform.position, 0.1f);
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(CharacterState.Dead, gnome.CurrentCharacterState);
+			DiamondBox box = Object.FindObjectOfType<DiamondBox>();
+			Press(GameplayView.DynamicLayer, box.gameObject.name);
+			Assert.Equal(30f, CurrencyManager.Instance.GetValue(DIAMONDS));
+			Assert.Equal(1, ValuesAccountant.GetTotalGnomesEverKilled());
+
+			// A gnome just shown keeps the next one away for its cooldown, whatever the draw.
+			LoadLevel(PLAIN_LEVEL, root =>
+			{
+				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
+				UnityEngine.Random.seed = FindSeed(() => { UnityEngine.Random.Range(0f, 1f); return UnityEngine.Random.Range(0f, 1f) <= 0.1f; });
+				gnome = AddGnome(root, new Vector3(1.2f, -0.8f, 0f));
+			});
+			Assert.True(gnome == null);
+		}
+
+		#endregion
+
+		#region Rules
+
+		[Theory]
+		[InlineData(0, true, NumberOfStars.Three)]
+		[InlineData(1, true, NumberOfStars.Two)]
+		[InlineData(2, true, NumberOfStars.One)]
+		[InlineData(3, true, NumberOfStars.One)]
+		[InlineData(4, false, null)]
+		public void EachLostAllyCanCostAStarAndLosingThemAllLoses(int alliesKilled, bool won, NumberOfStars? stars)
+		{
+			List<Golem> allies = new List<Golem>();
+			Golem enemy = null;
+			LoadLevel(PLAIN_LEVEL, root =>
+			{
+				for (int i = 0; i < 4; i++)
+				{
+					allies.Add(AddCharacter<Golem>(root, "Ally" + i, Factions.Ally, new Vector3(-0.6f + i * 0.5f, -0.8f, 0f)));
+				}
+				enemy = AddCharacter<Golem>(root, "Enemy", Factions.Enemy, TARGET);
+			});
+			List<object[]> endings = ListenToTheEnd();
+
+			allies.Take(alliesKilled).ToList().ForEach(Kill);
+			EngineHost.RunFrames(2);
+			if (won)
+			{
+				Assert.Empty(endings);
+				Kill(enemy);
+				EngineHost.RunFrames(2);
+			}
+
+			Assert.Equal(new object[] { won, stars }, endings.Single());
+		}
+
+		[Fact]
+		public void AVillagersDeathLosesAtOnceWithShotsLeftAndRetryingTheLossCountsTheRetry()
+		{
+			Villager villager = null;
+			LoadLevel(PLAIN_LEVEL, root =>
+			{
+				villager = AddCharacter<Villager>(root, "Villager", Factions.Ally, new Vector3(1.4f, -0.8f, 0f));
+				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
+			});
+			List<object[]> endings = ListenToTheEnd();
+
+			ExplosionManager.Make(villager.transform.position, 0.1f);
+
+			Assert.Equal(new object[] { false, null }, endings.Single());
+			Assert.Equal(VillagerAnimations.VillagerDying.ToString(), villager.GetComponent<Animator>().CurrentState);
+			EngineHost.RunSeconds(2f);
+			LevelEndedView levelEnded = TopLayer<LevelEndedView>();
+			Assert.False(levelEnded.HasWon);
+			Assert.True(((Component)GetField(levelEnded, "_skull")).gameObject.activeSelf);
+			Assert.False(((GameObject)GetField(levelEnded, "_nextLevelButton")).activeSelf);
+
+			Press(levelEnded, "_retryButton");
+			EngineHost.RunFrames(3);
+			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(PLAIN_LEVEL), Application.loadedLevelName);
+			Assert.Equal(1, RetryCounters.LevelRetryCounter.GetCounter(RetryCounters.LevelCountersAliases.INTERSTITIAL_COUNTER));
+		}
+
+		[Fact]
+		public void TheLastShotLosesWithAnEnemyLeftAndCostsAStarWhenItWins()
+		{
+			Golem golem = null;
+			LoadLevel(PLAIN_LEVEL, root => golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, new Vector3(1.5f, -0.8f, 0f)));
+			List<object[]> endings = ListenToTheEnd();
+
+			// Shots that hit nothing explode on the level's boundaries and give the cannon back.
+			FireAt(new Vector3(-0.5f, 0.8f, 0f));
+			EngineHost.RunSeconds(2f);
+			FireAt(new Vector3(-0.5f, 0.8f, 0f));
+			EngineHost.RunSeconds(2f);
+			Assert.Empty(endings);
+			FireAt(new Vector3(-0.5f, 0.8f, 0f));
+			// The end waits for the last shot to land.
+			Kill(golem);
+			EngineHost.RunFrames(2);
+			Assert.Empty(endings);
+			EngineHost.RunSeconds(2f);
+			Assert.Equal(new object[] { true, NumberOfStars.Two }, endings.Single());
+
+			LoadLevel(PLAIN_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, new Vector3(1.5f, -0.8f, 0f)));
+			endings = ListenToTheEnd();
+			for (int i = 0; i < 3; i++)
+			{
+				FireAt(new Vector3(-0.5f, 0.8f, 0f));
+				EngineHost.RunSeconds(2f);
+			}
+			Assert.Equal(new object[] { false, null }, endings.Single());
+		}
+
+		[Fact]
+		public void TheAimLineGoesFromOrangeToRedWithStrengthGreysWhileAShotFliesAndTakesTheNextShotsWidth()
+		{
+			LoadLevel(PLAIN_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, new Vector3(1.5f, -0.8f, 0f)));
+			LineRenderer line = Object.FindObjectOfType<TexturedLineRendererTrajectoryDrawer>().GetComponent<LineRenderer>();
+
+			// Below the turret nothing is aimed or drawn.
+			Aim(new Vector3(0.5f, -0.9f, 0f));
+			Assert.Empty(line.Positions);
+			Release(new Vector3(0.5f, -0.9f, 0f));
+			Assert.Null(Object.FindObjectsOfType<RockAmmunition>().FirstOrDefault(rock => rock.rigidbody != null));
+
+			// 0.25 up and 0.5 across is a squared speed of 2·g·0.25 + g·0.5²/(2·0.25) = 9.81, placed
+			// between the weakest (2.5, orange) and the strongest (14, red).
+			Aim(CANNON_POSITION + new Vector3(0.5f, 0.25f, 0f));
+			AssertNear(Color.Lerp(ORANGE, Color.red, (9.81f - 2.5f) / (14f - 2.5f)), line.StartColor);
+			Assert.Equal(0.07f, line.StartWidth);
+			Assert.Equal(0.01f, line.EndWidth);
+			Texture firstFrame = line.material.mainTexture;
+			Assert.Equal(TextureLoaderManager.GetTexture<Texture>("RockAmmunition00"), firstFrame);
+			EngineHost.RunSeconds(0.15f);
+			Assert.Equal(TextureLoaderManager.GetTexture<Texture>("RockAmmunition01"), line.material.mainTexture);
+
+			Aim(TARGET);
+			AssertNear(Color.red, line.StartColor);
+			Release(TARGET);
+
+			// While the shot flies another aim is drawn, but unavailable.
+			Aim(TARGET);
+			Assert.NotEmpty(line.Positions);
+			AssertNear(new Color(0f, 0f, 0f, 0.5f), line.StartColor);
+			Release(TARGET);
+			Assert.Single(Object.FindObjectsOfType<RockAmmunition>().Where(rock => rock.rigidbody != null));
+			EngineHost.RunSeconds(2f);
+
+			FireAt(new Vector3(-0.5f, 0.8f, 0f));
+			EngineHost.RunSeconds(2f);
+			// The third shot is a bomb, with a narrower line.
+			Aim(TARGET);
+			Assert.Equal(0.05f, line.StartWidth);
+		}
+
+		[Fact]
+		public void AChaptersTexturesStayLoadedInItsLevelsAndAreFreedOnLeavingThem()
+		{
+			LoadLevel(PLAIN_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET));
+			Assert.True(TextureLoaderManager.IsLoaded("SpecificGuiElements_C00"));
+			Assert.True(TextureLoaderManager.IsLoaded("FireBombAmmunition04"));
+			Assert.NotNull(TextureLoaderManager.GetTexture<tk2dSpriteCollectionData>("SpecificGuiElements_C00"));
+
+			Press(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
+			EngineHost.RunFrames(3);
+			Assert.True(TextureLoaderManager.IsLoaded("SpecificGuiElements_C00"));
+
+			peldador.NewToyWars.Loading.LoadingManager.LoadAnotherScene(Scenes.Map.ToString());
+			EngineHost.RunFrames(3);
+			Assert.False(TextureLoaderManager.IsLoaded("SpecificGuiElements_C00"));
+			Assert.False(TextureLoaderManager.IsLoaded("RockAmmunition00"));
+			Assert.Null(TextureLoaderManager.GetTexture<Texture>("RockAmmunition00"));
+		}
+
+		#endregion
+
+		#region Level building
+
+		/// <summary>
+		/// The prefab content that blank placeholders and their layouts lack: the loading view's
+		/// camera, the shells' colliders, explosions and effects with their animator and particles,
+		/// consumable icons in the HUD's bar, and the diamond box's diamond and hand.
+		/// </summary>
+		private static void GivePrefabsTheirContent()
+		{
+			Resources.Load<LoadingView>("Prefabs/Views/LoadingView").gameObject.AddComponent<Camera>();
+			foreach (ExplosiveAmmunition shell in new ExplosiveAmmunition[] { Resources.Load<RockAmmunition>("Prefabs/Ammunitions/RockAmmunition"), Resources.Load<BombAmmunition>("Prefabs/Ammunitions/BombAmmunition"), Resources.Load<FireBombAmmunition>("Prefabs/Ammunitions/FireBombAmmunition") })
+			{
+				shell.gameObject.AddComponent<SphereCollider>().radius = 0.05f;
+			}
+			foreach (ExplosionTypes explosionType in Enum.GetValues(typeof(ExplosionTypes)))
+			{
+				AddChild<tk2dSpriteAnimator>(Resources.Load<ExplosionEffect>("Prefabs/Explosions/" + explosionType).transform, "Flash").gameObject.AddComponent<ParticleSystem>();
+			}
+			Resources.Load<GnomeComeInEffect>("Prefabs/Effects/GnomeComeIn").gameObject.AddComponent<ParticleSystem>();
+
+			Transform bar = Resources.Load<GameObject>("Prefabs/Views/HudGameplayView").GetComponentsInChildren<ConsumablesBar>(true).Single().transform;
+			foreach (Consumables consumable in new[] { Consumables.Shield, Consumables.CompleteProjectileTrajectory })
+			{
+				ConsumableIcon icon = Resources.Load<ConsumableIcon>("Prefabs/Interface/" + (consumable == Consumables.Shield ? "ShieldIcon" : "TrajectoryIcon"));
+				SetField(icon, "_consumableType", consumable);
+				icon.transform.SetParent(bar, false);
+			}
+
+			Transform box = Resources.Load<DiamondBox>("Prefabs/DiamondBox").transform;
+			Resources.Load<ShinningDiamond>("Prefabs/Interface/ShinningDiamond").transform.SetParent(box, false);
+			Resources.Load<TutorialHand>("Prefabs/Interface/TutorialHand").transform.SetParent(box, false);
+		}
+
+		/// <summary>
+		/// Loads the level's scene built as a level scene is: the level root (inactive while it is
+		/// filled) with the level controller and the gameplay view, whose camera shows the level, a
+		/// layer slice, the cannon and what addElements puts in; then lets it start. The bomb leaves from the turret itself,
+		/// so aimed points are exact.
+		/// </summary>
+		private static void LoadLevel(LevelIdentification level, Action<Transform> addElements)
+		{
+			string scene = LevelNameProcessor.GetSceneNameOfLevel(level);
+			EngineHost.Scenes[scene] = () =>
+			{
+				GameObject root = new GameObject("Level");
+				root.SetActive(false);
+				// The view first: it becomes the scene's root layer before the controller's start
+				// actions put their views on top.
+				root.AddComponent<GameplayView>();
+				root.AddComponent<BallisticLevelController>();
+				Camera camera = root.GetComponent<Camera>();
+				camera.orthographicSize = 1f;
+				root.tag = "MainCamera";
+				AddChild<LayerSlice>(root.transform, "LayerSlice");
+				Transform cannon = ((CannonSkinReceiver)Object.Instantiate(Resources.Load<CannonSkinReceiver>("Prefabs/Cannon/CannonSkinReceiver"))).transform;
+				cannon.parent = root.transform;
+				cannon.position = CANNON_POSITION;
+				addElements(root.transform);
+				root.SetActive(true);
+			};
+			Application.LoadLevel(scene);
+			EngineHost.Frame();
+			Object.FindObjectOfType<Cannon>().BombExitOffset = Vector2.zero;
+			EngineHost.Frame();
+		}
+
+		private static T AddCharacter<T>(Transform root, string name, Factions faction, Vector3 position) where T : Character
+		{
+			T character = AddChild<T>(root, name);
+			character.transform.position = position;
+			character.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
+			SetField(character, "_faction", (int)faction);
+			return character;
+		}
+
+		/// <summary>
+		/// A gnome as its prefab holds it: paused with the level, removed when it falls, with its
+		/// particles below it.
+		/// </summary>
+		private static Gnome AddGnome(Transform root, Vector3 position)
+		{
+			GameObject gnomeObject = new GameObject("Gnome");
+			gnomeObject.transform.parent = root;
+			gnomeObject.AddComponent<peldador.Utils.Pause.PausableBehaviour>();
+			gnomeObject.AddComponent<DestroyWhenFall>();
+			AddChild<ParticleSystem>(gnomeObject.transform, "Particles");
+			Gnome gnome = gnomeObject.AddComponent<Gnome>();
+			gnome.transform.position = position;
+			gnomeObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
+			SetField(gnome, "_faction", (int)Factions.Neutral);
+			return gnome;
+		}
+
+		private static T AddChild<T>(Transform parent, string name) where T : Component
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(parent, false);
+			return child.AddComponent<T>();
+		}
+
+		#endregion
+
+		#region Playing
+
+		private static Vector2 ScreenPositionOf(Vector3 worldPosition)
+		{
+			return Camera.main.WorldToScreenPoint(worldPosition);
+		}
+
+		/// <summary>
+		/// Touches and drags so that the aimed point (touch plus the view's offset) is target, and
+		/// lets the line be drawn.
+		/// </summary>
+		private static void Aim(Vector3 target)
+		{
+			Vector2 touch = ScreenPositionOf(target - TOUCH_OFFSET);
+			EngineHost.Touch(touch, TouchPhase.Began);
+			EngineHost.Frame();
+			EngineHost.Touch(touch, TouchPhase.Moved);
+			EngineHost.Frame();
+		}
+
+		private static void Release(Vector3 target)
+		{
+			EngineHost.Touch(ScreenPositionOf(target - TOUCH_OFFSET), TouchPhase.Ended);
+			EngineHost.Frame();
+		}
+
+		private static void FireAt(Vector3 target)
+		{
+			Aim(target);
+			Release(target);
+		}
+
+		/// <summary>
+		/// A golem takes two blasts to die.
+		/// </summary>
+		private static void Kill(Golem golem)
+		{
+			ExplosionManager.Make(golem.transform.position, 0.1f);
+			ExplosionManager.Make(golem.transform.position, 0.1f);
+		}
+
+		/// <summary>
+		/// Each end of the level, as (won, stars).
+		/// </summary>
+		private static List<object[]> ListenToTheEnd()
+		{
+			List<object[]> endings = new List<object[]>();
+			Object.FindObjectOfType<BallisticLevelController>().OnEndGame += (won, stars, next) => endings.Add(new object[] { won, stars });
+			return endings;
+		}
+
+		/// <summary>
+		/// The first seed for which the draws that follow pass the check.
+		/// </summary>
+		private static int FindSeed(Func<bool> draws)
+		{
+			for (int seed = 1; ; seed++)
+			{
+				UnityEngine.Random.seed = seed;
+				if (draws())
+				{
+					return seed;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Runs a button's release action, as a tap on it does.
+		/// </summary>
+		private static void Press(IInputReceivable receiver, string buttonName)
+		{
+			IList actions = (IList)typeof(IInputReceivable).GetField("mButtonActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(receiver);
+			foreach (object action in actions)
+			{
+				if ((string)action.GetType().GetField("Name").GetValue(action) == buttonName)
+				{
+					GameObject button = (GameObject)action.GetType().GetField("Target").GetValue(action) ?? receiver.GetComponentsInChildren<Transform>(true).First(child => child.name == buttonName).gameObject;
+					((Action<GameObject>)action.GetType().GetField("OnUp").GetValue(action))(button);
+					return;
+				}
+			}
+			Assert.Fail("No button " + buttonName);
+		}
+
+		private static T TopLayerOrNull<T>() where T : Component
+		{
+			GameObject top = LayerManager.Instance.GetCurrentTopLayer();
+			return top == null ? null : top.GetComponent<T>();
+		}
+
+		private static T TopLayer<T>() where T : Component
+		{
+			T layer = TopLayerOrNull<T>();
+			Assert.True(layer != null, "The top layer is not a " + typeof(T).Name);
+			return layer;
+		}
+
+		#endregion
+
+		#region Helpers
+
+		private static void SetDiamonds(float value)
+		{
+			CurrencyManager.Instance.RemoveValue(DIAMONDS, CurrencyManager.Instance.GetValue(DIAMONDS));
+			CurrencyManager.Instance.AddValue(DIAMONDS, value);
+		}
+
+		private static void SetField(object target, string name, object value)
+		{
+			FindField(target.GetType(), name).SetValue(target, value);
+		}
+
+		private static object GetField(object target, string name)
+		{
+			return FindField(target.GetType(), name).GetValue(target);
+		}
+
+		private static FieldInfo FindField(Type type, string name)
+		{
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (field != null)
+				{
+					return field;
+				}
+			}
+			throw new MissingFieldException(type.Name, name);
+		}
+
+		private static void AssertNear(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
+		{
+			Assert.True((expected - actual).magnitude <= tolerance, "Expected " + expected + " but was " + actual);
+		}
+
+		private static void AssertNear(Color expected, Color actual)
+		{
+			Assert.True(Mathf.Abs(expected.r - actual.r) + Mathf.Abs(expected.g - actual.g) + Mathf.Abs(expected.b - actual.b) + Mathf.Abs(expected.a - actual.a) < 0.01f, "Expected " + expected + " but was " + actual);
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,612 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using peldador.MedievalToyWars;
+using peldador.MedievalToyWars.InterfaceElements;
+using peldador.MedievalToyWars.Map;
+using peldador.MedievalToyWars.Messaging;
+using peldador.MedievalToyWars.Views;
+using peldador.NewToyWars;
+using peldador.NewToyWars.Finance;
+using peldador.NewToyWars.Levels;
+using peldador.NewToyWars.Levels.Identification;
+using peldador.NewToyWars.Loading;
+using peldador.NewToyWars.Map;
+using peldador.NewToyWars.Messaging;
+using peldador.NotificationServices;
+using peldador.Utils.LayerSystem;
+using UnityEngine;
+using UnityPlayer;
+using Xunit;
+using GameTimeScheduler = peldador.Utils.GameTimeScheduler;
+using LocalizationManager = peldador.Utils.LocalizationManager;
+using Object = UnityEngine.Object;
+
+namespace MedievalToyWars.Tests
+{
+	/// <summary>
+	/// Sound and the world map, each test on a game booted by the player with a save of its own.
+	/// </summary>
+	public class SoundMapTests : IDisposable
+	{
+		private const string DIAMONDS = "Diamonds";
+
+		private static readonly LevelIdentification FIRST_LEVEL = new LevelIdentification(0, 0, 0);
+		private static readonly LevelIdentification SECOND_LEVEL = new LevelIdentification(0, 0, 1);
+		private static readonly MapElementIdentification FIRST_MINE = new MapElementIdentification(0);
+		private static readonly MapElementIdentification GATE = new MapElementIdentification(2);
+
+		private readonly string mSaveFolder = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+
+		public SoundMapTests()
+		{
+			EngineHost.Reset();
+			// The map message queue and the views' static events outlive a reset: what an earlier
+			// test left in them is dropped.
+			typeof(MapMessageCentral).GetField("_sInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			typeof(SettingsView).GetField("OnCloseSettings", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			typeof(StoreView).GetField("OnCloseStore", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "MedievalToyWars.Tests", Guid.NewGuid().ToString("N")));
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mSaveFolder);
+		}
+
+		#region Sound
+
+		[Fact]
+		public void MapPlaysItsIntroThenItsLoopAndALevelPlaysTheMusicOfItsChapter()
+		{
+			BootToMap();
+			AudioSource mapMusic = MusicPlaying(Musics.MAP_MUSIC_INTRO);
+			Assert.False(mapMusic.loop);
+
+			// The intro ends: its loop goes on in the same source.
+			mapMusic.Stop();
+			EngineHost.Frame();
+			Assert.Same(mapMusic, MusicPlaying(Musics.MAP_MUSIC_LOOP));
+			Assert.True(mapMusic.loop);
+
+			WaitForTheMapToSettle();
+			Tap(Flag(FIRST_LEVEL).gameObject);
+			RunUntilScene(LevelNameProcessor.GetSceneNameOfLevel(FIRST_LEVEL));
+			EngineHost.RunFrames(2);
+			Assert.NotNull(MusicPlaying("bgm-chapter0"));
+
+			// The map music fades out under the new one, then stops.
+			EngineHost.RunSeconds(GameConstants.DEFAULT_CROSSFADE_DURATION);
+			Assert.False(mapMusic.isPlaying);
+			Assert.Equal(GameConstants.DEFAULT_MUSIC_VOLUME, MusicPlaying("bgm-chapter0").volume, 3);
+		}
+
+		[Fact]
+		public void LowerVolumeLocksLowerTheMusicUntilTheLastOneIsReleased()
+		{
+			BootToMap();
+			EngineHost.RunSeconds(GameConstants.DEFAULT_CROSSFADE_DURATION);
+			AudioSource music = MusicPlaying(Musics.MAP_MUSIC_INTRO);
+			Assert.Equal(GameConstants.DEFAULT_MUSIC_VOLUME, music.volume, 3);
+
+			SoundController.AddLowerVolumeLock();
+			SoundController.AddLowerVolumeLock();
+			EngineHost.RunSeconds(2);
+			Assert.Equal(GameConstants.LOWERED_MUSIC_VOLUME, music.volume, 3);
+
+			SoundController.RemoveLowerVolumeLock();
+			EngineHost.RunSeconds(2);
+			Assert.Equal(GameConstants.LOWERED_MUSIC_VOLUME, music.volume, 3);
+
+			// The volume fades back at its speed: halfway after 0.8 s.
+			SoundController.RemoveLowerVolumeLock();
+			EngineHost.RunSeconds(0.8f);
+			Assert.Equal(0.5f, music.volume, 2);
+			EngineHost.RunSeconds(1);
+			Assert.Equal(GameConstants.DEFAULT_MUSIC_VOLUME, music.volume, 3);
+
+			// A release with no lock held leaves nothing to undo.
+			SoundController.RemoveLowerVolumeLock();
+			SoundController.AddLowerVolumeLock();
+			EngineHost.RunSeconds(2);
+			Assert.Equal(GameConstants.LOWERED_MUSIC_VOLUME, music.volume, 3);
+		}
+
+		[Fact]
+		public void MuteFromTheSettingsIsSavedAndSurvivesARestart()
+		{
+			BootToMap();
+			WaitForTheMapToSettle();
+			SettingsView settings = OpenSettings();
+			MuteButton muteButton = settings.GetComponentInChildren<MuteButton>();
+
+			Press(settings, muteButton.name);
+			Assert.True(SoundController.IsMuted());
+			Assert.Equal(GameConstants.BERRANTE_OFF_INDEX, muteButton.GetComponent<tk2dBaseSprite>().spriteId);
+			Assert.All(Object.FindObjectsOfType<AudioSource>(), source => Assert.True(source.mute));
+
+			Restart();
+			Assert.True(SoundController.IsMuted());
+			Assert.True(MusicPlaying(Musics.MAP_MUSIC_INTRO).mute);
+
+			Press(OpenSettings(), "_muteButton");
+			Restart();
+			Assert.False(SoundController.IsMuted());
+		}
+
+		[Fact]
+		public void AMuteThatIsNotThePlayersIsNotSavedAndTheSameMusicGoesOn()
+		{
+			BootToMap();
+			AudioSource music = MusicPlaying(Musics.MAP_MUSIC_INTRO);
+
+			// A video mutes the sound for its length only.
+			SoundController.Mute(true);
+			SoundController.PlayMapMusic();
+			Assert.Same(music, MusicPlaying(Musics.MAP_MUSIC_INTRO));
+			Assert.True(music.mute);
+
+			Restart();
+			Assert.False(SoundController.IsMuted());
+			Assert.False(MusicPlaying(Musics.MAP_MUSIC_INTRO).mute);
+		}
+
+		#endregion
+
+		#region Map
+
+		[Fact]
+		public void MapShowsTheLevelsPlaysFlagsThenMapElementsThenDeliversMessagesOneByOne()
+		{
+			var playedFlags = new List<string>();
+			BootToMap(beforeMap: () =>
+			{
+				MapMessageCentral.Instance.Add(new SimpleMessage("KING", "CAMPAIGN_1_UNLOCK"));
+				MapMessageCentral.Instance.Add(new SimpleMessage("KING", "CAMPAIGN_1_ADVERTISING"));
+			}, mapBuilt: () =>
+			{
+				foreach (LevelShortcut shortcut in Object.FindObjectsOfType<LevelShortcut>())
+				{
+					shortcut.OnPlayFlagAnimation += (flag, animation, stars) => playedFlags.Add(flag.Identification + " " + animation);
+				}
+			});
+
+			// The first run shows the first group: its first level available, the others blocked.
+			Assert.Equal(new[] { FIRST_LEVEL + " Blocked" }, playedFlags);
+			Assert.True(MapElementAnimationSetter.Instance.HasAnimationPending(GATE));
+			Assert.Null(Object.FindObjectOfType<GuiMapView>());
+			Assert.False(IsShown(Flag(new LevelIdentification(0, 1, 0))));
+
+			EngineHost.RunSeconds(2.1f);
+			Assert.Equal(new[] { FIRST_LEVEL + " Blocked", FIRST_LEVEL + " Available", SECOND_LEVEL + " Blocked", new LevelIdentification(0, 0, 2) + " Blocked" }, playedFlags);
+			Assert.False(MapElementAnimationSetter.Instance.HasAnimationPending(GATE));
+			Assert.Null(Object.FindObjectOfType<KingChatView>());
+
+			EngineHost.RunSeconds(0.5f);
+			Assert.Equal(LocalizationManager.GetText("KING", "CAMPAIGN_1_UNLOCK"), ReadKingChat());
+			CloseKingChat();
+			Assert.Equal(LocalizationManager.GetText("KING", "CAMPAIGN_1_ADVERTISING"), ReadKingChat());
+			Assert.Null(Object.FindObjectOfType<GuiMapView>());
+			CloseKingChat();
+			Assert.Null(Object.FindObjectOfType<KingChatView>());
+			Assert.NotNull(Object.FindObjectOfType<GuiMapView>());
+
+			Assert.True(IsShown(Flag(FIRST_LEVEL)));
+			Assert.True(IsShown(Flag(SECOND_LEVEL)));
+			Assert.False(IsShown(Flag(new LevelIdentification(0, 1, 0))));
+			Assert.True(Object.FindObjectOfType<Gate>().GetComponentInChildren<tk2dSpriteAnimator>() != null);
+
+			// Opened again, the map shows the saved flag at once and plays nothing.
+			LevelIdentification farthestLevel = ChaptersDatabaseLevels().Last();
+			SaveManager.SetFlagToFocus(farthestLevel);
+			LoadingManager.LoadAnotherScene(Scenes.Map.ToString());
+			RunUntilScene(Scenes.Map.ToString());
+			EngineHost.RunFrames(2);
+			Assert.NotNull(Object.FindObjectOfType<GuiMapView>());
+			Vector3 focused = Object.FindObjectOfType<MapView>().camera.WorldToScreenPoint(Flag(farthestLevel).transform.position);
+			Assert.InRange(focused.x, 0, Screen.width);
+			Assert.InRange(focused.y, 0, Screen.height);
+		}
+
+		[Fact]
+		public void TheKingIntroducesTheMapOnTheFirstVisitOnly()
+		{
+			BootToMap(firstVisit: true);
+			Assert.Equal(LocalizationManager.GetText("KING", "FIRST_INTRODUCTION"), ReadKingChat());
+			// The map waits for the king before it plays anything.
+			Assert.True(FlagAnimationSetter.Instance.HasAnyAnimationPending());
+
+			CloseKingChat();
+			Assert.True(SaveManagerAdditions.ShowedIntroduction());
+			Assert.False(FlagAnimationSetter.Instance.HasAnyAnimationPending());
+
+			LoadingManager.LoadAnotherScene(Scenes.Map.ToString());
+			RunUntilScene(Scenes.Map.ToString());
+			EngineHost.RunFrames(2);
+			Assert.Null(Object.FindObjectOfType<KingChatView>());
+		}
+
+		[Fact]
+		public void TappingAnAvailableFlagLoadsItsLevelAndABlockedOneDoesNothing()
+		{
+			BootToMap();
+			WaitForTheMapToSettle();
+
+			Tap(Flag(SECOND_LEVEL).gameObject);
+			EngineHost.RunFrames(2);
+			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
+
+			Tap(Flag(FIRST_LEVEL).gameObject);
+			RunUntilScene(LevelNameProcessor.GetSceneNameOfLevel(FIRST_LEVEL));
+			Assert.False(SaveManagerAdditions.NeedsToInstructFlag());
+		}
+
+		[Fact]
+		public void AReadyMineGivesItsDiamondsRestartsItsTimerAndSchedulesItsNotification()
+		{
+			var notifications = new NotificationsRecorder();
+			BootToMap(beforeMap: () =>
+			{
+				SaveManager.SetIsMapElementVisible(FIRST_MINE, true);
+				NotificationsCentral.Initialize(notifications);
+			});
+			WaitForTheMapToSettle();
+			Mine mine = Object.FindObjectsOfType<Mine>().Single(candidate => candidate.Identification.Equals(FIRST_MINE));
+			CurrencyGenerator generator = mine.GetComponent<CurrencyGenerator>();
+			Assert.True(generator.CanProduceCurrency);
+			float diamonds = CurrencyManager.Instance.GetValue(DIAMONDS);
+
+			Tap(mine.gameObject);
+			Assert.Equal(diamonds + generator.AmountToGenerate, CurrencyManager.Instance.GetValue(DIAMONDS));
+			Assert.False(generator.CanProduceCurrency);
+			Assert.Matches(@"^\d\d:\d\d:\d\d$", mine.GetComponentInChildren<MineBalloon>().GetComponentInChildren<tk2dTextMesh>().text);
+			Assert.Equal(1, notifications.AskedPermissions);
+			LocalNotificationPayload notification = Assert.Single(notifications.Scheduled);
+			Assert.Equal(LocalizationManager.GetText("KING", "MINE_LOCAL_NOTIFICATION_ANDROID"), notification.alertBody);
+			Assert.InRange((notification.fireDate - DateTime.Now).TotalMinutes, generator.MinutesToGenerate - 1, generator.MinutesToGenerate);
+
+			// Not ready again: a tap gives nothing and schedules nothing.
+			EngineHost.RunSeconds(3);
+			Tap(mine.gameObject);
+			EngineHost.RunSeconds(3);
+			Assert.Equal(diamonds + generator.AmountToGenerate, CurrencyManager.Instance.GetValue(DIAMONDS));
+			Assert.Single(notifications.Scheduled);
+		}
+
+		[Fact]
+		public void SettingsRestorePurchasesWhichOpensTheGateOfTheBoughtChapter()
+		{
+			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", "1");
+			BootToMap();
+			WaitForTheMapToSettle();
+			Assert.False(SaveManager.IsGroupConstraintFree(new LevelIdentification(1, 1, 0)));
+			Unibiller.Own("Campaign01");
+
+			SettingsView settings = OpenSettings();
+			Press(settings, "_restorePurchasesButton");
+			EngineHost.RunFrames(2);
+			Assert.Equal(LocalizationManager.GetText("INTERFACE", "PURCHASE_SUCCESSFULLY_RESTORED"), Object.FindObjectOfType<PopupView>().Text);
+			InternalPurchaseManager.ClosePopupView();
+			EngineHost.PressKey(KeyCode.Escape);
+			EngineHost.RunSeconds(3);
+
+			// Closing the settings plays what the restore changed: the gate opens.
+			Assert.True(SaveManager.IsGroupConstraintFree(new LevelIdentification(1, 1, 0)));
+			Assert.False(SaveManager.IsMapElementVisible(GATE));
+			Assert.Equal(LevelStates.Available, SaveManager.GetLevelState(new LevelIdentification(1, 1, 0)).LevelState);
+			Assert.NotNull(Object.FindObjectOfType<ChapterUnlockView>());
+		}
+
+		[Fact]
+		public void EscapeOnTheMapAsksToQuitAndTheCheatButtonAddsDiamonds()
+		{
+			BootToMap();
+			WaitForTheMapToSettle();
+			GuiMapView gui = Object.FindObjectOfType<GuiMapView>();
+			float diamonds = CurrencyManager.Instance.GetValue(DIAMONDS);
+
+			Press(gui, "_cheatButton");
+			Assert.Equal(diamonds + 1000, CurrencyManager.Instance.GetValue(DIAMONDS));
+
+			EngineHost.PressKey(KeyCode.Escape);
+			EngineHost.Frame();
+			PopupView popup = Object.FindObjectOfType<PopupView>();
+			Assert.Equal(LocalizationManager.GetText("INTERFACE", "EXIT_CONFIRMATION_MESSAGE"), popup.Text);
+			Assert.False(Application.QuitRequested);
+
+			PopupButton[] buttons = (PopupButton[])typeof(PopupView).GetField("_buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup);
+			Press(popup, buttons[1].name);
+			Assert.True(Application.QuitRequested);
+		}
+
+		[Fact]
+		public void CreditsShowTheTranslatorsAndCloseOnEscape()
+		{
+			BootToMap();
+			WaitForTheMapToSettle();
+			GameObject credits = ViewLoader.Instance.LoadView(ViewsNames.CreditsView);
+			LayerManager.Instance.AddLayerOnTop(credits, true);
+			Assert.Contains("Anne Fontaine", string.Join(" ", credits.GetComponentsInChildren<tk2dTextMesh>().Select(text => text.text)));
+
+			EngineHost.PressKey(KeyCode.Escape);
+			EngineHost.RunSeconds(1);
+			Assert.Null(Object.FindObjectOfType<CreditsView>());
+		}
+
+		#endregion
+
+		#region Rules
+
+		[Fact]
+		public void FinishingALevelQueuesItsStarsAndTheMapPlaysThemWithTheSavedCount()
+		{
+			var played = new List<string>();
+			BootToMap(beforeMap: () => MapUnlocker.FinishLevel(FIRST_LEVEL, NumberOfStars.Two),
+			          mapBuilt: () => Flag(FIRST_LEVEL).OnPlayFlagAnimation += (flag, animation, stars) => played.Add(animation + " " + stars));
+			EngineHost.RunSeconds(3);
+			// The first finish replaces the unlock animations by the stars' appearance.
+			Assert.Equal(new[] { "StarAppearance Two" }, played);
+
+			// A better replay upgrades; a worse one changes nothing.
+			MapUnlocker.FinishLevel(FIRST_LEVEL, NumberOfStars.One);
+			Assert.False(FlagAnimationSetter.Instance.HasAnyAnimationPending(FIRST_LEVEL));
+			MapUnlocker.FinishLevel(FIRST_LEVEL, NumberOfStars.Three);
+			Assert.True(FlagAnimationSetter.Instance.HasAnimationPending(FIRST_LEVEL, FlagAnimationType.StarUpgrade));
+			Object.FindObjectOfType<MapView>().PlayAnimations(new[] { FIRST_LEVEL });
+			Assert.Equal("StarUpgrade Three", played.Last());
+			Assert.False(FlagAnimationSetter.Instance.HasAnyAnimationPending());
+		}
+
+		[Fact]
+		public void AnInterruptedAnimationPlayerFinishesOnceAndIgnoresALateHandBack()
+		{
+			EngineHost.Reset();
+			GameTimeScheduler.Initialize();
+			var first = new HandingBackAction();
+			var second = new HandingBackAction();
+			var player = new AnimationPlayer(new Queue<BasePlayActionContainer>(new BasePlayActionContainer[] { first, second }));
+			var finishes = 0;
+			player.OnFinish += finishedPlayer => finishes++;
+
+			player.Play();
+			Assert.Equal(1, first.Runs);
+			Assert.Equal(1, first.Remaining);
+
+			player.Interrupt();
+			first.HandBack();
+			player.Interrupt();
+			Assert.Equal(0, second.Runs);
+			Assert.Equal(1, finishes);
+		}
+
+		[Fact]
+		public void AnAnimationPlayerWaitsThePlayTimeOfAStepThatDoesNotHandBack()
+		{
+			EngineHost.Reset();
+			GameTimeScheduler.Initialize();
+			var timed = new HandingBackAction { HandsBack = false, Seconds = 0.5f };
+			var last = new HandingBackAction();
+			var player = new AnimationPlayer(new Queue<BasePlayActionContainer>(new BasePlayActionContainer[] { timed, last }));
+			var finishes = 0;
+			player.OnFinish += finishedPlayer => finishes++;
+
+			player.Play();
+			EngineHost.RunSeconds(0.4f);
+			Assert.Equal(0, last.Runs);
+			EngineHost.RunSeconds(0.2f);
+			Assert.Equal(1, last.Runs);
+			Assert.Equal(0, finishes);
+
+			last.HandBack();
+			last.HandBack();
+			Assert.Equal(1, finishes);
+		}
+
+		#endregion
+
+		#region Helpers
+
+		private sealed class NotificationsRecorder : INotificationsService
+		{
+			public int AskedPermissions;
+			public readonly List<LocalNotificationPayload> Scheduled = new List<LocalNotificationPayload>();
+
+			public void AskForPermissions()
+			{
+				AskedPermissions++;
+			}
+
+			public void ScheduleLocalNotification(LocalNotificationPayload localNotification)
+			{
+				Scheduled.Add(localNotification);
+			}
+
+			public void CancelLocalNotification(LocalNotificationPayload localNotification)
+			{
+			}
+
+			public void ClearLocalNotifications()
+			{
+			}
+
+			public LocalNotificationPayload[] ScheduledLocalNotifications
+			{
+				get { return Scheduled.ToArray(); }
+			}
+		}
+
+		/// <summary>
+		/// A step that hands back control itself, or lets the player wait its seconds.
+		/// </summary>
+		private sealed class HandingBackAction : BasePlayActionContainer
+		{
+			public bool HandsBack = true;
+			public float Seconds;
+			public int Runs;
+			public int Remaining = -1;
+			private Action mDropHangUpAction;
+
+			public override float SecondsToPlayNextAnimation
+			{
+				get { return Seconds; }
+			}
+
+			public override bool Run(Action dropHangUpAction, int remainingNumberOfActions)
+			{
+				Runs++;
+				Remaining = remainingNumberOfActions;
+				mDropHangUpAction = dropHangUpAction;
+				return HandsBack;
+			}
+
+			public void HandBack()
+			{
+				mDropHangUpAction();
+			}
+		}
+
+		/// <summary>
+		/// Boots as the player does and runs until the map has started; the king's introduction is
+		/// taken as seen unless it is the first visit. mapBuilt runs once the map's objects are
+		/// there, before they start.
+		/// </summary>
+		private static void BootToMap(bool firstVisit = false, Action beforeMap = null, Action mapBuilt = null)
+		{
+			SceneTable.Register();
+			Application.LoadLevel(SceneTable.Boot);
+			if (!firstVisit)
+			{
+				SaveManagerAdditions.SetShowedIntroduction(true);
+			}
+			if (beforeMap != null)
+			{
+				beforeMap();
+			}
+			RunUntilScene(Scenes.Map.ToString());
+			if (mapBuilt != null)
+			{
+				mapBuilt();
+			}
+			EngineHost.RunFrames(2);
+		}
+
+		/// <summary>
+		/// Saves as the application does when it pauses, then starts it again on the same save.
+		/// </summary>
+		private static void Restart()
+		{
+			EngineHost.Broadcast("OnApplicationPause", true);
+			EngineHost.Reset();
+			BootToMap();
+		}
+
+		private static void RunUntilScene(string sceneName)
+		{
+			for (int i = 0; i < 600 && Application.loadedLevelName != sceneName; i++)
+			{
+				EngineHost.Frame();
+			}
+			Assert.Equal(sceneName, Application.loadedLevelName);
+		}
+
+		/// <summary>
+		/// Runs until the unlock animations and messages are over and the map's HUD is up.
+		/// </summary>
+		private static void WaitForTheMapToSettle()
+		{
+			for (int i = 0; i < 600 && Object.FindObjectOfType<GuiMapView>() == null; i++)
+			{
+				EngineHost.Frame();
+			}
+			Assert.NotNull(Object.FindObjectOfType<GuiMapView>());
+		}
+
+		private static IEnumerable<LevelIdentification> ChaptersDatabaseLevels()
+		{
+			return peldador.NewToyWars.Databases.ChaptersDatabase.GetAllChapters().SelectMany(chapter => chapter.GetAllLevels());
+		}
+
+		private static LevelShortcut Flag(LevelIdentification level)
+		{
+			return Object.FindObjectsOfType<LevelShortcut>().Single(shortcut => shortcut.Identification.Equals(level));
+		}
+
+		private static bool IsShown(LevelShortcut flag)
+		{
+			return flag.GetComponentsInChildren<tk2dSpriteAnimator>(true)[0].gameObject.activeSelf;
+		}
+
+		private static AudioSource MusicPlaying(string clipName)
+		{
+			return Object.FindObjectsOfType<AudioSource>().SingleOrDefault(source => source.isPlaying && source.clip != null && source.clip.name == clipName);
+		}
+
+		/// <summary>
+		/// A finger down and up on the object, through the camera of the view it belongs to.
+		/// </summary>
+		private static void Tap(GameObject target)
+		{
+			Vector3 screenPosition = peldador.Utils.GameObjectExtensions.GetParentCamera(target).WorldToScreenPoint(target.transform.position);
+			EngineHost.Touch(screenPosition, TouchPhase.Began);
+			EngineHost.Frame();
+			EngineHost.Touch(screenPosition, TouchPhase.Ended);
+			EngineHost.Frame();
+		}
+
+		/// <summary>
+		/// Runs what a tap on the named button of a receiver runs (its release action).
+		/// </summary>
+		private static void Press(IInputReceivable receiver, string buttonName)
+		{
+			IList actions = (IList)typeof(IInputReceivable).GetField("mButtonActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(receiver);
+			foreach (object action in actions)
+			{
+				if ((string)action.GetType().GetField("Name").GetValue(action) == buttonName)
+				{
+					((Action<GameObject>)action.GetType().GetField("OnUp").GetValue(action))(null);
+					return;
+				}
+			}
+			Assert.Fail("No button " + buttonName);
+		}
+
+		private static SettingsView OpenSettings()
+		{
+			Press(Object.FindObjectOfType<GuiMapView>(), "_settingsButton");
+			EngineHost.RunSeconds(0.5f);
+			return Object.FindObjectOfType<SettingsView>();
+		}
+
+		/// <summary>
+		/// Once the king speaks, escape shows his whole text at once.
+		/// </summary>
+		private static string ReadKingChat()
+		{
+			EngineHost.RunSeconds(0.5f);
+			KingChat kingChat = Object.FindObjectOfType<KingChatView>().GetComponentInChildren<KingChat>();
+			if (kingChat.IsTyping)
+			{
+				EngineHost.PressKey(KeyCode.Escape);
+				EngineHost.Frame();
+			}
+			return kingChat.GetComponentInChildren<tk2dTextMesh>().text;
+		}
+
+		/// <summary>
+		/// Escape once the king has said everything closes him.
+		/// </summary>
+		private static void CloseKingChat()
+		{
+			EngineHost.PressKey(KeyCode.Escape);
+			EngineHost.RunSeconds(1);
+		}
+
+
+
+		#endregion
+	}
+}

@@ -1,0 +1,416 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using GoogleMobileAds.Api;
+using peldador.Ads;
+using peldador.MedievalToyWars;
+using peldador.MedievalToyWars.Finance.Shopping;
+using peldador.MedievalToyWars.Finance.Shopping.Consumables;
+using peldador.MedievalToyWars.Finance.Shopping.Durables;
+using peldador.MedievalToyWars.Messaging;
+using peldador.MedievalToyWars.Skins;
+using peldador.MedievalToyWars.Store;
+using peldador.MedievalToyWars.Views;
+using peldador.NewToyWars.Destroyer;
+using peldador.NewToyWars.Finance;
+using peldador.NewToyWars.Finance.Shopping;
+using peldador.NewToyWars.Levels.Identification;
+using peldador.Purchasing;
+using peldador.Utils.LayerSystem;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityPlayer;
+using Xunit;
+using LocalizationManager = peldador.Utils.LocalizationManager;
+using Object = UnityEngine.Object;
+using PoolManager = peldador.Utils.PoolManager;
+
+namespace MedievalToyWars.Tests
+{
+	/// <summary>
+	/// The store, in-app purchases and ads, each test on a freshly booted game that is online;
+	/// the billing store is unpaid and the ad networks have no ad unless the test says otherwise.
+	/// </summary>
+	public class StoreAdsTests : IDisposable
+	{
+		private const string DIAMONDS = "Diamonds";
+
+		private readonly string mSaveFolder = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+
+		public StoreAdsTests()
+		{
+			EngineHost.Reset();
+			// A save of its own, so nothing bought or watched in another test is found again.
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MedievalToyWars.Tests", Guid.NewGuid().ToString("N")));
+			// The mediator makes its object once, in its static constructor; after a reset a
+			// destroyed one is replaced before the game starts it again.
+			if (AdsMediator.Instance == null)
+			{
+				typeof(AdsMediator).GetProperty("Instance").SetValue(null, new GameObject("AdsMediator").AddComponent<AdsMediator>());
+			}
+			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", "1");
+			SceneTable.Register();
+			Application.LoadLevel(SceneTable.Boot);
+			EngineHost.Frame();
+			// The store's builders make their card pools once per run, on first use; a test starts
+			// the game again over a new pool manager, so each card's pool is made again.
+			foreach (object builder in new object[] { StoreConfiguration.CHAPTER_STORE_BUILDER, StoreConfiguration.COIN_STORE_BUILDER, StoreConfiguration.HAT_STORE_BUILDER, StoreConfiguration.CANNON_STORE_BUILDER })
+			{
+				MethodInfo createModel = builder.GetType().GetMethod("CreateModel", BindingFlags.Instance | BindingFlags.NonPublic);
+				foreach (object item in (IEnumerable)builder.GetType().BaseType.GetField("mStoreItems", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(builder))
+				{
+					createModel.Invoke(builder, new[] { item });
+				}
+			}
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mSaveFolder);
+		}
+
+		#region Store
+
+		[Fact]
+		public void StoreOpensOnTheAskedTabWithEveryCardFromTheDatabases()
+		{
+			StoreView store = OpenStore(StoreTabs.Hats);
+
+			HatCard[] hats = store.GetComponentsInChildren<HatCard>(true);
+			Assert.Equal(StoreConfiguration.HATS_ITEMS.Keys.OrderBy(a => a), hats.Select(card => card.StoreItem.Alias).OrderBy(a => a));
+			Assert.Equal(StoreConfiguration.CANNONS_ITEMS.Count, store.GetComponentsInChildren<CannonCard>(true).Length);
+			Assert.Equal(3, store.GetComponentsInChildren<ChapterCard>(true).Length);
+			// The video providers are in, so the free gems card is listed with the four packs.
+			Assert.Equal(5, store.GetComponentsInChildren<GemOfferCard>(true).Length);
+			Assert.All(hats, card => Assert.True(card.gameObject.activeInHierarchy));
+			Assert.All(store.GetComponentsInChildren<GemOfferCard>(true), card => Assert.False(card.gameObject.activeInHierarchy));
+		}
+
+		[Fact]
+		public void BuyingAHatWithGemsAsksThenTakesTheGemsUnlocksAndEquipsIt()
+		{
+			BuyableHatStoreItem hat = StoreConfiguration.HATS_ITEMS.Values.OfType<BuyableHatStoreItem>().First(item => item.StoreAlias.HasPriceInDiamonds());
+			float price = hat.StoreAlias.GetPriceInDiamonds().Amount;
+			SetDiamonds(price + 5);
+			StoreView store = OpenStore(StoreTabs.Hats);
+
+			Press(store, "BuyWithGems_HatCard" + hat.Alias);
+			Assert.False(SkinCentral.IsHatAvailable(hat.Alias));
+			PressPopupButton(TopLayer<PopupView>(), 1);
+			EngineHost.RunFrames(2);
+
+			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
+			Assert.True(SkinCentral.IsHatAvailable(hat.Alias));
+			Assert.Equal(hat.Alias, SkinCentral.GetActualHat());
+			HatCard card = store.GetComponentsInChildren<HatCard>(true).First(c => c.StoreItem.Alias == hat.Alias);
+			Assert.Equal(SkinCardMode.Equipped, card.Mode);
+		}
+
+		[Fact]
+		public void WithTooFewGemsTheStoreOffersAVideoWhenOneIsReadyElseTheGemsTab()
+		{
+			BuyableHatStoreItem hat = StoreConfiguration.HATS_ITEMS.Values.OfType<BuyableHatStoreItem>().First(item => item.StoreAlias.HasPriceInDiamonds());
+			SetDiamonds(0);
+
+			// Outside the store, with no video, the gems tab is offered.
+			ShoppingManagerExtensions.TryBuyItWithDiamonds(null, hat.StoreAlias, true, true, () => { }, () => { });
+			Assert.Equal(Text("INSUFICIENT_GEMS_OFFERING_TEXT"), TopLayer<PopupView>().Text);
+			PressPopupButton(TopLayer<PopupView>(), 1);
+			EngineHost.RunSeconds(1);
+			StoreView store = Object.FindObjectOfType<StoreView>();
+			Assert.All(store.GetComponentsInChildren<GemOfferCard>(true), card => Assert.True(card.gameObject.activeInHierarchy));
+
+			// In the store, with no video: only the insufficient gems message.
+			Press(store, "BuyWithGems_HatCard" + hat.Alias);
+			PressPopupButton(TopLayer<PopupView>(), 1);
+			EngineHost.RunFrames(2);
+			Assert.Equal(Text("INSUFICIENT_GEMS_TEXT"), TopLayer<PopupView>().Text);
+
+			Advertisement.GiveAd(ShowResult.Finished);
+			Press(store, "BuyWithGems_HatCard" + hat.Alias);
+			PressPopupButton(TopLayer<PopupView>(), 1);
+			EngineHost.RunFrames(2);
+			Assert.NotNull(TopLayer<VideoOfferView>());
+			Assert.False(SkinCentral.IsHatAvailable(hat.Alias));
+		}
+
+		[Fact]
+		public void BuyingChapterOneWithGemsUnlocksItsGate()
+		{
+			UnlockCampaignGood campaign = ShoppingManager.SearchBuyableGood<UnlockCampaignGood>("Campaign01");
+			float price = "Campaign01".GetPriceInDiamonds().Amount;
+			SetDiamonds(price);
+			StoreView store = OpenStore(StoreTabs.Chapters);
+
+			Press(store, "BuyWithGems_1");
+			PressPopupButton(TopLayer<PopupView>(), 1);
+			EngineHost.RunFrames(2);
+
+			Assert.True(ShoppingManager.IsDurableGoodBuyed(campaign));
+			Assert.Equal(0f, CurrencyManager.Instance.GetValue(DIAMONDS));
+			Assert.False(store.GetComponentsInChildren<ChapterCard>(true).First(card => card.BuyableStoreItem != null).IsSelling);
+		}
+
+		[Fact]
+		public void InAppPurchasesFailUnpaidAndGrantOnlyWhenTheBillingStoreIsSetToPay()
+		{
+			CoinPackGood pile = ShoppingManager.SearchBuyableGood<CoinPackGood>("PileOfGems");
+			UnlockCampaignGood campaign = ShoppingManager.SearchBuyableGood<UnlockCampaignGood>("Campaign01");
+			float diamonds = CurrencyManager.Instance.GetValue(pile.Currency);
+			StoreView store = OpenStore(StoreTabs.Gems);
+
+			Press(store, "BuyCoinPack_PileOfGems");
+			Assert.Equal(Text("BUYING_TEXT"), TopLayer<PopupView>().Text);
+			EngineHost.RunFrames(2);
+			Assert.Equal(Text("PURCHASE_FAILED_TEXT"), TopLayer<PopupView>().Text);
+			Assert.Equal(diamonds, CurrencyManager.Instance.GetValue(pile.Currency));
+			Assert.False(SaveManagerAdditions.HasMadeInApp());
+
+			Unibiller.Pay("PileOfGems", 0.99m, "USD", "$0.99");
+			Press(store, "BuyCoinPack_PileOfGems");
+			EngineHost.RunFrames(2);
+			Assert.Equal(diamonds + pile.Quantity, CurrencyManager.Instance.GetValue(pile.Currency));
+			Assert.True(SaveManagerAdditions.HasMadeInApp());
+			Assert.True(SaveManagerAdditions.HasNoAds());
+			Assert.NotNull(TopLayer<DiamondRewardView>());
+
+			Unibiller.Pay("Campaign01", 1.99m, "USD", "$1.99");
+			InternalPurchaseManager.BeginPurchasing("Campaign01");
+			EngineHost.RunFrames(2);
+			Assert.True(ShoppingManager.IsDurableGoodBuyed(campaign));
+			Assert.Equal(Text("PURCHASE_SUCCESSFULLY_TEXT"), TopLayer<PopupView>().Text);
+		}
+
+		[Fact]
+		public void RestoreRegrantsOnlyWhatTheBillingStoreReportsOwned()
+		{
+			UnlockCampaignGood campaign = ShoppingManager.SearchBuyableGood<UnlockCampaignGood>("Campaign01");
+
+			InternalPurchaseManager.BeginRestoringAllPurchases();
+			Assert.Equal(PurchaseManager.PurchaseStates.Restoring, PurchaseManager.CurrentState);
+			EngineHost.RunFrames(2);
+			Assert.Equal(Text("PURCHASE_FAILED_RESTORED"), TopLayer<PopupView>().Text);
+			Assert.False(ShoppingManager.IsDurableGoodBuyed(campaign));
+
+			Unibiller.Own("Campaign01");
+			InternalPurchaseManager.BeginRestoringAllPurchases();
+			EngineHost.RunFrames(2);
+			// A restored item is granted without the purchase's own success text.
+			Assert.Equal(Text("PURCHASE_SUCCESSFULLY_RESTORED"), TopLayer<PopupView>().Text);
+			Assert.True(ShoppingManager.IsDurableGoodBuyed(campaign));
+			Assert.Equal(PurchaseManager.PurchaseStates.Idle, PurchaseManager.CurrentState);
+		}
+
+		[Fact]
+		public void OfflineThereIsNoPriceAndAPurchaseDoesNotStart()
+		{
+			Assert.Null(InternalPurchaseManager.GetLocalizedItemPrice("PileOfGems"));
+			Unibiller.Pay("PileOfGems", 0.99m, "USD", "$0.99");
+			Assert.Equal("$0.99", InternalPurchaseManager.GetLocalizedItemPrice("PileOfGems"));
+			Assert.Equal((decimal?)0.99m, InternalPurchaseManager.GetItemPrice("PileOfGems"));
+
+			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
+			Assert.Null(InternalPurchaseManager.GetLocalizedItemPrice("PileOfGems"));
+			float diamonds = CurrencyManager.Instance.GetValue(DIAMONDS);
+			InternalPurchaseManager.BeginPurchasing("PileOfGems");
+			Assert.Equal(Text("CONNECTION_ERROR_TEXT"), TopLayer<PopupView>().Text);
+			Assert.Equal(PurchaseManager.PurchaseStates.Idle, PurchaseManager.CurrentState);
+			EngineHost.RunFrames(2);
+			Assert.Equal(diamonds, CurrencyManager.Instance.GetValue(DIAMONDS));
+		}
+
+		#endregion
+
+		#region Ads
+
+		[Fact]
+		public void AskingForAVideoWithNoneAvailableShowsTheNoVideoText()
+		{
+			Assert.False(AdsManager.TryShowVideo());
+			Assert.Equal(Text("NO_VIDEO_AVAILABLE_TEXT"), TopLayer<PopupView>().Text);
+
+			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
+			Advertisement.GiveAd(ShowResult.Finished);
+			Assert.False(AdsManager.TryShowVideo());
+			Assert.Equal(Text("CONNECTION_ERROR_TEXT"), TopLayer<PopupView>().Text);
+		}
+
+		[Fact]
+		public void WatchingAGivenVideoToTheEndGrantsFreeGemsWithSoundMutedMeanwhile()
+		{
+			CoinPackGood freeGems = ShoppingManager.SearchBuyableGood<CoinPackGood>("FreeGems");
+			SoundController.Mute(false);
+			float diamonds = CurrencyManager.Instance.GetValue(freeGems.Currency);
+			int videos = ValuesAccountant.GetTotalVideosEverWatched();
+
+			Advertisement.GiveAd(ShowResult.Skipped);
+			Assert.True(AdsManager.TryShowVideo());
+			Assert.True(SoundController.IsMuted());
+			EngineHost.RunFrames(2);
+			Assert.False(SoundController.IsMuted());
+			Assert.Equal(diamonds, CurrencyManager.Instance.GetValue(freeGems.Currency));
+
+			Advertisement.GiveAd(ShowResult.Finished);
+			Assert.True(AdsManager.TryShowVideo());
+			EngineHost.RunFrames(2);
+			Assert.Equal(diamonds + freeGems.Quantity, CurrencyManager.Instance.GetValue(freeGems.Currency));
+			Assert.Equal(videos + 1, ValuesAccountant.GetTotalVideosEverWatched());
+		}
+
+		[Fact]
+		public void TheMapMessageShowsAGivenInterstitialAndTheCooldownThenHolds()
+		{
+			InterstitialAd.GiveAd(false);
+			EngineHost.RunSeconds(61);
+			ShowInterstitialMessage message = new ShowInterstitialMessage();
+			Assert.True(message.NeedsToDeliver);
+
+			bool hungUp = false;
+			Assert.True(message.Deliver(() => hungUp = true));
+			EngineHost.RunFrames(1);
+			// The ad is on screen: game time stands still.
+			Assert.Equal(0f, Time.timeScale);
+			EngineHost.RunFrames(2);
+
+			Assert.True(hungUp);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(InterstitialVerificationResult.InCooldown, AdsManager.IsInterstitialAndInternetAvailable());
+			Assert.False(message.NeedsToDeliver);
+		}
+
+		[Fact]
+		public void InterstitialChecksGoNoAdsThenInternetThenCooldownThenCache()
+		{
+			Assert.Equal(InterstitialVerificationResult.InCooldown, AdsManager.IsInterstitialAndInternetAvailable());
+			EngineHost.RunSeconds(61);
+			Assert.Equal(InterstitialVerificationResult.NoInterstitialCached, AdsManager.IsInterstitialAndInternetAvailable());
+			Assert.False(AdsManager.TryShowInterstitial(InterstitialScenario.Map, null));
+
+			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
+			Assert.Equal(InterstitialVerificationResult.NoInternetConnection, AdsManager.IsInterstitialAndInternetAvailable());
+
+			SaveManagerAdditions.SetHasNoAds(true);
+			Assert.Equal(InterstitialVerificationResult.HasNoAdsPurchased, AdsManager.IsInterstitialAndInternetAvailable());
+		}
+
+		[Fact]
+		public void ALostLevelAsksForAnInterstitialOnlyOnceItsRetriesReachFour()
+		{
+			LevelIdentification level = new LevelIdentification(0, 0, 0);
+			InterstitialAd.GiveAd(false);
+			EngineHost.RunSeconds(61);
+			RetryCounters.LevelRetryCounter.ClearAllCounters();
+			for (int i = 0; i < 3; i++)
+			{
+				RetryCounters.CountOnLevelRetry(level);
+			}
+
+			LevelEndedView lost = ShowLostLevel(level);
+			EngineHost.RunSeconds(5);
+			Assert.Equal(InterstitialVerificationResult.CanShow, AdsManager.IsInterstitialAndInternetAvailable());
+
+			// The fourth retry, as the view's retry button counts it.
+			LayerManager.Instance.RemoveLayer(lost.gameObject, false, false);
+			lost.GetComponent<BaseObjectDestroyMethod>().Destroy();
+			RetryCounters.CountOnLevelRetry(level);
+			ShowLostLevel(level);
+			EngineHost.RunSeconds(5);
+			Assert.Equal(InterstitialVerificationResult.InCooldown, AdsManager.IsInterstitialAndInternetAvailable());
+		}
+
+		[Fact]
+		public void AVideoRewardIsOfferedOnlyPastACooldownThatCancelsStretch()
+		{
+			SaveManagerAdditions.SetHasNoAds(false);
+			VideoRewardManager.SetCanShowVideoReward(true);
+			VideoRewardManager.SetPause(false);
+			VideoRewardManager.RegisterVideoWatch();
+			VideoRewardManager.RegisterVideoOffer();
+			EngineHost.RunSeconds(121);
+			Assert.False(VideoRewardManager.CanShow());
+
+			Advertisement.GiveAd(ShowResult.Finished);
+			Assert.True(VideoRewardManager.CanShow());
+
+			// Two cancels stretch the cooldown to 180 s from the last offer.
+			VideoRewardManager.RegisterVideoOffer();
+			VideoRewardManager.RegisterCancel();
+			VideoRewardManager.RegisterCancel();
+			EngineHost.RunSeconds(121);
+			Assert.False(VideoRewardManager.CanShow());
+			EngineHost.RunSeconds(60);
+			Assert.True(VideoRewardManager.CanShow());
+
+			SaveManagerAdditions.SetHasNoAds(true);
+			Assert.False(VideoRewardManager.CanShow());
+		}
+
+		#endregion
+
+		#region Helpers
+
+		private static string Text(string key)
+		{
+			return LocalizationManager.GetText("INTERFACE", key);
+		}
+
+		private static void SetDiamonds(float value)
+		{
+			CurrencyManager.Instance.RemoveValue(DIAMONDS, CurrencyManager.Instance.GetValue(DIAMONDS));
+			CurrencyManager.Instance.AddValue(DIAMONDS, value);
+		}
+
+		private static StoreView OpenStore(StoreTabs tab)
+		{
+			StoreView.BeginShowing(new StoreDatapack(tab, OpenStoreIntent.FromMapCartButton));
+			EngineHost.RunSeconds(1);
+			return Object.FindObjectOfType<StoreView>();
+		}
+
+		/// <summary>
+		/// The top layer's component of that type, or null.
+		/// </summary>
+		private static T TopLayer<T>() where T : Component
+		{
+			GameObject top = LayerManager.Instance.GetCurrentTopLayer();
+			return top != null ? top.GetComponent<T>() : null;
+		}
+
+		private static LevelEndedView ShowLostLevel(LevelIdentification level)
+		{
+			LevelEndedView view = PoolManager.Instance.PopWithoutPoolElement<LevelEndedView>();
+			LayerManager.Instance.AddLayerOnTop(view.gameObject, true, new LevelEndedDatapack(false, null, level, null));
+			return view;
+		}
+
+		/// <summary>
+		/// Runs what a tap on the named button of a receiver runs (its release action).
+		/// </summary>
+		private static void Press(IInputReceivable receiver, string buttonName)
+		{
+			IList actions = (IList)typeof(IInputReceivable).GetField("mButtonActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(receiver);
+			foreach (object action in actions)
+			{
+				if ((string)action.GetType().GetField("Name").GetValue(action) == buttonName)
+				{
+					((Action<GameObject>)action.GetType().GetField("OnUp").GetValue(action))(null);
+					return;
+				}
+			}
+			Assert.Fail("No button " + buttonName);
+		}
+
+		/// <summary>
+		/// Taps a popup's button by its place: 0 is "no", 1 is "yes" in a two-button popup.
+		/// </summary>
+		private static void PressPopupButton(PopupView popup, int index)
+		{
+			PopupButton[] buttons = (PopupButton[])typeof(PopupView).GetField("_buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup);
+			Press(popup, buttons[index].gameObject.name);
+		}
+
+		#endregion
+	}
+}
