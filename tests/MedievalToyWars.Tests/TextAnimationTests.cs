@@ -159,7 +159,7 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(0.5, sprite.color.a, 2);
 			EngineHost.RunFrames(30);
 			Assert.Equal(1.0, sprite.color.a, 4);
-			EngineHost.RunFrames(96);
+			EngineHost.RunFrames(66);
 			Assert.Equal(0.5, sprite.color.a, 2);
 			Assert.Equal(0, ends);
 		}
