@@ -56,6 +56,7 @@ namespace UnityEngine
 			PlayerPrefs.Reset();
 			Application.Reset();
 			Physics.Reset();
+			Random.seed = 0;
 		}
 
 		public static void RunSeconds(float seconds)

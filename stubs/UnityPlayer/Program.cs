@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: hands the engine its scene table, loads scene Boot and runs frames
-// for the seconds of game time given on the command line, printing each scene load.
+// for the seconds of game time given on the command line (or until the game quits), printing each
+// scene load, then tells the game it quits.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -17,7 +18,7 @@ namespace UnityPlayer
 			int frames = (int)Math.Round(seconds / EngineHost.FrameStep);
 			for (int i = 0; i < frames && !Application.QuitRequested; i++)
 				EngineHost.Frame();
-			EngineHost.Broadcast("OnApplicationPause", true);
+			EngineHost.Broadcast("OnApplicationQuit", null);
 			Console.WriteLine("Ran " + Time.frameCount + " frames (" + Time.unscaledTime.ToString("F1", CultureInfo.InvariantCulture) + " s)");
 			return 0;
 		}

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
@@ -23,28 +22,22 @@ using peldador.NewToyWars.Loading;
 using peldador.NewToyWars.UpdateSystem;
 using peldador.Utils.UpdateSystem;
 using UnityEngine;
-using UnityPlayer;
 using Xunit;
-using LocalizationManager = peldador.Utils.LocalizationManager;
 
 namespace MedievalToyWars.Tests
 {
 	public class AnalyticsTests : IDisposable
 	{
-		const string DataPathVariable = "UNITY_PERSISTENT_DATA_PATH";
 		const string ReviewAddress = "http://services.example/redirectme.php?appAlias=TINY_EMPIRE";
 
-		readonly string mOtherDataPath = Environment.GetEnvironmentVariable(DataPathVariable);
-
-		/// <summary>Each test starts from a save of its own.</summary>
 		public AnalyticsTests()
 		{
-			Environment.SetEnvironmentVariable(DataPathVariable, Path.Combine(Path.GetTempPath(), "MedievalToyWars.Tests", Guid.NewGuid().ToString("N")));
+			TestGame.NewProcess();
 		}
 
 		public void Dispose()
 		{
-			Environment.SetEnvironmentVariable(DataPathVariable, mOtherDataPath);
+			TestGame.End();
 		}
 
 		class RecordingPlugin : IAnalyticsPlugin
@@ -106,13 +99,9 @@ namespace MedievalToyWars.Tests
 		static void StartGame()
 		{
 			FlurryAnalytics.LoggedEvents.Clear();
-			EngineHost.Reset();
-			SceneTable.Register();
-			Application.LoadLevel(SceneTable.Boot);
-			for (int i = 0; i < 600 && Application.loadedLevelName != "Map"; i++)
-				EngineHost.Frame();
+			TestGame.Boot();
+			TestGame.RunUntilScene("Map");
 			EngineHost.RunFrames(30);
-			Assert.Equal("Map", Application.loadedLevelName);
 		}
 
 		static string[] Names(IEnumerable<KeyValuePair<string, Dictionary<string, string>>> events, params string[] names)
@@ -125,18 +114,6 @@ namespace MedievalToyWars.Tests
 			return events.Single(e => e.Key == name).Value;
 		}
 
-		static void Tap(GameObject button)
-		{
-			Camera layerCamera = button.GetComponentInParent<Camera>();
-			if (layerCamera == null)
-				layerCamera = Camera.main;
-			Vector3 screenPosition = layerCamera.WorldToScreenPoint(button.GetComponent<Collider>().bounds.center);
-			EngineHost.Touch(screenPosition, TouchPhase.Began);
-			EngineHost.Frame();
-			EngineHost.Touch(screenPosition, TouchPhase.Ended);
-			EngineHost.Frame();
-		}
-
 		static PopupButton[] ShownPopupButtons()
 		{
 			return UnityEngine.Object.FindObjectOfType<PopupView>().GetComponentsInChildren<PopupButton>().Where(button => button.gameObject.activeInHierarchy).ToArray();
@@ -144,7 +121,7 @@ namespace MedievalToyWars.Tests
 
 		static string Button(string key)
 		{
-			return LocalizationManager.GetText("INTERFACE", key).ToUpperInvariant();
+			return TestGame.Text(key).ToUpperInvariant();
 		}
 
 		// ----- the jobs -----
@@ -192,7 +169,7 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(new[] { Button("NEVER_TEXT"), Button("LATER_TEXT"), Button("SURE_TEXT") }, buttons.Select(button => button.TextMesh.text));
 			Assert.Empty(Application.OpenedUrls);
 
-			Tap(buttons[2].gameObject);
+			TestGame.Tap(buttons[2].gameObject);
 			EngineHost.RunSeconds(1f);
 
 			Assert.Equal(new[] { ReviewAddress }, Application.OpenedUrls);
@@ -204,8 +181,6 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void TheUpdateSystemStoresTheBundleVersionFirstAndBringsAnOlderSaveUpToIt()
 		{
-			// A new process: the wrapper has not made its manager (and version fetcher) yet.
-			typeof(UpdateSystemManagerWrapper).GetField("_sUpdateSystemManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			StartGame();
 			float bundleVersion = BundleIdentifierDatabase.Instance.Entries.Version;
 			Assert.True(SaveManager.HasVersionSetted());
@@ -276,7 +251,6 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void RemoteJSONPluginPostsEachEventAsJSONToItsLoopbackAddressAndReportsAFailedPost()
 		{
-			EngineHost.Reset();
 			string url = "http://127.0.0.1:" + FreePort() + "/analytics/";
 			using (var listener = new HttpListener())
 			{
@@ -318,7 +292,6 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void RemoteJSONPluginStartsNoRequestForAnAddressOffThisMachine()
 		{
-			EngineHost.Reset();
 			int requests = 0;
 			var remote = new RemoteJSONPlugin("http://analytics-server.example/analytics/", routine => { requests++; return null; }, 1f);
 			var local = new RemoteJSONPlugin("http://localhost:1/analytics/", routine => { requests++; return null; }, 1f);
@@ -335,7 +308,6 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void EventCountsFallIntoTheirRangesWithBothBoundsIncluded()
 		{
-			EngineHost.Reset();
 			var recorder = new RecordingPlugin();
 			AnalyticsManager.Initialize(new IAnalyticsPlugin[] { recorder });
 

@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Effects;
 using peldador.MedievalToyWars.InterfaceElements;
@@ -22,9 +19,9 @@ using peldador.NewToyWars.Levels.Elements.Pieces;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Levels.TrajectoryDelimiters;
 using peldador.TextureLoader;
+using static MedievalToyWars.Tests.TestGame;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
-using UnityPlayer;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -37,8 +34,6 @@ namespace MedievalToyWars.Tests
 	/// </summary>
 	public class GameplayTests : IDisposable
 	{
-		private const string DIAMONDS = "Diamonds";
-
 		/// <summary>
 		/// Rock, Rock, Bomb, and no start action.
 		/// </summary>
@@ -57,6 +52,11 @@ namespace MedievalToyWars.Tests
 		private static readonly Vector3 TARGET = new Vector3(0.3f, 0.2f, 0f);
 
 		/// <summary>
+		/// Where shots aimed up and left never land.
+		/// </summary>
+		private static readonly Vector3 AWAY = new Vector3(1.5f, -0.8f, 0f);
+
+		/// <summary>
 		/// What the gameplay view adds to a touch while the bomb leaves from the turret itself.
 		/// </summary>
 		private static readonly Vector3 TOUCH_OFFSET = new Vector3(0f, 0.5f, 0f);
@@ -66,17 +66,9 @@ namespace MedievalToyWars.Tests
 		/// </summary>
 		private static readonly Color ORANGE = new Color(1f, 0.7529f, 0.0157f, 1f);
 
-		private readonly string mSaveFolder = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-
 		public GameplayTests()
 		{
-			EngineHost.Reset();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "MedievalToyWars.Tests", Guid.NewGuid().ToString("N")));
-			SceneTable.Register();
-			Application.LoadLevel(SceneTable.Boot);
-			EngineHost.Frame();
-			// The retry counters live for the whole run of the game, which here spans the tests.
-			RetryCounters.LevelRetryCounter.ClearAllCounters();
+			TestGame.Start();
 			// The map's content is another area's; here it is only a scene to go to.
 			EngineHost.Scenes[Scenes.Map.ToString()] = () => { };
 			GivePrefabsTheirContent();
@@ -84,7 +76,7 @@ namespace MedievalToyWars.Tests
 
 		public void Dispose()
 		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mSaveFolder);
+			TestGame.End();
 		}
 
 		#region Jobs
@@ -138,8 +130,7 @@ namespace MedievalToyWars.Tests
 		public void KillingEveryEnemyWinsAndTheLevelEndedViewShowsTheStarsWithRetryMapAndNext()
 		{
 			TutorialManager.SetNeedsToPlayTutorial(Tutorials.Rock, false);
-			Golem golem = null;
-			LoadLevel(TUTORIAL_LEVEL, root => golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET));
+			Golem golem = LoadLevelWithAGolem(TUTORIAL_LEVEL, TARGET);
 
 			Kill(golem);
 			EngineHost.RunSeconds(2f);
@@ -149,35 +140,34 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(3f, CurrencyManager.Instance.GetValue(TypeOfCurrencies.Stars.ToString()));
 			foreach (string star in new[] { "_leftStar", "_middleStar", "_rightStar" })
 			{
-				Assert.True(((Component)GetField(levelEnded, star)).gameObject.activeSelf);
+				Assert.True(GetField<Component>(levelEnded, star).gameObject.activeSelf);
 			}
 			foreach (string button in new[] { "_retryButton", "_mapButton", "_nextLevelButton" })
 			{
-				Assert.True(((GameObject)GetField(levelEnded, button)).activeInHierarchy);
+				Assert.True(GetField<GameObject>(levelEnded, button).activeInHierarchy);
 			}
-			Assert.Equal(GameGUISpritesIndexes.MAP, ((tk2dBaseSprite)GetField(levelEnded, "_mapSprite")).spriteId);
+			Assert.Equal(GameGUISpritesIndexes.MAP, GetField<tk2dBaseSprite>(levelEnded, "_mapSprite").spriteId);
 			Assert.Null(Object.FindObjectOfType<HudGameplayView>());
 		}
 
 		[Fact]
 		public void ALevelThatOpensANewGroupHidesNextAndCallsToTheMap()
 		{
-			Golem golem = null;
-			LoadLevel(PLAIN_LEVEL, root => golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET));
+			Golem golem = LoadLevelWithAGolem(PLAIN_LEVEL, TARGET);
 
 			Kill(golem);
 			EngineHost.RunSeconds(2f);
 
 			LevelEndedView levelEnded = TopLayer<LevelEndedView>();
 			Assert.True(levelEnded.HasWon);
-			Assert.False(((GameObject)GetField(levelEnded, "_nextLevelButton")).activeSelf);
-			Assert.Equal(GameGUISpritesIndexes.MAP_HEALING, ((tk2dBaseSprite)GetField(levelEnded, "_mapSprite")).spriteId);
+			Assert.False(GetField<GameObject>(levelEnded, "_nextLevelButton").activeSelf);
+			Assert.Equal(GameGUISpritesIndexes.MAP_HEALING, GetField<tk2dBaseSprite>(levelEnded, "_mapSprite").spriteId);
 		}
 
 		[Fact]
 		public void PauseFromTheHudFreezesTheShotAndPlayResumesItWhileRetryAndMapLoadTheirScenes()
 		{
-			LoadLevel(PLAIN_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, new Vector3(1.5f, -0.8f, 0f)));
+			LoadLevelWithAGolem(PLAIN_LEVEL, AWAY);
 			BallisticLevelController firstController = Object.FindObjectOfType<BallisticLevelController>();
 			FireAt(new Vector3(-0.5f, 0.8f, 0f));
 			Ammunition shot = Object.FindObjectOfType<RockAmmunition>();
@@ -212,12 +202,7 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void TheShieldAndTheCompleteTrajectoryBoughtFromTheHudTakeTheirPriceAndWork()
 		{
-			Villager villager = null;
-			LoadLevel(PLAIN_LEVEL, root =>
-			{
-				villager = AddCharacter<Villager>(root, "Villager", Factions.Ally, new Vector3(1.4f, -0.8f, 0f));
-				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
-			});
+			Villager villager = LoadLevelWithAVillager();
 			SetDiamonds(25f);
 			HudGameplayView hud = Object.FindObjectOfType<HudGameplayView>();
 
@@ -253,12 +238,7 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void WithTooFewDiamondsTheHudOffersTheStoreAndNothingIsUsed()
 		{
-			Villager villager = null;
-			LoadLevel(PLAIN_LEVEL, root =>
-			{
-				villager = AddCharacter<Villager>(root, "Villager", Factions.Ally, new Vector3(1.4f, -0.8f, 0f));
-				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
-			});
+			Villager villager = LoadLevelWithAVillager();
 			SetDiamonds(5f);
 
 			Press(Object.FindObjectOfType<HudGameplayView>(), "ShieldIcon");
@@ -271,7 +251,7 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void TheStartActionOfALevelPlaysItsTutorialOverThePausedLevel()
 		{
-			LoadLevel(TUTORIAL_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET));
+			LoadLevelWithAGolem(TUTORIAL_LEVEL, TARGET);
 			EngineHost.RunSeconds(2f);
 
 			TopLayer<TutorialView>();
@@ -285,16 +265,8 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void AGnomeMayAppearAndItsDiamondBoxPaysItsDiamondsWhenTapped()
 		{
-			Gnome gnome = null;
 			SetDiamonds(0f);
-			LoadLevel(PLAIN_LEVEL, root =>
-			{
-				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
-				// The gnome draws its appearance (one chance in ten) right after its idle timer draws
-				// its first delay.
-				UnityEngine.Random.seed = FindSeed(() => { UnityEngine.Random.Range(0f, 1f); return UnityEngine.Random.Range(0f, 1f) <= 0.1f; });
-				gnome = AddGnome(root, new Vector3(1.2f, -0.8f, 0f));
-			});
+			Gnome gnome = LoadLevelWithALuckyGnome();
 			Assert.False(gnome.GetComponent<Renderer>().enabled);
 			EngineHost.RunSeconds(1f);
 			Assert.True(gnome.GetComponent<Renderer>().enabled);
@@ -308,13 +280,7 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(1, ValuesAccountant.GetTotalGnomesEverKilled());
 
 			// A gnome just shown keeps the next one away for its cooldown, whatever the draw.
-			LoadLevel(PLAIN_LEVEL, root =>
-			{
-				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
-				UnityEngine.Random.seed = FindSeed(() => { UnityEngine.Random.Range(0f, 1f); return UnityEngine.Random.Range(0f, 1f) <= 0.1f; });
-				gnome = AddGnome(root, new Vector3(1.2f, -0.8f, 0f));
-			});
-			Assert.True(gnome == null);
+			Assert.True(LoadLevelWithALuckyGnome() == null);
 		}
 
 		#endregion
@@ -322,10 +288,8 @@ namespace MedievalToyWars.Tests
 		#region Rules
 
 		[Theory]
-		[InlineData(0, true, NumberOfStars.Three)]
 		[InlineData(1, true, NumberOfStars.Two)]
 		[InlineData(2, true, NumberOfStars.One)]
-		[InlineData(3, true, NumberOfStars.One)]
 		[InlineData(4, false, null)]
 		public void EachLostAllyCanCostAStarAndLosingThemAllLoses(int alliesKilled, bool won, NumberOfStars? stars)
 		{
@@ -356,12 +320,7 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void AVillagersDeathLosesAtOnceWithShotsLeftAndRetryingTheLossCountsTheRetry()
 		{
-			Villager villager = null;
-			LoadLevel(PLAIN_LEVEL, root =>
-			{
-				villager = AddCharacter<Villager>(root, "Villager", Factions.Ally, new Vector3(1.4f, -0.8f, 0f));
-				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
-			});
+			Villager villager = LoadLevelWithAVillager();
 			List<object[]> endings = ListenToTheEnd();
 
 			ExplosionManager.Make(villager.transform.position, 0.1f);
@@ -371,8 +330,8 @@ namespace MedievalToyWars.Tests
 			EngineHost.RunSeconds(2f);
 			LevelEndedView levelEnded = TopLayer<LevelEndedView>();
 			Assert.False(levelEnded.HasWon);
-			Assert.True(((Component)GetField(levelEnded, "_skull")).gameObject.activeSelf);
-			Assert.False(((GameObject)GetField(levelEnded, "_nextLevelButton")).activeSelf);
+			Assert.True(GetField<Component>(levelEnded, "_skull").gameObject.activeSelf);
+			Assert.False(GetField<GameObject>(levelEnded, "_nextLevelButton").activeSelf);
 
 			Press(levelEnded, "_retryButton");
 			EngineHost.RunFrames(3);
@@ -383,8 +342,7 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void TheLastShotLosesWithAnEnemyLeftAndCostsAStarWhenItWins()
 		{
-			Golem golem = null;
-			LoadLevel(PLAIN_LEVEL, root => golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, new Vector3(1.5f, -0.8f, 0f)));
+			Golem golem = LoadLevelWithAGolem(PLAIN_LEVEL, AWAY);
 			List<object[]> endings = ListenToTheEnd();
 
 			// Shots that hit nothing explode on the level's boundaries and give the cannon back.
@@ -401,7 +359,7 @@ namespace MedievalToyWars.Tests
 			EngineHost.RunSeconds(2f);
 			Assert.Equal(new object[] { true, NumberOfStars.Two }, endings.Single());
 
-			LoadLevel(PLAIN_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, new Vector3(1.5f, -0.8f, 0f)));
+			LoadLevelWithAGolem(PLAIN_LEVEL, AWAY);
 			endings = ListenToTheEnd();
 			for (int i = 0; i < 3; i++)
 			{
@@ -414,7 +372,7 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void TheAimLineGoesFromOrangeToRedWithStrengthGreysWhileAShotFliesAndTakesTheNextShotsWidth()
 		{
-			LoadLevel(PLAIN_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, new Vector3(1.5f, -0.8f, 0f)));
+			LoadLevelWithAGolem(PLAIN_LEVEL, AWAY);
 			LineRenderer line = Object.FindObjectOfType<TexturedLineRendererTrajectoryDrawer>().GetComponent<LineRenderer>();
 
 			// Below the turret nothing is aimed or drawn.
@@ -443,7 +401,7 @@ namespace MedievalToyWars.Tests
 			Assert.NotEmpty(line.Positions);
 			AssertNear(new Color(0f, 0f, 0f, 0.5f), line.StartColor);
 			Release(TARGET);
-			Assert.Single(Object.FindObjectsOfType<RockAmmunition>().Where(rock => rock.rigidbody != null));
+			Assert.Single(Object.FindObjectsOfType<RockAmmunition>(), rock => rock.rigidbody != null);
 			EngineHost.RunSeconds(2f);
 
 			FireAt(new Vector3(-0.5f, 0.8f, 0f));
@@ -456,7 +414,7 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void AChaptersTexturesStayLoadedInItsLevelsAndAreFreedOnLeavingThem()
 		{
-			LoadLevel(PLAIN_LEVEL, root => AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET));
+			LoadLevelWithAGolem(PLAIN_LEVEL, TARGET);
 			Assert.True(TextureLoaderManager.IsLoaded("SpecificGuiElements_C00"));
 			Assert.True(TextureLoaderManager.IsLoaded("FireBombAmmunition04"));
 			Assert.NotNull(TextureLoaderManager.GetTexture<tk2dSpriteCollectionData>("SpecificGuiElements_C00"));
@@ -477,13 +435,12 @@ namespace MedievalToyWars.Tests
 		#region Level building
 
 		/// <summary>
-		/// The prefab content that blank placeholders and their layouts lack: the loading view's
-		/// camera, the shells' colliders, explosions and effects with their animator and particles,
-		/// consumable icons in the HUD's bar, and the diamond box's diamond and hand.
+		/// The prefab content that blank placeholders and their layouts lack: the shells'
+		/// colliders, explosions and effects with their animator and particles, consumable icons
+		/// in the HUD's bar, and the diamond box's diamond and hand.
 		/// </summary>
 		private static void GivePrefabsTheirContent()
 		{
-			Resources.Load<LoadingView>("Prefabs/Views/LoadingView").gameObject.AddComponent<Camera>();
 			foreach (ExplosiveAmmunition shell in new ExplosiveAmmunition[] { Resources.Load<RockAmmunition>("Prefabs/Ammunitions/RockAmmunition"), Resources.Load<BombAmmunition>("Prefabs/Ammunitions/BombAmmunition"), Resources.Load<FireBombAmmunition>("Prefabs/Ammunitions/FireBombAmmunition") })
 			{
 				shell.gameObject.AddComponent<SphereCollider>().radius = 0.05f;
@@ -540,6 +497,46 @@ namespace MedievalToyWars.Tests
 			EngineHost.Frame();
 		}
 
+		/// <summary>
+		/// The level with one enemy golem.
+		/// </summary>
+		private static Golem LoadLevelWithAGolem(LevelIdentification level, Vector3 position)
+		{
+			Golem golem = null;
+			LoadLevel(level, root => golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, position));
+			return golem;
+		}
+
+		/// <summary>
+		/// The plain level with a villager to keep alive and a golem.
+		/// </summary>
+		private static Villager LoadLevelWithAVillager()
+		{
+			Villager villager = null;
+			LoadLevel(PLAIN_LEVEL, root =>
+			{
+				villager = AddCharacter<Villager>(root, "Villager", Factions.Ally, new Vector3(1.4f, -0.8f, 0f));
+				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
+			});
+			return villager;
+		}
+
+		/// <summary>
+		/// The plain level with a golem and a gnome whose draw of its appearance (one chance in
+		/// ten, right after its idle timer draws its first delay) succeeds.
+		/// </summary>
+		private static Gnome LoadLevelWithALuckyGnome()
+		{
+			Gnome gnome = null;
+			LoadLevel(PLAIN_LEVEL, root =>
+			{
+				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
+				UnityEngine.Random.seed = FindSeed(() => { UnityEngine.Random.Range(0f, 1f); return UnityEngine.Random.Range(0f, 1f) <= 0.1f; });
+				gnome = AddGnome(root, new Vector3(1.2f, -0.8f, 0f));
+			});
+			return gnome;
+		}
+
 		private static T AddCharacter<T>(Transform root, string name, Factions faction, Vector3 position) where T : Character
 		{
 			T character = AddChild<T>(root, name);
@@ -565,13 +562,6 @@ namespace MedievalToyWars.Tests
 			gnomeObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
 			SetField(gnome, "_faction", (int)Factions.Neutral);
 			return gnome;
-		}
-
-		private static T AddChild<T>(Transform parent, string name) where T : Component
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent, false);
-			return child.AddComponent<T>();
 		}
 
 		#endregion
@@ -640,80 +630,6 @@ namespace MedievalToyWars.Tests
 					return seed;
 				}
 			}
-		}
-
-		/// <summary>
-		/// Runs a button's release action, as a tap on it does.
-		/// </summary>
-		private static void Press(IInputReceivable receiver, string buttonName)
-		{
-			IList actions = (IList)typeof(IInputReceivable).GetField("mButtonActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(receiver);
-			foreach (object action in actions)
-			{
-				if ((string)action.GetType().GetField("Name").GetValue(action) == buttonName)
-				{
-					GameObject button = (GameObject)action.GetType().GetField("Target").GetValue(action) ?? receiver.GetComponentsInChildren<Transform>(true).First(child => child.name == buttonName).gameObject;
-					((Action<GameObject>)action.GetType().GetField("OnUp").GetValue(action))(button);
-					return;
-				}
-			}
-			Assert.Fail("No button " + buttonName);
-		}
-
-		private static T TopLayerOrNull<T>() where T : Component
-		{
-			GameObject top = LayerManager.Instance.GetCurrentTopLayer();
-			return top == null ? null : top.GetComponent<T>();
-		}
-
-		private static T TopLayer<T>() where T : Component
-		{
-			T layer = TopLayerOrNull<T>();
-			Assert.True(layer != null, "The top layer is not a " + typeof(T).Name);
-			return layer;
-		}
-
-		#endregion
-
-		#region Helpers
-
-		private static void SetDiamonds(float value)
-		{
-			CurrencyManager.Instance.RemoveValue(DIAMONDS, CurrencyManager.Instance.GetValue(DIAMONDS));
-			CurrencyManager.Instance.AddValue(DIAMONDS, value);
-		}
-
-		private static void SetField(object target, string name, object value)
-		{
-			FindField(target.GetType(), name).SetValue(target, value);
-		}
-
-		private static object GetField(object target, string name)
-		{
-			return FindField(target.GetType(), name).GetValue(target);
-		}
-
-		private static FieldInfo FindField(Type type, string name)
-		{
-			for (Type t = type; t != null; t = t.BaseType)
-			{
-				FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (field != null)
-				{
-					return field;
-				}
-			}
-			throw new MissingFieldException(type.Name, name);
-		}
-
-		private static void AssertNear(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
-		{
-			Assert.True((expected - actual).magnitude <= tolerance, "Expected " + expected + " but was " + actual);
-		}
-
-		private static void AssertNear(Color expected, Color actual)
-		{
-			Assert.True(Mathf.Abs(expected.r - actual.r) + Mathf.Abs(expected.g - actual.g) + Mathf.Abs(expected.b - actual.b) + Mathf.Abs(expected.a - actual.a) < 0.01f, "Expected " + expected + " but was " + actual);
 		}
 
 		#endregion

@@ -12,8 +12,8 @@ using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Map;
 using UnityEngine;
-using UnityPlayer;
 using Xunit;
+using static MedievalToyWars.Tests.TestGame;
 
 namespace MedievalToyWars.Tests
 {
@@ -23,28 +23,16 @@ namespace MedievalToyWars.Tests
 	/// </summary>
 	public class SaveDataTests : IDisposable
 	{
-		private const string DIAMONDS = "Diamonds";
 		private const string STARS = "Stars";
-
-		private readonly string mSaveFolder = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 
 		public SaveDataTests()
 		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "MedievalToyWars.Tests", Guid.NewGuid().ToString("N")));
-			Boot();
+			Start();
 		}
 
 		public void Dispose()
 		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mSaveFolder);
-		}
-
-		private static void Boot()
-		{
-			EngineHost.Reset();
-			SceneTable.Register();
-			Application.LoadLevel(SceneTable.Boot);
-			EngineHost.Frame();
+			End();
 		}
 
 		/// <summary>

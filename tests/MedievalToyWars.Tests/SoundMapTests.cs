@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.InterfaceElements;
 using peldador.MedievalToyWars.Map;
@@ -19,11 +16,11 @@ using peldador.NewToyWars.Messaging;
 using peldador.NotificationServices;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
-using UnityPlayer;
 using Xunit;
 using GameTimeScheduler = peldador.Utils.GameTimeScheduler;
 using LocalizationManager = peldador.Utils.LocalizationManager;
 using Object = UnityEngine.Object;
+using static MedievalToyWars.Tests.TestGame;
 
 namespace MedievalToyWars.Tests
 {
@@ -32,30 +29,19 @@ namespace MedievalToyWars.Tests
 	/// </summary>
 	public class SoundMapTests : IDisposable
 	{
-		private const string DIAMONDS = "Diamonds";
-
 		private static readonly LevelIdentification FIRST_LEVEL = new LevelIdentification(0, 0, 0);
 		private static readonly LevelIdentification SECOND_LEVEL = new LevelIdentification(0, 0, 1);
 		private static readonly MapElementIdentification FIRST_MINE = new MapElementIdentification(0);
 		private static readonly MapElementIdentification GATE = new MapElementIdentification(2);
 
-		private readonly string mSaveFolder = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-
 		public SoundMapTests()
 		{
-			EngineHost.Reset();
-			// The map message queue and the views' static events outlive a reset: what an earlier
-			// test left in them is dropped.
-			typeof(MapMessageCentral).GetField("_sInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			typeof(SettingsView).GetField("OnCloseSettings", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			typeof(StoreView).GetField("OnCloseStore", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "MedievalToyWars.Tests", Guid.NewGuid().ToString("N")));
+			TestGame.NewProcess();
 		}
 
 		public void Dispose()
 		{
-			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mSaveFolder);
+			TestGame.End();
 		}
 
 		#region Sound
@@ -280,7 +266,7 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void SettingsRestorePurchasesWhichOpensTheGateOfTheBoughtChapter()
 		{
-			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", "1");
+			SetOnline(true);
 			BootToMap();
 			WaitForTheMapToSettle();
 			Assert.False(SaveManager.IsGroupConstraintFree(new LevelIdentification(1, 1, 0)));
@@ -289,7 +275,7 @@ namespace MedievalToyWars.Tests
 			SettingsView settings = OpenSettings();
 			Press(settings, "_restorePurchasesButton");
 			EngineHost.RunFrames(2);
-			Assert.Equal(LocalizationManager.GetText("INTERFACE", "PURCHASE_SUCCESSFULLY_RESTORED"), Object.FindObjectOfType<PopupView>().Text);
+			Assert.Equal(Text("PURCHASE_SUCCESSFULLY_RESTORED"), Object.FindObjectOfType<PopupView>().Text);
 			InternalPurchaseManager.ClosePopupView();
 			EngineHost.PressKey(KeyCode.Escape);
 			EngineHost.RunSeconds(3);
@@ -315,22 +301,22 @@ namespace MedievalToyWars.Tests
 			EngineHost.PressKey(KeyCode.Escape);
 			EngineHost.Frame();
 			PopupView popup = Object.FindObjectOfType<PopupView>();
-			Assert.Equal(LocalizationManager.GetText("INTERFACE", "EXIT_CONFIRMATION_MESSAGE"), popup.Text);
+			Assert.Equal(Text("EXIT_CONFIRMATION_MESSAGE"), popup.Text);
 			Assert.False(Application.QuitRequested);
 
-			PopupButton[] buttons = (PopupButton[])typeof(PopupView).GetField("_buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup);
-			Press(popup, buttons[1].name);
+			PressPopupButton(popup, 1);
 			Assert.True(Application.QuitRequested);
 		}
 
 		[Fact]
-		public void CreditsShowTheTranslatorsAndCloseOnEscape()
+		public void CreditsWriteTheLocalizedLanguageNamesAndCloseOnEscape()
 		{
 			BootToMap();
 			WaitForTheMapToSettle();
 			GameObject credits = ViewLoader.Instance.LoadView(ViewsNames.CreditsView);
 			LayerManager.Instance.AddLayerOnTop(credits, true);
-			Assert.Contains("Anne Fontaine", string.Join(" ", credits.GetComponentsInChildren<tk2dTextMesh>().Select(text => text.text)));
+			Assert.Equal("French: Anne Fontaine - Spanish: Pablo Rivera", GetField<tk2dTextMesh>(credits.GetComponent<CreditsView>(), "_languageLine1").text);
+			Assert.Equal("German: Jonas Becker - Italian: Luca Ferri", GetField<tk2dTextMesh>(credits.GetComponent<CreditsView>(), "_languageLine2").text);
 
 			EngineHost.PressKey(KeyCode.Escape);
 			EngineHost.RunSeconds(1);
@@ -364,7 +350,6 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void AnInterruptedAnimationPlayerFinishesOnceAndIgnoresALateHandBack()
 		{
-			EngineHost.Reset();
 			GameTimeScheduler.Initialize();
 			var first = new HandingBackAction();
 			var second = new HandingBackAction();
@@ -386,7 +371,6 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void AnAnimationPlayerWaitsThePlayTimeOfAStepThatDoesNotHandBack()
 		{
-			EngineHost.Reset();
 			GameTimeScheduler.Initialize();
 			var timed = new HandingBackAction { HandsBack = false, Seconds = 0.5f };
 			var last = new HandingBackAction();
@@ -476,8 +460,7 @@ namespace MedievalToyWars.Tests
 		/// </summary>
 		private static void BootToMap(bool firstVisit = false, Action beforeMap = null, Action mapBuilt = null)
 		{
-			SceneTable.Register();
-			Application.LoadLevel(SceneTable.Boot);
+			Boot();
 			if (!firstVisit)
 			{
 				SaveManagerAdditions.SetShowedIntroduction(true);
@@ -500,17 +483,7 @@ namespace MedievalToyWars.Tests
 		private static void Restart()
 		{
 			EngineHost.Broadcast("OnApplicationPause", true);
-			EngineHost.Reset();
 			BootToMap();
-		}
-
-		private static void RunUntilScene(string sceneName)
-		{
-			for (int i = 0; i < 600 && Application.loadedLevelName != sceneName; i++)
-			{
-				EngineHost.Frame();
-			}
-			Assert.Equal(sceneName, Application.loadedLevelName);
 		}
 
 		/// <summary>
@@ -545,35 +518,6 @@ namespace MedievalToyWars.Tests
 			return Object.FindObjectsOfType<AudioSource>().SingleOrDefault(source => source.isPlaying && source.clip != null && source.clip.name == clipName);
 		}
 
-		/// <summary>
-		/// A finger down and up on the object, through the camera of the view it belongs to.
-		/// </summary>
-		private static void Tap(GameObject target)
-		{
-			Vector3 screenPosition = peldador.Utils.GameObjectExtensions.GetParentCamera(target).WorldToScreenPoint(target.transform.position);
-			EngineHost.Touch(screenPosition, TouchPhase.Began);
-			EngineHost.Frame();
-			EngineHost.Touch(screenPosition, TouchPhase.Ended);
-			EngineHost.Frame();
-		}
-
-		/// <summary>
-		/// Runs what a tap on the named button of a receiver runs (its release action).
-		/// </summary>
-		private static void Press(IInputReceivable receiver, string buttonName)
-		{
-			IList actions = (IList)typeof(IInputReceivable).GetField("mButtonActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(receiver);
-			foreach (object action in actions)
-			{
-				if ((string)action.GetType().GetField("Name").GetValue(action) == buttonName)
-				{
-					((Action<GameObject>)action.GetType().GetField("OnUp").GetValue(action))(null);
-					return;
-				}
-			}
-			Assert.Fail("No button " + buttonName);
-		}
-
 		private static SettingsView OpenSettings()
 		{
 			Press(Object.FindObjectOfType<GuiMapView>(), "_settingsButton");
@@ -604,8 +548,6 @@ namespace MedievalToyWars.Tests
 			EngineHost.PressKey(KeyCode.Escape);
 			EngineHost.RunSeconds(1);
 		}
-
-
 
 		#endregion
 	}

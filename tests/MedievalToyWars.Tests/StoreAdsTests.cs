@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Linq;
-using System.Reflection;
 using GoogleMobileAds.Api;
-using peldador.Ads;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.Finance.Shopping;
 using peldador.MedievalToyWars.Finance.Shopping.Consumables;
@@ -20,11 +17,10 @@ using peldador.Purchasing;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityPlayer;
 using Xunit;
-using LocalizationManager = peldador.Utils.LocalizationManager;
 using Object = UnityEngine.Object;
 using PoolManager = peldador.Utils.PoolManager;
+using static MedievalToyWars.Tests.TestGame;
 
 namespace MedievalToyWars.Tests
 {
@@ -34,41 +30,14 @@ namespace MedievalToyWars.Tests
 	/// </summary>
 	public class StoreAdsTests : IDisposable
 	{
-		private const string DIAMONDS = "Diamonds";
-
-		private readonly string mSaveFolder = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-
 		public StoreAdsTests()
 		{
-			EngineHost.Reset();
-			// A save of its own, so nothing bought or watched in another test is found again.
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MedievalToyWars.Tests", Guid.NewGuid().ToString("N")));
-			// The mediator makes its object once, in its static constructor; after a reset a
-			// destroyed one is replaced before the game starts it again.
-			if (AdsMediator.Instance == null)
-			{
-				typeof(AdsMediator).GetProperty("Instance").SetValue(null, new GameObject("AdsMediator").AddComponent<AdsMediator>());
-			}
-			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", "1");
-			SceneTable.Register();
-			Application.LoadLevel(SceneTable.Boot);
-			EngineHost.Frame();
-			// The store's builders make their card pools once per run, on first use; a test starts
-			// the game again over a new pool manager, so each card's pool is made again.
-			foreach (object builder in new object[] { StoreConfiguration.CHAPTER_STORE_BUILDER, StoreConfiguration.COIN_STORE_BUILDER, StoreConfiguration.HAT_STORE_BUILDER, StoreConfiguration.CANNON_STORE_BUILDER })
-			{
-				MethodInfo createModel = builder.GetType().GetMethod("CreateModel", BindingFlags.Instance | BindingFlags.NonPublic);
-				foreach (object item in (IEnumerable)builder.GetType().BaseType.GetField("mStoreItems", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(builder))
-				{
-					createModel.Invoke(builder, new[] { item });
-				}
-			}
+			Start(online: true);
 		}
 
 		public void Dispose()
 		{
-			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mSaveFolder);
+			End();
 		}
 
 		#region Store
@@ -132,7 +101,7 @@ namespace MedievalToyWars.Tests
 			Press(store, "BuyWithGems_HatCard" + hat.Alias);
 			PressPopupButton(TopLayer<PopupView>(), 1);
 			EngineHost.RunFrames(2);
-			Assert.NotNull(TopLayer<VideoOfferView>());
+			TopLayer<VideoOfferView>();
 			Assert.False(SkinCentral.IsHatAvailable(hat.Alias));
 		}
 
@@ -174,7 +143,7 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(diamonds + pile.Quantity, CurrencyManager.Instance.GetValue(pile.Currency));
 			Assert.True(SaveManagerAdditions.HasMadeInApp());
 			Assert.True(SaveManagerAdditions.HasNoAds());
-			Assert.NotNull(TopLayer<DiamondRewardView>());
+			TopLayer<DiamondRewardView>();
 
 			Unibiller.Pay("Campaign01", 1.99m, "USD", "$1.99");
 			InternalPurchaseManager.BeginPurchasing("Campaign01");
@@ -211,7 +180,7 @@ namespace MedievalToyWars.Tests
 			Assert.Equal("$0.99", InternalPurchaseManager.GetLocalizedItemPrice("PileOfGems"));
 			Assert.Equal((decimal?)0.99m, InternalPurchaseManager.GetItemPrice("PileOfGems"));
 
-			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
+			SetOnline(false);
 			Assert.Null(InternalPurchaseManager.GetLocalizedItemPrice("PileOfGems"));
 			float diamonds = CurrencyManager.Instance.GetValue(DIAMONDS);
 			InternalPurchaseManager.BeginPurchasing("PileOfGems");
@@ -231,7 +200,7 @@ namespace MedievalToyWars.Tests
 			Assert.False(AdsManager.TryShowVideo());
 			Assert.Equal(Text("NO_VIDEO_AVAILABLE_TEXT"), TopLayer<PopupView>().Text);
 
-			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
+			SetOnline(false);
 			Advertisement.GiveAd(ShowResult.Finished);
 			Assert.False(AdsManager.TryShowVideo());
 			Assert.Equal(Text("CONNECTION_ERROR_TEXT"), TopLayer<PopupView>().Text);
@@ -288,7 +257,7 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(InterstitialVerificationResult.NoInterstitialCached, AdsManager.IsInterstitialAndInternetAvailable());
 			Assert.False(AdsManager.TryShowInterstitial(InterstitialScenario.Map, null));
 
-			Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
+			SetOnline(false);
 			Assert.Equal(InterstitialVerificationResult.NoInternetConnection, AdsManager.IsInterstitialAndInternetAvailable());
 
 			SaveManagerAdditions.SetHasNoAds(true);
@@ -301,7 +270,6 @@ namespace MedievalToyWars.Tests
 			LevelIdentification level = new LevelIdentification(0, 0, 0);
 			InterstitialAd.GiveAd(false);
 			EngineHost.RunSeconds(61);
-			RetryCounters.LevelRetryCounter.ClearAllCounters();
 			for (int i = 0; i < 3; i++)
 			{
 				RetryCounters.CountOnLevelRetry(level);
@@ -351,17 +319,6 @@ namespace MedievalToyWars.Tests
 
 		#region Helpers
 
-		private static string Text(string key)
-		{
-			return LocalizationManager.GetText("INTERFACE", key);
-		}
-
-		private static void SetDiamonds(float value)
-		{
-			CurrencyManager.Instance.RemoveValue(DIAMONDS, CurrencyManager.Instance.GetValue(DIAMONDS));
-			CurrencyManager.Instance.AddValue(DIAMONDS, value);
-		}
-
 		private static StoreView OpenStore(StoreTabs tab)
 		{
 			StoreView.BeginShowing(new StoreDatapack(tab, OpenStoreIntent.FromMapCartButton));
@@ -369,46 +326,11 @@ namespace MedievalToyWars.Tests
 			return Object.FindObjectOfType<StoreView>();
 		}
 
-		/// <summary>
-		/// The top layer's component of that type, or null.
-		/// </summary>
-		private static T TopLayer<T>() where T : Component
-		{
-			GameObject top = LayerManager.Instance.GetCurrentTopLayer();
-			return top != null ? top.GetComponent<T>() : null;
-		}
-
 		private static LevelEndedView ShowLostLevel(LevelIdentification level)
 		{
 			LevelEndedView view = PoolManager.Instance.PopWithoutPoolElement<LevelEndedView>();
 			LayerManager.Instance.AddLayerOnTop(view.gameObject, true, new LevelEndedDatapack(false, null, level, null));
 			return view;
-		}
-
-		/// <summary>
-		/// Runs what a tap on the named button of a receiver runs (its release action).
-		/// </summary>
-		private static void Press(IInputReceivable receiver, string buttonName)
-		{
-			IList actions = (IList)typeof(IInputReceivable).GetField("mButtonActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(receiver);
-			foreach (object action in actions)
-			{
-				if ((string)action.GetType().GetField("Name").GetValue(action) == buttonName)
-				{
-					((Action<GameObject>)action.GetType().GetField("OnUp").GetValue(action))(null);
-					return;
-				}
-			}
-			Assert.Fail("No button " + buttonName);
-		}
-
-		/// <summary>
-		/// Taps a popup's button by its place: 0 is "no", 1 is "yes" in a two-button popup.
-		/// </summary>
-		private static void PressPopupButton(PopupView popup, int index)
-		{
-			PopupButton[] buttons = (PopupButton[])typeof(PopupView).GetField("_buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup);
-			Press(popup, buttons[index].gameObject.name);
 		}
 
 		#endregion

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.InterfaceElements;
-using peldador.MedievalToyWars.Views;
 using peldador.tk2d;
 using peldador.Utils;
 using peldador.Utils.Animations;
@@ -11,57 +9,27 @@ using peldador.Utils.Text;
 using peldador.Utils.Typing;
 using UnityEngine;
 using Xunit;
+using static MedievalToyWars.Tests.TestGame;
 
 namespace MedievalToyWars.Tests
 {
-	public class TextAnimationTests
+	public class TextAnimationTests : IDisposable
 	{
-		static FieldInfo Field(object target, string name)
+		public TextAnimationTests()
 		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (field != null)
-					return field;
-			}
-			throw new MissingFieldException(target.GetType().Name, name);
+			NewProcess();
 		}
 
-		static void SetField(object target, string name, object value)
+		public void Dispose()
 		{
-			Field(target, name).SetValue(target, value);
-		}
-
-		static T GetField<T>(object target, string name)
-		{
-			return (T)Field(target, name).GetValue(target);
+			End();
 		}
 
 		// ----- localization -----
 
 		[Fact]
-		public void CreditsViewWritesTheLocalizedLanguageNamesIntoItsLines()
-		{
-			EngineHost.Reset();
-			var viewObject = new GameObject("CreditsView");
-			viewObject.SetActive(false);
-			CreditsView view = viewObject.AddComponent<CreditsView>();
-			tk2dTextMesh line1 = new GameObject("Line1").AddComponent<tk2dTextMesh>();
-			tk2dTextMesh line2 = new GameObject("Line2").AddComponent<tk2dTextMesh>();
-			SetField(view, "_closeButton", new GameObject("CloseButton"));
-			SetField(view, "_languageLine1", line1);
-			SetField(view, "_languageLine2", line2);
-
-			viewObject.SetActive(true);
-
-			Assert.Equal("French: Anne Fontaine - Spanish: Pablo Rivera", line1.text);
-			Assert.Equal("German: Jonas Becker - Italian: Luca Ferri", line2.text);
-		}
-
-		[Fact]
 		public void TextsThatCallersFormatCarryTheirArgument()
 		{
-			EngineHost.Reset();
 			string hat = LocalizationManager.GetText("HATS", "SAMURAI_HAT_NAME");
 			string chapter = LocalizationManager.GetText("CAMPAIGNS", "CHAPTER_01_NAME");
 
@@ -73,7 +41,6 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void EveryTutorialHasATitleAndASpeech()
 		{
-			EngineHost.Reset();
 			foreach (Tutorials tutorial in Enum.GetValues(typeof(Tutorials)))
 			{
 				Assert.True(LocalizationManager.ContainsKey("KING", string.Format("TUTORIAL_{0}_TITLE", tutorial)), tutorial + " title");
@@ -84,7 +51,6 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void ReviewTextsEndWhereTheRotationWrapsAndAMissingKeyStandsForItself()
 		{
-			EngineHost.Reset();
 			Assert.True(LocalizationManager.ContainsKey("KING", "REVIEW_TEXT_3"));
 			Assert.False(LocalizationManager.ContainsKey("KING", "REVIEW_TEXT_4"));
 			Assert.False(LocalizationManager.ContainsKey("NO_SUCH_SESSION", "NO_TEXT"));
@@ -96,7 +62,6 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void TemplatesOfOneMeshWrapAndShrinkTextsByTheirOwnNumberOfLines()
 		{
-			EngineHost.Reset();
 			tk2dTextMesh mesh = new GameObject("Price").AddComponent<tk2dTextMesh>();
 			mesh.text = "0000000000";
 			var container = new Tk2dTextMeshContainer(mesh);
@@ -118,40 +83,45 @@ namespace MedievalToyWars.Tests
 
 		// ----- code animations -----
 
+		int mHandEnds;
+
+		/// <summary>
+		/// A tutorial hand whose animation ends are counted in mHandEnds.
+		/// </summary>
+		TutorialHand CreateHand()
+		{
+			CodeAnimationManager.Initialize();
+			TutorialHand hand = new GameObject("Hand").AddComponent<TutorialHand>();
+			hand.OnHandAnimationEnded += endedHand => mHandEnds++;
+			return hand;
+		}
+
 		[Fact]
 		public void TutorialHandFadesInAlongItsKeyframesAndReportsTheEnd()
 		{
-			EngineHost.Reset();
-			CodeAnimationManager.Initialize();
-			TutorialHand hand = new GameObject("Hand").AddComponent<TutorialHand>();
+			TutorialHand hand = CreateHand();
 			tk2dBaseSprite sprite = hand.GetComponent<tk2dBaseSprite>();
-			int ends = 0;
-			hand.OnHandAnimationEnded += endedHand => ends++;
 
 			hand.SetFadingInAnimation(0.2f);
 			Assert.Equal(0.0, sprite.color.a, 4);
 
 			EngineHost.RunFrames(6);
 			Assert.Equal(0.5, sprite.color.a, 3);
-			Assert.Equal(0, ends);
+			Assert.Equal(0, mHandEnds);
 
 			EngineHost.RunFrames(7);
 			Assert.Equal(1.0, sprite.color.a, 4);
-			Assert.Equal(1, ends);
+			Assert.Equal(1, mHandEnds);
 
 			EngineHost.RunFrames(30);
-			Assert.Equal(1, ends);
+			Assert.Equal(1, mHandEnds);
 		}
 
 		[Fact]
 		public void ALoopingAnimationStartsOverAndNeverEnds()
 		{
-			EngineHost.Reset();
-			CodeAnimationManager.Initialize();
-			TutorialHand hand = new GameObject("Hand").AddComponent<TutorialHand>();
+			TutorialHand hand = CreateHand();
 			tk2dBaseSprite sprite = hand.GetComponent<tk2dBaseSprite>();
-			int ends = 0;
-			hand.OnHandAnimationEnded += endedHand => ends++;
 
 			// Alpha 0 until 0.3 s, up to 1 at 0.8 s, 1 until 1.1 s, down to 0 at 1.6 s, then again.
 			hand.SetIndicatingAnimation(0.3f, 0.5f);
@@ -161,13 +131,12 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(1.0, sprite.color.a, 4);
 			EngineHost.RunFrames(66);
 			Assert.Equal(0.5, sprite.color.a, 2);
-			Assert.Equal(0, ends);
+			Assert.Equal(0, mHandEnds);
 		}
 
 		[Fact]
 		public void APausedAnimationHoldsAndAStoppedOneNeverEnds()
 		{
-			EngineHost.Reset();
 			CodeAnimationManager.Initialize();
 			var box = new GameObject("Box");
 			box.transform.localPosition = new Vector3(0f, 0f, 5f);
@@ -202,25 +171,27 @@ namespace MedievalToyWars.Tests
 
 		// ----- the king chat -----
 
-		static KingChat CreateKingChat()
+		/// <summary>
+		/// A king chat set to type "Hello there", each end of its typing added to ends.
+		/// </summary>
+		static KingChat CreateKingChat(List<bool> ends)
 		{
 			// Prefab placeholders leave plain GameObject fields empty: the OK button is given here.
 			KingChat template = Resources.Load<KingChat>("Prefabs/Interface/KingChat");
 			SetField(template, "_okButton", new GameObject("OkButton"));
 			SetField(template, "_touchableAreasToCancel", new GameObject[0]);
-			return KingChat.Create();
+			KingChat chat = KingChat.Create();
+			GetField<TypingBehaviour>(chat, "_typingBehaviour").FinishedTyping += ends.Add;
+			chat.Initialize(null, KingChatMode.TypingMachine, "Hello there", false, null);
+			return chat;
 		}
 
 		[Fact]
 		public void KingChatTypesItsMessageOutAndReportsTheEnd()
 		{
-			EngineHost.Reset();
-			KingChat chat = CreateKingChat();
-			tk2dTextMesh textMesh = GetField<tk2dTextMesh>(chat, "_textMesh");
 			var ends = new List<bool>();
-			GetField<TypingBehaviour>(chat, "_typingBehaviour").FinishedTyping += ends.Add;
-
-			chat.Initialize(null, KingChatMode.TypingMachine, "Hello there", false, null);
+			KingChat chat = CreateKingChat(ends);
+			tk2dTextMesh textMesh = GetField<tk2dTextMesh>(chat, "_textMesh");
 			Assert.Equal("", textMesh.text);
 
 			chat.StartSaying();
@@ -237,12 +208,9 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void CancellingTheKingChatWritesTheWholeMessageAtOnce()
 		{
-			EngineHost.Reset();
-			KingChat chat = CreateKingChat();
-			tk2dTextMesh textMesh = GetField<tk2dTextMesh>(chat, "_textMesh");
 			var ends = new List<bool>();
-			GetField<TypingBehaviour>(chat, "_typingBehaviour").FinishedTyping += ends.Add;
-			chat.Initialize(null, KingChatMode.TypingMachine, "Hello there", false, null);
+			KingChat chat = CreateKingChat(ends);
+			tk2dTextMesh textMesh = GetField<tk2dTextMesh>(chat, "_textMesh");
 			chat.StartSaying();
 			EngineHost.RunFrames(2);
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using System.Reflection;
 using peldador.MedievalToyWars;
+using peldador.MedievalToyWars.Store.Managers;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Loading;
@@ -8,12 +8,12 @@ using peldador.Utils;
 using peldador.Utils.LayerSystem;
 using peldador.Utils.Pause;
 using UnityEngine;
-using UnityPlayer;
 using Xunit;
+using static MedievalToyWars.Tests.TestGame;
 
 namespace MedievalToyWars.Tests
 {
-	public class ViewsInputTests
+	public class ViewsInputTests : System.IDisposable
 	{
 		/// <summary>
 		/// A scene's root view whose Awake adds a layer, as MapView does.
@@ -42,12 +42,9 @@ namespace MedievalToyWars.Tests
 			}
 		}
 
-		/// <summary>
-		/// The prefab content that blank placeholders lack: a view renders through its own camera.
-		/// </summary>
-		static void GiveLoadingViewItsCamera()
+		public void Dispose()
 		{
-			Resources.Load<LoadingView>("Prefabs/Views/LoadingView").gameObject.AddComponent<Camera>();
+			End();
 		}
 
 		/// <summary>
@@ -55,8 +52,7 @@ namespace MedievalToyWars.Tests
 		/// </summary>
 		static void StartServices()
 		{
-			EngineHost.Reset();
-			GiveLoadingViewItsCamera();
+			NewProcess();
 			CodeAnimationManager.Initialize();
 			LayerManager.Initialize();
 			InputManager.Initialize();
@@ -73,6 +69,13 @@ namespace MedievalToyWars.Tests
 			LoadingManagerAdditions.Initialize();
 		}
 
+		static DynamicInputReceivable AddLayer(string name)
+		{
+			DynamicInputReceivable layer = DynamicInputReceivable.Create(name);
+			LayerManager.Instance.AddLayerOnTop(layer.gameObject);
+			return layer;
+		}
+
 		static Camera CreateCamera()
 		{
 			return new GameObject("Camera").AddComponent<Camera>();
@@ -86,18 +89,6 @@ namespace MedievalToyWars.Tests
 			return box;
 		}
 
-		static GameObject CreateChild(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
-		}
-
-		static void SetField(object target, string name, object value)
-		{
-			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-		}
-
 		/// <summary>
 		/// A PopupView with the content of its prefab: a close button, a text, a background that
 		/// takes touches, a king and three buttons.
@@ -107,64 +98,43 @@ namespace MedievalToyWars.Tests
 			GameObject popupObject = new GameObject("PopupView");
 			popupObject.SetActive(false);
 			PopupView popupView = popupObject.AddComponent<PopupView>();
-			GameObject background = CreateChild(popupObject, "Background");
+			GameObject background = Child(popupObject, "Background");
 			background.AddComponent<BoxCollider>().size = new Vector3(6f, 4f, 1f);
 			PopupButton[] buttons = new PopupButton[3];
 			for (int i = 0; i < buttons.Length; i++)
 			{
-				GameObject button = CreateChild(popupObject, "Button" + i);
+				GameObject button = Child(popupObject, "Button" + i);
 				button.transform.localPosition = new Vector3(0f, -1f, 0f);
 				button.AddComponent<BoxCollider>();
-				CreateChild(button, "Title").AddComponent<tk2dTextMesh>();
-				CreateChild(button, "Back").AddComponent<tk2dSlicedSprite>();
+				Child(button, "Title").AddComponent<tk2dTextMesh>();
+				Child(button, "Back").AddComponent<tk2dSlicedSprite>();
 				buttons[i] = button.AddComponent<PopupButton>();
 			}
-			SetField(popupView, "_closeButton", CreateChild(popupObject, "CloseButton"));
-			SetField(popupView, "_text", CreateChild(popupObject, "Text").AddComponent<tk2dTextMesh>());
+			SetField(popupView, "_closeButton", Child(popupObject, "CloseButton"));
+			SetField(popupView, "_text", Child(popupObject, "Text").AddComponent<tk2dTextMesh>());
 			SetField(popupView, "_popupBackground", background.AddComponent<tk2dSlicedSprite>());
-			SetField(popupView, "_king", CreateChild(popupObject, "King").AddComponent<tk2dBaseSprite>());
+			SetField(popupView, "_king", Child(popupObject, "King").AddComponent<tk2dBaseSprite>());
 			SetField(popupView, "_buttons", buttons);
 			popupObject.SetActive(true);
 			return popupObject;
 		}
 
-		static Vector3 ScreenPositionOf(Camera camera, GameObject target)
-		{
-			return camera.WorldToScreenPoint(target.transform.position);
-		}
-
-		static void AssertNear(Vector3 expected, Vector3 actual)
-		{
-			Assert.Equal(expected.x, actual.x, 3);
-			Assert.Equal(expected.y, actual.y, 3);
-			Assert.Equal(expected.z, actual.z, 3);
-		}
-
-		static void Tap(Vector3 screenPosition)
-		{
-			EngineHost.Touch(screenPosition, TouchPhase.Began);
-			EngineHost.Frame();
-			EngineHost.Touch(screenPosition, TouchPhase.Ended);
-			EngineHost.Frame();
-		}
-
 		// ----- jobs -----
 
 		[Fact]
-		public void StartShowsSplashThenLoadsMapBehindTheLoadingViewAfterTwoSeconds()
+		public void BootStartsMainWhichShowsSplashThenLoadsMapBehindTheLoadingViewAfterTwoSeconds()
 		{
-			EngineHost.Reset();
-			SceneTable.Register();
-			// The map scene itself is the map issue's; an empty one stands for it here.
-			EngineHost.Scenes[Scenes.Map.ToString()] = () => new GameObject("Map");
-			GiveLoadingViewItsCamera();
+			NewProcess();
 			List<string> loadedScenes = new List<string>();
 			System.Action<string> onSceneLoaded = loadedScenes.Add;
 			EngineHost.SceneLoaded += onSceneLoaded;
 			try
 			{
-				Application.LoadLevel(SceneTable.Boot);
-				EngineHost.Frame();
+				Boot();
+				// The map scene itself is the map issue's; an empty one stands for it here.
+				EngineHost.Scenes[Scenes.Map.ToString()] = () => new GameObject("Map");
+				Assert.NotNull(Object.FindObjectOfType<Main>());
+				Assert.Equal(60, Application.targetFrameRate);
 				EngineHost.RunSeconds(1.9f);
 				Assert.Equal("Splash", Application.loadedLevelName);
 
@@ -192,8 +162,7 @@ namespace MedievalToyWars.Tests
 		{
 			StartServices();
 			Camera camera = CreateCamera();
-			DynamicInputReceivable below = DynamicInputReceivable.Create("Below");
-			LayerManager.Instance.AddLayerOnTop(below.gameObject);
+			DynamicInputReceivable below = AddLayer("Below");
 			int belowTaps = 0;
 			below.AddClickableObject(CreateBox("Target", Vector3.zero, new Vector3(8f, 6f, 1f)), go => { }, go => belowTaps++);
 
@@ -205,13 +174,13 @@ namespace MedievalToyWars.Tests
 			EngineHost.RunSeconds(0.5f);
 			Assert.Same(popup, LayerManager.Instance.GetCurrentTopLayer());
 
-			Tap(ScreenPositionOf(camera, popup.transform.Find("Button1").gameObject));
+			Tap(camera.WorldToScreenPoint(popup.transform.Find("Button1").position));
 			Assert.Equal(1, yesTaps);
 			// The popup's background keeps the touch from the layer below.
 			Tap(camera.WorldToScreenPoint(Vector3.zero));
 			Assert.Equal(0, belowTaps);
 
-			Tap(ScreenPositionOf(camera, popup.transform.Find("Button0").gameObject));
+			Tap(camera.WorldToScreenPoint(popup.transform.Find("Button0").position));
 			Assert.True(popup == null);
 			Assert.Same(below.gameObject, LayerManager.Instance.GetCurrentTopLayer());
 			Tap(camera.WorldToScreenPoint(Vector3.zero));
@@ -226,32 +195,30 @@ namespace MedievalToyWars.Tests
 		{
 			StartServices();
 			Camera camera = CreateCamera();
-			DynamicInputReceivable lower = DynamicInputReceivable.Create("Lower");
-			LayerManager.Instance.AddLayerOnTop(lower.gameObject);
+			DynamicInputReceivable lower = AddLayer("Lower");
 			GameObject lowerButton = CreateBox("LowerButton", new Vector3(2f, 0f, 0f), Vector3.one);
-			Vector3 lowerButtonScreenPosition = ScreenPositionOf(camera, lowerButton);
+			Vector3 lowerButtonScreenPosition = camera.WorldToScreenPoint(lowerButton.transform.position);
 			int lowerTaps = 0;
 			lower.AddClickableObject(lowerButton, go => { }, go => lowerTaps++);
-			DynamicInputReceivable upper = DynamicInputReceivable.Create("Upper");
-			LayerManager.Instance.AddLayerOnTop(upper.gameObject);
+			DynamicInputReceivable upper = AddLayer("Upper");
 			GameObject button = CreateBox("Button", new Vector3(-2f, 0f, 0f), Vector3.one);
 			button.transform.parent = upper.UniqueLayer.transform;
 			int downs = 0;
 			int ups = 0;
 			upper.RegisterButtonAction("Button", go => downs++, go => ups++);
 
-			EngineHost.Touch(ScreenPositionOf(camera, button), TouchPhase.Began);
+			EngineHost.Touch(camera.WorldToScreenPoint(button.transform.position), TouchPhase.Began);
 			EngineHost.Frame();
 			EngineHost.Touch(camera.WorldToScreenPoint(Vector3.zero), TouchPhase.Ended);
 			EngineHost.Frame();
 			Assert.Equal(1, downs);
 			Assert.Equal(0, ups);
 
-			Tap(ScreenPositionOf(camera, button));
+			Tap(camera.WorldToScreenPoint(button.transform.position));
 			Assert.Equal(1, ups);
 
 			upper.SetInputStateOnComponent("Button", false);
-			Tap(ScreenPositionOf(camera, button));
+			Tap(camera.WorldToScreenPoint(button.transform.position));
 			Assert.Equal(2, downs);
 			Assert.Equal(1, ups);
 
@@ -301,13 +268,12 @@ namespace MedievalToyWars.Tests
 		{
 			StartServices();
 			Camera camera = CreateCamera();
-			DynamicInputReceivable layer = DynamicInputReceivable.Create("Cards");
-			LayerManager.Instance.AddLayerOnTop(layer.gameObject);
-			GameObject content = CreateChild(layer.UniqueLayer.gameObject, "Content");
+			DynamicInputReceivable layer = AddLayer("Cards");
+			GameObject content = Child(layer.UniqueLayer.gameObject, "Content");
 			ScrollingArea scrollingArea = content.AddComponent<ScrollingArea>();
 			for (int i = 0; i < 3; i++)
 			{
-				CreateChild(content, "Card" + i).transform.localPosition = new Vector3(2f * i, 1f, 0f);
+				Child(content, "Card" + i).transform.localPosition = new Vector3(2f * i, 1f, 0f);
 			}
 			scrollingArea.Initialize();
 
@@ -315,16 +281,16 @@ namespace MedievalToyWars.Tests
 			EngineHost.Frame();
 			EngineHost.Touch(camera.WorldToScreenPoint(new Vector3(-1f, 0.5f, 0f)), TouchPhase.Moved);
 			EngineHost.Frame();
-			AssertNear(new Vector3(-1f, 0f, 0f), content.transform.localPosition);
+			AssertNear(new Vector3(-1f, 0f, 0f), content.transform.localPosition, 0.0005f);
 			// Released, it glides on until the last card is at the origin.
 			EngineHost.Touch(camera.WorldToScreenPoint(new Vector3(-1f, 0.5f, 0f)), TouchPhase.Ended);
 			EngineHost.RunSeconds(2f);
-			AssertNear(new Vector3(-4f, 0f, 0f), content.transform.localPosition);
+			AssertNear(new Vector3(-4f, 0f, 0f), content.transform.localPosition, 0.0005f);
 
 			scrollingArea.ScrollTo(new Vector3(2f, 1f, 0f));
-			AssertNear(new Vector3(-2f, 0f, 0f), content.transform.localPosition);
+			AssertNear(new Vector3(-2f, 0f, 0f), content.transform.localPosition, 0.0005f);
 			scrollingArea.ScrollTo(new Vector3(-5f, 1f, 0f));
-			AssertNear(Vector3.zero, content.transform.localPosition);
+			AssertNear(Vector3.zero, content.transform.localPosition, 0.0005f);
 		}
 
 		[Fact]
@@ -426,7 +392,7 @@ namespace MedievalToyWars.Tests
 			pausable.PauseStateChanged += changed => changes++;
 			GameObject group = new GameObject("Group");
 			group.AddComponent<PausableBehaviourGroup>();
-			PausableBehaviour parked = CreateChild(group, "Parked").AddComponent<PausableBehaviour>();
+			PausableBehaviour parked = Child(group, "Parked").AddComponent<PausableBehaviour>();
 			parked.gameObject.SetActive(false);
 
 			PhysicsPauseManager.Instance.Pause();

@@ -150,5 +150,10 @@ namespace peldador.MedievalToyWars.Store.Managers
 				PersistenceBridge.PersistenceManager.Save();
 			}
 		}
+
+		private void OnApplicationQuit()
+		{
+			PersistenceBridge.PersistenceManager.Save();
+		}
 	}
 }
