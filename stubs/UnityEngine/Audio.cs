@@ -14,15 +14,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
-		public bool playOnAwake = true;
 
 		public bool isPlaying { get; private set; }
-
-		/// <summary>Not Unity API: the last clip played with PlayOneShot.</summary>
-		public AudioClip LastOneShot { get; private set; }
 
 		public void Play()
 		{
@@ -41,12 +36,6 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip oneShot)
 		{
-			LastOneShot = oneShot;
-		}
-
-		public void PlayOneShot(AudioClip oneShot, float volumeScale)
-		{
-			LastOneShot = oneShot;
 		}
 	}
 

@@ -334,7 +334,6 @@ namespace UnityEngine
 		{
 			public MonoBehaviour Owner;
 			public readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
-			public IEnumerator Root;
 			public Coroutine Handle;
 			public object Waiting;
 			public float WaitUntil;
@@ -344,22 +343,12 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var runner = new CoroutineRunner { Owner = owner, Root = routine, Handle = new Coroutine() };
+			var runner = new CoroutineRunner { Owner = owner, Handle = new Coroutine() };
 			runner.Stack.Push(routine);
 			Step(runner);
 			if (!runner.Done)
 				s_Coroutines.Add(runner);
 			return runner.Handle;
-		}
-
-		internal static void StopCoroutine(MonoBehaviour owner, Coroutine handle, IEnumerator routine)
-		{
-			foreach (CoroutineRunner r in s_Coroutines.Where(r => r.Owner == owner && (handle == null || r.Handle == handle) && (routine == null || r.Root == routine)).ToArray())
-			{
-				r.Done = true;
-				r.Handle.m_Done = true;
-				s_Coroutines.Remove(r);
-			}
 		}
 
 		static void StepCoroutines(bool endOfFrame)

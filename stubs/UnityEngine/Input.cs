@@ -17,20 +17,14 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
-		Backspace = 8,
-		Return = 13,
 		Escape = 27,
-		Space = 32,
-		Mouse0 = 323
 	}
 
 	public struct Touch
 	{
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
 		public TouchPhase phase { get; internal set; }
-		public int tapCount { get; internal set; }
 	}
 
 	public static partial class Input
@@ -41,8 +35,6 @@ namespace UnityEngine
 		static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
 		static Vector3 s_MousePosition;
 		static bool s_MouseDown, s_MouseHeld, s_MouseUp;
-
-		public static bool multiTouchEnabled { get; set; }
 
 		public static int touchCount
 		{
@@ -87,7 +79,7 @@ namespace UnityEngine
 		internal static void Feed(Vector2 position, TouchPhase phase, int fingerId)
 		{
 			s_NextTouches.RemoveAll(t => t.fingerId == fingerId);
-			s_NextTouches.Add(new Touch { fingerId = fingerId, position = position, phase = phase, tapCount = 1 });
+			s_NextTouches.Add(new Touch { fingerId = fingerId, position = position, phase = phase });
 		}
 
 		internal static void Press(KeyCode key)

@@ -85,12 +85,6 @@ namespace UnityEngine
 				EngineHost.QueueDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (!IsNull(obj))
-				EngineHost.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -275,23 +269,13 @@ namespace UnityEngine
 			get { return GetComponent<Collider>(); }
 		}
 
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			foreach (Component c in m_Components.ToArray())
 				if (c is MonoBehaviour && !c.m_Destroyed)
 					received |= EngineHost.Invoke(c, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
@@ -299,12 +283,6 @@ namespace UnityEngine
 		{
 			return EngineHost.LiveObjects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 		}
-	}
-
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver
 	}
 
 	public partial class Component : Object
@@ -426,16 +404,6 @@ namespace UnityEngine
 		{
 			get { return m_GameObject.collider; }
 		}
-
-		public void SendMessage(string methodName)
-		{
-			m_GameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			m_GameObject.SendMessage(methodName, value);
-		}
 	}
 
 	public partial class Behaviour : Component
@@ -469,32 +437,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return EngineHost.StartCoroutine(this, routine);
-		}
-
-		public Coroutine StartCoroutine(string methodName)
-		{
-			var method = EngineHost.FindMessage(GetType(), methodName);
-			return StartCoroutine((IEnumerator)method.Invoke(this, null));
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			EngineHost.StopCoroutine(this, routine, null);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			EngineHost.StopCoroutine(this, null, routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			EngineHost.StopCoroutine(this, null, null);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 

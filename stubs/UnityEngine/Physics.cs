@@ -25,22 +25,15 @@ namespace UnityEngine
 	public enum RigidbodyConstraints
 	{
 		None = 0,
-		FreezePositionX = 2,
-		FreezePositionY = 4,
 		FreezePositionZ = 8,
 		FreezeRotationX = 16,
-		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
-		FreezeAll = 126
+		FreezeRotationY = 32
 	}
 
 	public partial class Rigidbody : Component
 	{
 		public float mass = 1f;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public float drag;
 		public CollisionDetectionMode collisionDetectionMode;
 		public RigidbodyConstraints constraints;
@@ -91,16 +84,14 @@ namespace UnityEngine
 		{
 			if (isKinematic)
 				return;
-			if (useGravity)
-				velocity += Physics.gravity * dt;
+			velocity += Physics.gravity * dt;
 			if (drag > 0f)
 				velocity = velocity * Mathf.Clamp01(1f - drag * dt);
 			Vector3 v = velocity;
-			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
-			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
-			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
+			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0)
+				v.z = 0f;
 			transform.position += v * dt;
-			if (angularVelocity != Vector3.zero && (constraints & RigidbodyConstraints.FreezeRotationZ) == 0)
+			if (angularVelocity != Vector3.zero)
 				transform.rotation = transform.rotation * Quaternion.Euler(0f, 0f, angularVelocity.z * dt * Mathf.Rad2Deg);
 		}
 	}
@@ -108,7 +99,6 @@ namespace UnityEngine
 	public partial class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 
 		public Rigidbody attachedRigidbody
 		{
@@ -156,16 +146,12 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	public partial class Collision
 	{
 		public ContactPoint[] contacts { get; internal set; }
 		public Collider collider { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
 
 		public GameObject gameObject
 		{
@@ -241,20 +227,12 @@ namespace UnityEngine
 
 		static void Send(Collider self, Collider other, Vector3 point)
 		{
-			Rigidbody mine = self.attachedRigidbody, theirs = other.attachedRigidbody;
-			Vector3 relative = (theirs != null ? theirs.velocity : Vector3.zero) - (mine != null ? mine.velocity : Vector3.zero);
-			var collision = new Collision
-			{
-				collider = other,
-				relativeVelocity = relative,
-				contacts = new[] { new ContactPoint { point = point, normal = (self.bounds.center - other.bounds.center).normalized, thisCollider = self, otherCollider = other } }
-			};
-			string message = self.isTrigger || other.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter";
-			object argument = message == "OnTriggerEnter" ? (object)other : collision;
+			var collision = new Collision { collider = other, contacts = new[] { new ContactPoint { point = point } } };
+			Rigidbody mine = self.attachedRigidbody;
 			GameObject target = mine != null ? mine.gameObject : self.gameObject;
 			foreach (Component c in target.GetComponents<MonoBehaviour>())
 				if (!c.m_Destroyed)
-					EngineHost.Invoke(c, message, argument);
+					EngineHost.Invoke(c, "OnCollisionEnter", collision);
 		}
 	}
 }

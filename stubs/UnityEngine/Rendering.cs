@@ -10,8 +10,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public bool orthographic = true;
 		public float depth;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 
 		public float aspect
 		{
@@ -111,13 +109,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material;
-		public int sortingOrder;
-
-		public Material sharedMaterial
-		{
-			get { return material; }
-			set { material = value; }
-		}
 
 		/// <summary>World bounds: the object's position with its scale as size.</summary>
 		public virtual Bounds bounds
@@ -143,8 +134,6 @@ namespace UnityEngine
 	public partial class TrailRenderer : Renderer
 	{
 		public float time;
-		public float startWidth;
-		public float endWidth;
 	}
 
 	public partial class LineRenderer : Renderer
@@ -154,7 +143,6 @@ namespace UnityEngine
 		public float EndWidth;
 		public Color StartColor = Color.white;
 		public Color EndColor = Color.white;
-		public bool useWorldSpace = true;
 
 		public void SetVertexCount(int count)
 		{
@@ -186,14 +174,8 @@ namespace UnityEngine
 	{
 		public bool enableEmission = true;
 		public bool loop;
-		public bool playOnAwake = true;
 
 		public bool isPlaying { get; private set; }
-
-		public int particleCount
-		{
-			get { return 0; }
-		}
 
 		public void Play()
 		{
@@ -231,11 +213,6 @@ namespace UnityEngine
 		public void Play(string stateName, int layer)
 		{
 			CurrentState = stateName;
-		}
-
-		public void SetTrigger(string name)
-		{
-			CurrentState = name;
 		}
 	}
 

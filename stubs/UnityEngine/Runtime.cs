@@ -13,11 +13,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time - s_LevelLoadTime; } }
 		public static int frameCount { get; private set; }
-
-		static float s_LevelLoadTime;
 
 		public static float timeScale
 		{
@@ -34,15 +30,10 @@ namespace UnityEngine
 			time += deltaTime;
 		}
 
-		internal static void LevelLoaded()
-		{
-			s_LevelLoadTime = time;
-		}
-
 		internal static void Reset()
 		{
 			s_TimeScale = 1f;
-			deltaTime = unscaledDeltaTime = time = unscaledTime = s_LevelLoadTime = 0f;
+			deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
 			frameCount = 0;
 		}
 	}
@@ -62,11 +53,6 @@ namespace UnityEngine
 		public static void LogError(object message)
 		{
 			Console.WriteLine("Error: " + message);
-		}
-
-		public static void LogException(Exception exception)
-		{
-			Console.WriteLine("Exception: " + exception);
 		}
 	}
 
@@ -97,8 +83,6 @@ namespace UnityEngine
 		public static bool QuitRequested { get; private set; }
 
 		public static string loadedLevelName { get; private set; } = "";
-
-		public static int loadedLevel { get; private set; } = -1;
 
 		public static bool isPlaying
 		{
@@ -149,8 +133,6 @@ namespace UnityEngine
 		internal static void SetLoadedLevel(string name)
 		{
 			loadedLevelName = name;
-			loadedLevel = new List<string>(EngineHost.Scenes.Keys).IndexOf(name);
-			Time.LevelLoaded();
 		}
 
 		internal static void Reset()
@@ -158,7 +140,6 @@ namespace UnityEngine
 			OpenedUrls.Clear();
 			QuitRequested = false;
 			loadedLevelName = "";
-			loadedLevel = -1;
 		}
 	}
 

@@ -36,18 +36,6 @@ namespace UnityEngine
 			set { m_LocalScale = value; }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return m_LocalRotation.eulerAngles; }
-			set { m_LocalRotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 position
 		{
 			get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
@@ -125,16 +113,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount
-		{
-			get { return m_Children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return m_Children[index];
-		}
-
 		public Transform Find(string name)
 		{
 			string[] parts = name.Split('/');
@@ -164,29 +142,16 @@ namespace UnityEngine
 			return m_Parent == null ? local : m_Parent.TransformPoint(local);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 point)
-		{
-			Vector3 inParent = m_Parent == null ? point : m_Parent.InverseTransformPoint(point);
-			Vector3 unrotated = Quaternion.Inverse(m_LocalRotation) * (inParent - m_LocalPosition);
-			return new Vector3(Divide(unrotated.x, m_LocalScale.x), Divide(unrotated.y, m_LocalScale.y), Divide(unrotated.z, m_LocalScale.z));
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			position += rotation * translation;
-		}
-
 		public void Rotate(Vector3 eulerAngles)
 		{
 			m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles);
 		}
 
-		public bool IsChildOf(Transform other)
+		public Vector3 InverseTransformPoint(Vector3 point)
 		{
-			for (Transform t = this; t != null; t = t.m_Parent)
-				if (t == other)
-					return true;
-			return false;
+			Vector3 inParent = m_Parent == null ? point : m_Parent.InverseTransformPoint(point);
+			Vector3 unrotated = Quaternion.Inverse(m_LocalRotation) * (inParent - m_LocalPosition);
+			return new Vector3(Divide(unrotated.x, m_LocalScale.x), Divide(unrotated.y, m_LocalScale.y), Divide(unrotated.z, m_LocalScale.z));
 		}
 	}
 }
