@@ -24,7 +24,6 @@ namespace peldador.MedievalToyWars.Levels
 
 		public GameObject[] ParentsToShake
 		{
-			get { return _mParentsToShake; }
 			set { _mParentsToShake = value; }
 		}
 

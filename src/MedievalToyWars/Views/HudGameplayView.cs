@@ -115,10 +115,6 @@ namespace peldador.MedievalToyWars.Views
 
 		#region Override methods
 
-		public override void OnStart()
-		{
-		}
-
 		/// <summary>
 		/// The consumables bar has collected its icons by now, so their buttons are registered here.
 		/// </summary>

@@ -106,14 +106,6 @@ namespace peldador.NewToyWars.Levels
         }
 
         /// <summary>
-        /// Editor-only rename, e.g. "LevelShortcut_0-1-2", so every flag button has its own name.
-        /// </summary>
-        private void OnValidate()
-        {
-            this.name = string.Format("{0}_{1}", this.GetType().Name, this.Identification);
-        }
-
-        /// <summary>
         /// Starts a new showing of the flag: the animations played before are forgotten.
         /// </summary>
         public void Load()
