@@ -8,7 +8,7 @@ namespace peldador.Utils
 	/// <summary>
 	/// Pools of copies of a prefab, kept inactive under this object (which survives scene loads).
 	/// A type's pool is made on its first pop from its PoolElementDescriptor; named pools are made
-	/// with CreatePool. A pool grows when it is empty. A popped object is activated, so its
+	/// with CreatePool or on their first pop from a prefab path. A pool grows when it is empty. A popped object is activated, so its
 	/// OnEnable runs, and stays under this object unless its user moves it.
 	/// </summary>
 	public class PoolManager : MonoBehaviour
@@ -126,6 +126,19 @@ namespace peldador.Utils
 		public T PopWithoutPoolElementOutsideDatabase<T>(string poolName) where T : Component
 		{
 			return mNamedPools[poolName].Pop().GetComponent<T>();
+		}
+
+		/// <summary>
+		/// Pops from the named pool, made first from the prefab at resourcePath with capacity copies
+		/// when this manager has no pool of that name yet.
+		/// </summary>
+		public T PopWithoutPoolElementOutsideDatabase<T>(string poolName, string resourcePath, int capacity) where T : Component
+		{
+			if (!mNamedPools.ContainsKey(poolName))
+			{
+				CreatePool(poolName, Resources.Load<T>(resourcePath).gameObject, capacity);
+			}
+			return PopWithoutPoolElementOutsideDatabase<T>(poolName);
 		}
 	}
 }

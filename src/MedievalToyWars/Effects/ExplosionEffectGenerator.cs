@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using peldador.NewToyWars;
 using peldador.Utils;
 using UnityEngine;
@@ -12,31 +11,13 @@ namespace peldador.MedievalToyWars.Effects
 	public static class ExplosionEffectGenerator
 	{
 		/// <summary>
-		/// The types whose pool exists in sPoolManager; a new pool manager starts with none.
-		/// </summary>
-		private static readonly HashSet<ExplosionTypes> sCreatedPools = new HashSet<ExplosionTypes>();
-
-		private static PoolManager sPoolManager;
-
-		/// <summary>
 		/// The explosion comes parented to parent and tagged with its type, ready to Run.
 		/// </summary>
 		public static ExplosionEffect GetExplosion(ExplosionTypes explosionType, Transform parent)
 		{
-			if (sPoolManager != PoolManager.Instance)
-			{
-				sPoolManager = PoolManager.Instance;
-				sCreatedPools.Clear();
-			}
-
-			string poolName = GetPoolName(explosionType);
-			if (sCreatedPools.Add(explosionType))
-			{
-				ExplosionEffect prefab = Resources.Load<ExplosionEffect>(Folders.Prefabs + "/" + SpecialFolders.Explosions + "/" + explosionType);
-				sPoolManager.CreatePool(poolName, prefab.gameObject, GameConstants.NUMBER_OF_EXPLOSIONS_IN_POOL);
-			}
-
-			ExplosionEffect explosionEffect = sPoolManager.PopWithoutPoolElementOutsideDatabase<ExplosionEffect>(poolName);
+			ExplosionEffect explosionEffect = PoolManager.Instance.PopWithoutPoolElementOutsideDatabase<ExplosionEffect>(GetPoolName(explosionType),
+			                                                                                                              Folders.Prefabs + "/" + SpecialFolders.Explosions + "/" + explosionType,
+			                                                                                                              GameConstants.NUMBER_OF_EXPLOSIONS_IN_POOL);
 			explosionEffect.ExplosionType = explosionType;
 			explosionEffect.transform.parent = parent;
 			return explosionEffect;

@@ -61,12 +61,6 @@ namespace peldador.MedievalToyWars.Views
 			{ typeof(FireBombAmmunition), DemoAmmunitionsPrefabs.DemoFireBomb }
 		};
 
-		/// <summary>
-		/// The demo ammunitions pools, one per prefab, made once for each pool manager.
-		/// </summary>
-		private static readonly HashSet<DemoAmmunitionsPrefabs> sDemoAmmunitionsPools = new HashSet<DemoAmmunitionsPrefabs>();
-		private static PoolManager sDemoAmmunitionsPoolManager;
-
 		private BallisticLevelController mBallisticLevelController;
 
 		/// <summary>
@@ -300,21 +294,14 @@ namespace peldador.MedievalToyWars.Views
 			return new Vector3(slot * _ammunitionSelector.GetSize().x, 0f, slot == 0 ? GameConstants.Z_POSITION_OF_SELECTED_BOMB : GameConstants.Z_POSITION_OF_DESELECTED_BOMB);
 		}
 
+		/// <summary>
+		/// The demo ammunitions pools, one per prefab, are made on first use.
+		/// </summary>
 		private static DemoAmmunition PopDemoAmmunition(DemoAmmunitionsPrefabs demoAmmunitionPrefab)
 		{
-			if (sDemoAmmunitionsPoolManager != PoolManager.Instance)
-			{
-				sDemoAmmunitionsPoolManager = PoolManager.Instance;
-				sDemoAmmunitionsPools.Clear();
-			}
-
-			if (sDemoAmmunitionsPools.Add(demoAmmunitionPrefab))
-			{
-				DemoAmmunition prefab = Resources.Load<DemoAmmunition>(Folders.Prefabs + "/" + SpecialFolders.Ammunitions + "/" + demoAmmunitionPrefab);
-				sDemoAmmunitionsPoolManager.CreatePool(demoAmmunitionPrefab.ToString(), prefab.gameObject, GameConstants.DESELECTED_BOMB_POOL_SIZE);
-			}
-
-			return sDemoAmmunitionsPoolManager.PopWithoutPoolElementOutsideDatabase<DemoAmmunition>(demoAmmunitionPrefab.ToString());
+			return PoolManager.Instance.PopWithoutPoolElementOutsideDatabase<DemoAmmunition>(demoAmmunitionPrefab.ToString(),
+			                                                                                 Folders.Prefabs + "/" + SpecialFolders.Ammunitions + "/" + demoAmmunitionPrefab,
+			                                                                                 GameConstants.DESELECTED_BOMB_POOL_SIZE);
 		}
 
 		#endregion Ammunitions

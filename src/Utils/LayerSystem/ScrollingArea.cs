@@ -33,8 +33,6 @@ namespace peldador.Utils.LayerSystem
 		public void Initialize()
 		{
 			mIsInitialized = true;
-			mScrollsX = false;
-			mScrollsY = false;
 			bool hasChildren = false;
 			Vector2 childrenMin = Vector2.zero;
 			Vector2 childrenMax = Vector2.zero;

@@ -1,6 +1,7 @@
 using peldador.NewToyWars;
 using peldador.NewToyWars.Levels.Elements;
 using peldador.NewToyWars.Levels.Elements.Pieces;
+using peldador.Utils;
 using UnityEngine;
 
 namespace peldador.MedievalToyWars.Levels.Elements
@@ -56,8 +57,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
 
 			if (FixScaleOnExplode)
 			{
-				Vector3 scale = transform.localScale;
-				transform.localScale = new Vector3(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z));
+				transform.Flip(Coordinate3D.X | Coordinate3D.Y | Coordinate3D.Z, false);
 			}
 
 			PieceManager.RunAllPieces(PiecesHelper.CreateDefaultActionPayload(point, radius));
