@@ -84,10 +84,10 @@ namespace MedievalToyWars.Tests
 				field.SetValue(null, null);
 			}
 			// What the game keeps for the whole run: the message queues and pending map
-			// animations (made on first use), the update system and its version fetcher, the
-			// purchases' start (once a process), the retry counters, the video reward cooldown,
-			// the last advertised level, the video's mute and the level analytics follows.
-			Renew(typeof(Main), typeof(LevelEndedMessageCentral), typeof(MapMessageCentral), typeof(FlagAnimationSetter),
+			// animations (made on first use), the update system and its version fetcher, the retry
+			// counters, the video reward cooldown, the last advertised level, the video's mute and
+			// the level analytics follows.
+			Renew(typeof(LevelEndedMessageCentral), typeof(MapMessageCentral), typeof(FlagAnimationSetter),
 				typeof(MapElementAnimationSetter), typeof(UpdateSystemManagerWrapper), typeof(RetryCounters), typeof(VideoRewardManager),
 				typeof(ConsumableAdvertisingManager), typeof(AdsManager), typeof(AnalyticsController), typeof(RestartAdvisor), typeof(UnlockAdvisor));
 			typeof(GameplayTextureLoader).GetField("sCurrentChapterIdentification", BindingFlags.Static | ALL).SetValue(null, null);

@@ -33,11 +33,6 @@ namespace peldador.MedievalToyWars.Store.Managers
 		/// </summary>
 		public static event Action<bool> OnTrullyPaused;
 
-		/// <summary>
-		/// InternalPurchaseManager only adds handlers to static events, so it starts once a process.
-		/// </summary>
-		private static bool sPurchasesStarted;
-
 		private void Awake()
 		{
 			DontDestroyOnLoad(this);
@@ -85,11 +80,7 @@ namespace peldador.MedievalToyWars.Store.Managers
 			UnlockLevelsToStart();
 
 			// Purchases, ads, video rewards, notifications, review
-			if (!sPurchasesStarted)
-			{
-				InternalPurchaseManager.Initialize();
-				sPurchasesStarted = true;
-			}
+			InternalPurchaseManager.Initialize();
 			AdsManager.Initialize();
 			VideoRewardManager.Initialize();
 			NativeToolkitNotificationsService notificationsService = new NativeToolkitNotificationsService();
