@@ -71,7 +71,6 @@ namespace MedievalToyWars.Tests
 			TestGame.Start();
 			// The map's content is another area's; here it is only a scene to go to.
 			EngineHost.Scenes[Scenes.Map.ToString()] = () => { };
-			GivePrefabsTheirContent();
 		}
 
 		public void Dispose()
@@ -433,36 +432,6 @@ namespace MedievalToyWars.Tests
 		#endregion
 
 		#region Level building
-
-		/// <summary>
-		/// The prefab content that blank placeholders and their layouts lack: the shells'
-		/// colliders, explosions and effects with their animator and particles, consumable icons
-		/// in the HUD's bar, and the diamond box's diamond and hand.
-		/// </summary>
-		private static void GivePrefabsTheirContent()
-		{
-			foreach (ExplosiveAmmunition shell in new ExplosiveAmmunition[] { Resources.Load<RockAmmunition>("Prefabs/Ammunitions/RockAmmunition"), Resources.Load<BombAmmunition>("Prefabs/Ammunitions/BombAmmunition"), Resources.Load<FireBombAmmunition>("Prefabs/Ammunitions/FireBombAmmunition") })
-			{
-				shell.gameObject.AddComponent<SphereCollider>().radius = 0.05f;
-			}
-			foreach (ExplosionTypes explosionType in Enum.GetValues(typeof(ExplosionTypes)))
-			{
-				AddChild<tk2dSpriteAnimator>(Resources.Load<ExplosionEffect>("Prefabs/Explosions/" + explosionType).transform, "Flash").gameObject.AddComponent<ParticleSystem>();
-			}
-			Resources.Load<GnomeComeInEffect>("Prefabs/Effects/GnomeComeIn").gameObject.AddComponent<ParticleSystem>();
-
-			Transform bar = Resources.Load<GameObject>("Prefabs/Views/HudGameplayView").GetComponentsInChildren<ConsumablesBar>(true).Single().transform;
-			foreach (Consumables consumable in new[] { Consumables.Shield, Consumables.CompleteProjectileTrajectory })
-			{
-				ConsumableIcon icon = Resources.Load<ConsumableIcon>("Prefabs/Interface/" + (consumable == Consumables.Shield ? "ShieldIcon" : "TrajectoryIcon"));
-				SetField(icon, "_consumableType", consumable);
-				icon.transform.SetParent(bar, false);
-			}
-
-			Transform box = Resources.Load<DiamondBox>("Prefabs/DiamondBox").transform;
-			Resources.Load<ShinningDiamond>("Prefabs/Interface/ShinningDiamond").transform.SetParent(box, false);
-			Resources.Load<TutorialHand>("Prefabs/Interface/TutorialHand").transform.SetParent(box, false);
-		}
 
 		/// <summary>
 		/// Loads the level's scene built as a level scene is: the level root (inactive while it is
