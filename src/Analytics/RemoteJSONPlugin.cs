@@ -12,8 +12,6 @@ namespace peldador.Analytics
 	/// <summary>
 	/// Posts each event as a JSON object (eventName, version, parameters) to a web service, one
 	/// request per event, run as a coroutine by the host that started the plugin.
-	/// Requests are only sent when the address points at this machine (loopback); events for any
-	/// other address are dropped, so no run reaches outside the machine.
 	/// </summary>
 	public class RemoteJSONPlugin : IAnalyticsPlugin
 	{
@@ -22,7 +20,6 @@ namespace peldador.Analytics
 		private string mUrl;
 		private Func<IEnumerator, Coroutine> mStartCoroutine;
 		private float mVersion;
-		private bool mIsLocalAddress;
 
 		/// <summary>
 		/// Raised with a description when a request fails or the service answers with an error.
@@ -34,9 +31,6 @@ namespace peldador.Analytics
 			mUrl = url;
 			mStartCoroutine = startCoroutine;
 			mVersion = version;
-
-			Uri uri;
-			mIsLocalAddress = Uri.TryCreate(url, UriKind.Absolute, out uri) && uri.IsLoopback;
 		}
 
 		public void LogEvent(string eventName)
@@ -51,11 +45,6 @@ namespace peldador.Analytics
 
 		private void Send(string eventName, Dictionary<string, string> parameters)
 		{
-			if (!mIsLocalAddress)
-			{
-				return;
-			}
-
 			var body = new Dictionary<string, object>();
 			body.Add("eventName", eventName);
 			body.Add("version", mVersion);

@@ -17,6 +17,7 @@ using peldador.MedievalToyWars.Store.Managers;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Databases;
+using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Loading;
 using peldador.NewToyWars.UpdateSystem;
@@ -249,7 +250,49 @@ namespace MedievalToyWars.Tests
 		}
 
 		[Fact]
-		public void RemoteJSONPluginPostsEachEventAsJSONToItsLoopbackAddressAndReportsAFailedPost()
+		public void WithANALYTICS_URLSetTheGamePostsItsEventsThere()
+		{
+			string url = "http://127.0.0.1:" + FreePort() + "/analytics/";
+			string found = Environment.GetEnvironmentVariable("ANALYTICS_URL");
+			using (var listener = new HttpListener())
+			{
+				listener.Prefixes.Add(url);
+				listener.Start();
+				Environment.SetEnvironmentVariable("ANALYTICS_URL", url);
+				try
+				{
+					StartGame();
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("ANALYTICS_URL", found);
+				}
+				// The king's introduction: its text typed at once, then closed.
+				EngineHost.PressKey(KeyCode.Escape);
+				EngineHost.RunSeconds(1f);
+				EngineHost.PressKey(KeyCode.Escape);
+				EngineHost.RunSeconds(3f);
+				TestGame.Tap(UnityEngine.Object.FindObjectsOfType<LevelShortcut>().Single(flag => flag.Identification.Equals(new LevelIdentification(0, 0, 0))).gameObject);
+
+				string action = null;
+				while (action == null)
+				{
+					HttpListenerContext context = Receive(listener);
+					using (JsonDocument json = JsonDocument.Parse(new StreamReader(context.Request.InputStream).ReadToEnd()))
+					{
+						if (json.RootElement.GetProperty("eventName").GetString() == "FirstSession_ClosedTheGameOrOpenedFirstLevel")
+						{
+							action = json.RootElement.GetProperty("parameters").GetProperty("Action").GetString();
+						}
+					}
+					context.Response.Close();
+				}
+				Assert.Equal("OpenedFirstLevel", action);
+			}
+		}
+
+		[Fact]
+		public void RemoteJSONPluginPostsEachEventAsJSONToItsAddressAndReportsAFailedPost()
 		{
 			string url = "http://127.0.0.1:" + FreePort() + "/analytics/";
 			using (var listener = new HttpListener())
@@ -287,22 +330,6 @@ namespace MedievalToyWars.Tests
 
 				Assert.Equal(new[] { "HTTP 500" }, errors);
 			}
-		}
-
-		[Fact]
-		public void RemoteJSONPluginStartsNoRequestForAnAddressOffThisMachine()
-		{
-			int requests = 0;
-			var remote = new RemoteJSONPlugin("http://analytics-server.example/analytics/", routine => { requests++; return null; }, 1f);
-			var local = new RemoteJSONPlugin("http://localhost:1/analytics/", routine => { requests++; return null; }, 1f);
-
-			remote.LogEvent("ClosedTheGame");
-			remote.LogEventWithParameters("FinishedLevel_0_1_4", new Dictionary<string, string>());
-			Assert.Equal(0, requests);
-
-			// The request is handed to the host, whose coroutine (null here: the host is gone) never runs.
-			local.LogEvent("ClosedTheGame");
-			Assert.Equal(1, requests);
 		}
 
 		[Fact]

@@ -40,19 +40,25 @@ namespace MedievalToyWars.Tests
 	{
 		private const string DATA_PATH = "UNITY_PERSISTENT_DATA_PATH";
 		private const string ONLINE = "UNITY_INTERNET_REACHABLE";
+		private const string ANALYTICS = "ANALYTICS_URL";
 		public const string DIAMONDS = "Diamonds";
 		private const BindingFlags ALL = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		private static string sRunDataPath;
 
 		/// <summary>
-		/// What runs no test still saves outside the working folder.
+		/// What runs no test still saves outside the working folder. Analytics is posted to a
+		/// loopback port nothing listens on, unless the run names an address of its own.
 		/// </summary>
 		[ModuleInitializer]
 		internal static void Initialize()
 		{
 			sRunDataPath = NewSaveFolder();
 			Environment.SetEnvironmentVariable(DATA_PATH, sRunDataPath);
+			if (Environment.GetEnvironmentVariable(ANALYTICS) == null)
+			{
+				Environment.SetEnvironmentVariable(ANALYTICS, "http://127.0.0.1:9/analytics/");
+			}
 		}
 
 		#region Starting

@@ -18,7 +18,7 @@ namespace peldador.MedievalToyWars.Analytics
 			AnalyticsInitializer bridge = bridgeObject.AddComponent<AnalyticsInitializer>();
 
 			List<IAnalyticsPlugin> plugins = new List<IAnalyticsPlugin>();
-			RemoteJSONPlugin remoteJSONPlugin = new RemoteJSONPlugin( "http://analytics-server.example/analytics/",
+			RemoteJSONPlugin remoteJSONPlugin = new RemoteJSONPlugin( System.Environment.GetEnvironmentVariable( "ANALYTICS_URL" ) ?? "http://analytics-server.example/analytics/",
 			                                                          delegate(IEnumerator request)
 			{
 				// Once the bridge object is destroyed, requests get null instead of a coroutine.
