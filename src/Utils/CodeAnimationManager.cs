@@ -104,6 +104,12 @@ namespace peldador.Utils
 				{
 					continue;
 				}
+				// Its targets were destroyed, as with their scene: it ends unseen and calls no one.
+				if (activeAnimation.Targets.Length > 0 && System.Array.TrueForAll(activeAnimation.Targets, target => target is UnityEngine.Object && (UnityEngine.Object)target == null))
+				{
+					mActiveAnimations.Remove(activeAnimation);
+					continue;
+				}
 				AbstractCodeAnimation animation = activeAnimation.Animation;
 				activeAnimation.Elapsed += Time.deltaTime;
 				if (!animation.Loop && activeAnimation.Elapsed >= animation.Duration)

@@ -1,12 +1,13 @@
 // Stand-in for the Unity engine's audio: sources keep the clip, volume, loop and mute set on them
-// and play nothing.
+// and play nothing; a clip is 10 seconds of silence, after which a source that does not loop stops
+// (in unscaled game time).
 namespace UnityEngine
 {
 	public partial class AudioClip : Object
 	{
 		public float length
 		{
-			get { return 0f; }
+			get { return 10f; }
 		}
 	}
 
@@ -17,21 +18,28 @@ namespace UnityEngine
 		public bool loop;
 		public bool mute;
 
-		public bool isPlaying { get; private set; }
+		bool m_Playing;
+		float m_PlayedAt;
+
+		public bool isPlaying
+		{
+			get { return m_Playing && (loop || Time.unscaledTime - m_PlayedAt < clip.length); }
+		}
 
 		public void Play()
 		{
-			isPlaying = clip != null;
+			m_Playing = clip != null;
+			m_PlayedAt = Time.unscaledTime;
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
+			m_Playing = false;
 		}
 
 		public void Pause()
 		{
-			isPlaying = false;
+			m_Playing = false;
 		}
 
 		public void PlayOneShot(AudioClip oneShot)

@@ -173,6 +173,7 @@ namespace MedievalToyWars.Tests
 			EngineHost.RunSeconds(1f);
 
 			Assert.Equal(new[] { ReviewAddress }, Application.OpenedUrls);
+			Assert.Null(UnityEngine.Object.FindObjectOfType<PopupView>());
 			Assert.True(SaveManagerAdditions.ShouldNeverOfferReview());
 			Assert.Equal("Sure", Parameters(recorder.Events, "OfferedReviewOnLevel_" + level.ToUnderscoreString())["ReviewChoice"]);
 			Assert.True(hungUp);

@@ -53,9 +53,8 @@ namespace MedievalToyWars.Tests
 			AudioSource mapMusic = MusicPlaying(Musics.MAP_MUSIC_INTRO);
 			Assert.False(mapMusic.loop);
 
-			// The intro ends: its loop goes on in the same source.
-			mapMusic.Stop();
-			EngineHost.Frame();
+			// The intro ends once its length has played: its loop goes on in the same source.
+			EngineHost.RunSeconds(mapMusic.clip.length);
 			Assert.Same(mapMusic, MusicPlaying(Musics.MAP_MUSIC_LOOP));
 			Assert.True(mapMusic.loop);
 
@@ -261,6 +260,20 @@ namespace MedievalToyWars.Tests
 			EngineHost.RunSeconds(3);
 			Assert.Equal(diamonds + generator.AmountToGenerate, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.Single(notifications.Scheduled);
+		}
+
+		[Fact]
+		public void AFlagTappedJustAfterAMineIsCollectedLoadsItsLevel()
+		{
+			BootToMap(beforeMap: () => SaveManager.SetIsMapElementVisible(FIRST_MINE, true));
+			WaitForTheMapToSettle();
+			Tap(Object.FindObjectsOfType<Mine>().Single(candidate => candidate.Identification.Equals(FIRST_MINE)).gameObject);
+
+			// The "+N" over the mine still rises and fades when the map is gone.
+			EngineHost.RunSeconds(0.1f);
+			Tap(Flag(FIRST_LEVEL).gameObject);
+			RunUntilScene(LevelNameProcessor.GetSceneNameOfLevel(FIRST_LEVEL));
+			EngineHost.RunSeconds(2);
 		}
 
 		[Fact]

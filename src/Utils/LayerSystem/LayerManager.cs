@@ -71,11 +71,12 @@ namespace peldador.Utils.LayerSystem
 			{
 				layerCamera.depth = GetCurrentMaxDepth() + 1;
 			}
+			layer.SetActive(true);
 			OpenLayer(layer, layer.GetComponent<IInputReceivable>(), false, withEffect, dataPack);
 		}
 
 		/// <param name="withEffect">Plays the hide effect over LAYER_EFFECT_DURATION instead of at once.</param>
-		/// <param name="destroy">Destroys the layer once the effect is finished.</param>
+		/// <param name="destroy">Destroys the layer once the effect is finished; else hides it then, unless it was added again.</param>
 		public void RemoveLayer(GameObject layer, bool withEffect = true, bool destroy = false)
 		{
 			PurgeDestroyedLayers();
@@ -99,6 +100,10 @@ namespace peldador.Utils.LayerSystem
 						inputReceivable.OnBeforeLayerDestroyed();
 					}
 					Destroy(layer);
+				}
+				else if (layer != null && !mLayers.Exists(candidate => candidate.Root == layer))
+				{
+					layer.SetActive(false);
 				}
 			});
 		}
