@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.InterfaceElements;
@@ -7,12 +8,14 @@ using peldador.MedievalToyWars.Map;
 using peldador.MedievalToyWars.Messaging;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
+using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Loading;
 using peldador.NewToyWars.Map;
 using peldador.NewToyWars.Messaging;
+using peldador.NewToyWars.Serializables.Actions;
 using peldador.NotificationServices;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
@@ -195,6 +198,42 @@ namespace MedievalToyWars.Tests
 			Vector3 focused = Object.FindObjectOfType<MapView>().camera.WorldToScreenPoint(Flag(farthestLevel).transform.position);
 			Assert.InRange(focused.x, 0, Screen.width);
 			Assert.InRange(focused.y, 0, Screen.height);
+		}
+
+		[Fact]
+		public void TheMineUnlockAndTheLevelsMessagesReadAsTexts()
+		{
+			TextWriter console = Console.Out;
+			var log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				// What finishing these levels leaves for the map: the first mine opened and the
+				// levels' messages.
+				BootToMap(beforeMap: () =>
+				{
+					MapUnlocker.UnlockMapElement(FIRST_MINE, true);
+					foreach (LevelIdentification level in new[] { SECOND_LEVEL, new LevelIdentification(0, 1, 1), new LevelIdentification(0, 2, 2), new LevelIdentification(1, 0, 1) })
+					{
+						foreach (ILevelCompletedAction action in LevelsDatabase.GetLevel(level).OnLevelCompletedActions)
+						{
+							action.Run(level);
+						}
+					}
+				});
+				// Escape shows each text whole, then closes its view.
+				for (int i = 0; i < 30 && Object.FindObjectOfType<GuiMapView>() == null; i++)
+				{
+					EngineHost.PressKey(KeyCode.Escape);
+					EngineHost.RunSeconds(1);
+				}
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.NotNull(Object.FindObjectOfType<GuiMapView>());
+			Assert.DoesNotContain("No localized text", log.ToString());
 		}
 
 		[Fact]
