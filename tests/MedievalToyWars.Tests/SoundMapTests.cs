@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using peldador.MedievalToyWars;
 using peldador.MedievalToyWars.InterfaceElements;
@@ -7,12 +8,14 @@ using peldador.MedievalToyWars.Map;
 using peldador.MedievalToyWars.Messaging;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
+using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Levels;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Loading;
 using peldador.NewToyWars.Map;
 using peldador.NewToyWars.Messaging;
+using peldador.NewToyWars.Serializables.Actions;
 using peldador.NotificationServices;
 using peldador.Utils.LayerSystem;
 using UnityEngine;
@@ -53,9 +56,8 @@ namespace MedievalToyWars.Tests
 			AudioSource mapMusic = MusicPlaying(Musics.MAP_MUSIC_INTRO);
 			Assert.False(mapMusic.loop);
 
-			// The intro ends: its loop goes on in the same source.
-			mapMusic.Stop();
-			EngineHost.Frame();
+			// The intro ends once its length has played: its loop goes on in the same source.
+			EngineHost.RunSeconds(mapMusic.clip.length);
 			Assert.Same(mapMusic, MusicPlaying(Musics.MAP_MUSIC_LOOP));
 			Assert.True(mapMusic.loop);
 
@@ -199,6 +201,42 @@ namespace MedievalToyWars.Tests
 		}
 
 		[Fact]
+		public void TheMineUnlockAndTheLevelsMessagesReadAsTexts()
+		{
+			TextWriter console = Console.Out;
+			var log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				// What finishing these levels leaves for the map: the first mine opened and the
+				// levels' messages.
+				BootToMap(beforeMap: () =>
+				{
+					MapUnlocker.UnlockMapElement(FIRST_MINE, true);
+					foreach (LevelIdentification level in new[] { SECOND_LEVEL, new LevelIdentification(0, 1, 1), new LevelIdentification(0, 2, 2), new LevelIdentification(1, 0, 1) })
+					{
+						foreach (ILevelCompletedAction action in LevelsDatabase.GetLevel(level).OnLevelCompletedActions)
+						{
+							action.Run(level);
+						}
+					}
+				});
+				// Escape shows each text whole, then closes its view.
+				for (int i = 0; i < 30 && Object.FindObjectOfType<GuiMapView>() == null; i++)
+				{
+					EngineHost.PressKey(KeyCode.Escape);
+					EngineHost.RunSeconds(1);
+				}
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.NotNull(Object.FindObjectOfType<GuiMapView>());
+			Assert.DoesNotContain("No localized text", log.ToString());
+		}
+
+		[Fact]
 		public void TheKingIntroducesTheMapOnTheFirstVisitOnly()
 		{
 			BootToMap(firstVisit: true);
@@ -261,6 +299,20 @@ namespace MedievalToyWars.Tests
 			EngineHost.RunSeconds(3);
 			Assert.Equal(diamonds + generator.AmountToGenerate, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.Single(notifications.Scheduled);
+		}
+
+		[Fact]
+		public void AFlagTappedJustAfterAMineIsCollectedLoadsItsLevel()
+		{
+			BootToMap(beforeMap: () => SaveManager.SetIsMapElementVisible(FIRST_MINE, true));
+			WaitForTheMapToSettle();
+			Tap(Object.FindObjectsOfType<Mine>().Single(candidate => candidate.Identification.Equals(FIRST_MINE)).gameObject);
+
+			// The "+N" over the mine still rises and fades when the map is gone.
+			EngineHost.RunSeconds(0.1f);
+			Tap(Flag(FIRST_LEVEL).gameObject);
+			RunUntilScene(LevelNameProcessor.GetSceneNameOfLevel(FIRST_LEVEL));
+			EngineHost.RunSeconds(2);
 		}
 
 		[Fact]
