@@ -138,9 +138,14 @@ namespace MedievalToyWars.Tests
 			string finished = "FinishedLevel_" + id;
 			string triesWith3Stars = "NumberOfTriesNeededToBeatLevel_" + id + "_With3Stars";
 
-			// The level scenes hold no characters, so a level is won with three stars as it starts.
+			// Two shots on the wall kill both golems, with a shot left: three stars.
 			LoadingManager.LoadAnotherScene(LevelNameProcessor.GetSceneNameOfLevel(level));
-			EngineHost.RunSeconds(2f);
+			EngineHost.RunFrames(3);
+			for (int i = 0; i < 2; i++)
+			{
+				GameplayTests.FireAt(GameplayTests.AT_THE_WALL);
+				EngineHost.RunSeconds(2f);
+			}
 
 			Assert.Equal(new[] { tries, finished, triesWith3Stars }, Names(recorder.Events, tries, finished, triesWith3Stars));
 			Assert.Equal(new[] { tries, finished, triesWith3Stars }, Names(FlurryAnalytics.LoggedEvents, tries, finished, triesWith3Stars));

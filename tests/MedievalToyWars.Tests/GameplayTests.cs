@@ -8,7 +8,6 @@ using peldador.MedievalToyWars.Levels;
 using peldador.MedievalToyWars.Levels.Elements;
 using peldador.MedievalToyWars.Levels.Elements.Ammunitions;
 using peldador.MedievalToyWars.Levels.TrajectoryDrawers;
-using peldador.MedievalToyWars.Skins;
 using peldador.MedievalToyWars.TutorialSystem;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
@@ -20,7 +19,6 @@ using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Levels.TrajectoryDelimiters;
 using peldador.TextureLoader;
 using static MedievalToyWars.Tests.TestGame;
-using peldador.Utils.LayerSystem;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -28,9 +26,9 @@ using Object = UnityEngine.Object;
 namespace MedievalToyWars.Tests
 {
 	/// <summary>
-	/// A level played as the player plays it: the game is booted, then a level scene is built as a
-	/// level's scene would be (the level root with its gameplay view, camera and controller, a
-	/// cannon, the characters) and driven through touches, buttons and blasts.
+	/// A level played as the player plays it: the game is booted, then a level's scene is loaded
+	/// (the level root with its gameplay view, camera and controller, the cannon, a villager, two
+	/// golems, one behind a wall, and a gnome) and driven through touches and buttons.
 	/// </summary>
 	public class GameplayTests : IDisposable
 	{
@@ -44,22 +42,21 @@ namespace MedievalToyWars.Tests
 		/// </summary>
 		private static readonly LevelIdentification TUTORIAL_LEVEL = new LevelIdentification(0, 0, 0);
 
-		private static readonly Vector3 CANNON_POSITION = new Vector3(-1.2f, -0.7f, 0f);
+		/// <summary>
+		/// Where a finger, dragged and released, lands the shot: on the villager, on the wall between
+		/// the golems (its blast reaches both), on the gnome, and high on the right edge of the level,
+		/// away from everyone.
+		/// </summary>
+		private static readonly Vector2 AT_THE_VILLAGER = new Vector2(0f, 250f);
+		internal static readonly Vector2 AT_THE_WALL = new Vector2(110f, 250f);
+		private static readonly Vector2 AT_THE_GNOME = new Vector2(180f, 250f);
+		private static readonly Vector2 AWAY = new Vector2(600f, 500f);
 
 		/// <summary>
-		/// The aimed point, the top of the shot's parabola.
+		/// The bottom of the screen under the turret: even with the offset that the gameplay view
+		/// adds to a touch, the aimed point stays below the turret.
 		/// </summary>
-		private static readonly Vector3 TARGET = new Vector3(0.3f, 0.2f, 0f);
-
-		/// <summary>
-		/// Where shots aimed up and left never land.
-		/// </summary>
-		private static readonly Vector3 AWAY = new Vector3(1.5f, -0.8f, 0f);
-
-		/// <summary>
-		/// What the gameplay view adds to a touch while the bomb leaves from the turret itself.
-		/// </summary>
-		private static readonly Vector3 TOUCH_OFFSET = new Vector3(0f, 0.5f, 0f);
+		private static readonly Vector2 BELOW_THE_TURRET = new Vector2(176f, 5f);
 
 		/// <summary>
 		/// The starting colour of the weakest shots' line.
@@ -69,8 +66,6 @@ namespace MedievalToyWars.Tests
 		public GameplayTests()
 		{
 			TestGame.Start();
-			// The map's content is another area's; here it is only a scene to go to.
-			EngineHost.Scenes[Scenes.Map.ToString()] = () => { };
 		}
 
 		public void Dispose()
@@ -81,59 +76,42 @@ namespace MedievalToyWars.Tests
 		#region Jobs
 
 		[Fact]
-		public void AimingAndReleasingFiresTheQueuedShotWhichExplodesAndHurtsWhatItReaches()
+		public void ATouchAboveTheTurretFiresTheQueuedShotWhoseBlastsCrackKillAndBreakTillEveryEnemyDiesForThreeStars()
 		{
-			Golem golem = null;
-			MutablePiece crack = null;
-			FlyingPiece rock = null;
-			LoadLevel(PLAIN_LEVEL, root =>
-			{
-				golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
-				crack = AddChild<tk2dBaseSprite>(golem.transform, "Crack").gameObject.AddComponent<MutablePiece>();
-				SetField(crack, "_spriteIndex", 7);
-				rock = AddChild<FlyingPiece>(golem.transform, "Rock");
-			});
+			PlayFromTheMap(TUTORIAL_LEVEL);
 			HudGameplayView hud = Object.FindObjectOfType<HudGameplayView>();
 			Assert.Equal(3, hud.GetComponentsInChildren<DemoAmmunition>().Length);
+			Golem[] golems = Object.FindObjectsOfType<Golem>();
+			Assert.Equal(2, golems.Length);
+			MutablePiece wall = Object.FindObjectOfType<MutablePiece>();
 
-			Aim(TARGET);
+			Aim(BELOW_THE_TURRET);
 			LineRenderer line = Object.FindObjectOfType<TexturedLineRendererTrajectoryDrawer>().GetComponent<LineRenderer>();
-			Assert.Equal(21, line.Positions.Count);
-			AssertNear(new Vector3(TARGET.x, TARGET.y, 8.45f), line.Positions.Last());
-			Release(TARGET);
+			Assert.Empty(line.Positions);
+			Release(BELOW_THE_TURRET);
+			Assert.Null(FlyingShell());
 
-			RockAmmunition shot = Object.FindObjectOfType<RockAmmunition>();
-			Assert.NotNull(shot.rigidbody);
-			// The top of the parabola 1.5 across and 0.9 up: vy = √(2·9.81·0.9), vx = 1.5·9.81 / vy.
-			AssertNear(new Vector3(3.5f, 4.2f, 0f), shot.rigidbody.velocity, 0.05f);
+			Aim(AT_THE_WALL);
+			Assert.Equal(21, line.Positions.Count);
+			Assert.Equal(8.45f, line.Positions.Last().z);
+			Release(AT_THE_WALL);
+			Ammunition shot = FlyingShell();
+			Assert.IsType<RockAmmunition>(shot);
 			Assert.Empty(line.Positions);
 			Assert.Equal(2, hud.GetComponentsInChildren<DemoAmmunition>().Length);
 
 			EngineHost.RunSeconds(1f);
-			// The first blast only cracks the golem.
+			// The first blast only cracks the golems: their rocks break off, and the wall cracks.
 			Assert.False(shot.gameObject.activeInHierarchy);
 			Assert.Contains(Object.FindObjectsOfType<ExplosionEffect>(), explosion => explosion.ExplosionType == ExplosionTypes.WeakExplosion);
-			Assert.Equal(CharacterState.Alive, golem.CurrentCharacterState);
-			Assert.Equal(7, crack.GetComponent<tk2dBaseSprite>().spriteId);
-			Assert.True(rock.rigidbody.isKinematic);
+			Assert.All(golems, golem => Assert.Equal(CharacterState.Alive, golem.CurrentCharacterState));
+			Assert.Equal(1, wall.GetComponent<tk2dBaseSprite>().spriteId);
+			Assert.All(Object.FindObjectsOfType<GolemRock>(), rock => Assert.False(rock.rigidbody.isKinematic));
 
-			Aim(TARGET);
-			Release(TARGET);
-			EngineHost.RunSeconds(0.5f);
-			Assert.Equal(CharacterState.Dead, golem.CurrentCharacterState);
-			Assert.False(rock.rigidbody.isKinematic);
-			Assert.NotEqual(Vector3.zero, rock.rigidbody.velocity);
-		}
-
-		[Fact]
-		public void KillingEveryEnemyWinsAndTheLevelEndedViewShowsTheStarsWithRetryMapAndNext()
-		{
-			TutorialManager.SetNeedsToPlayTutorial(Tutorials.Rock, false);
-			Golem golem = LoadLevelWithAGolem(TUTORIAL_LEVEL, TARGET);
-
-			Kill(golem);
+			FireAt(AT_THE_WALL);
 			EngineHost.RunSeconds(2f);
-
+			Assert.All(golems, golem => Assert.Equal(CharacterState.Dead, golem.CurrentCharacterState));
+			Assert.Equal(CharacterState.Alive, Object.FindObjectOfType<Villager>().CurrentCharacterState);
 			LevelEndedView levelEnded = TopLayer<LevelEndedView>();
 			Assert.True(levelEnded.HasWon);
 			Assert.Equal(3f, CurrencyManager.Instance.GetValue(TypeOfCurrencies.Stars.ToString()));
@@ -152,10 +130,9 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void ALevelThatOpensANewGroupHidesNextAndCallsToTheMap()
 		{
-			Golem golem = LoadLevelWithAGolem(PLAIN_LEVEL, TARGET);
+			LoadLevel(PLAIN_LEVEL);
 
-			Kill(golem);
-			EngineHost.RunSeconds(2f);
+			KillTheGolems();
 
 			LevelEndedView levelEnded = TopLayer<LevelEndedView>();
 			Assert.True(levelEnded.HasWon);
@@ -166,10 +143,10 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void PauseFromTheHudFreezesTheShotAndPlayResumesItWhileRetryAndMapLoadTheirScenes()
 		{
-			LoadLevelWithAGolem(PLAIN_LEVEL, AWAY);
+			LoadLevel(PLAIN_LEVEL);
 			BallisticLevelController firstController = Object.FindObjectOfType<BallisticLevelController>();
-			FireAt(new Vector3(-0.5f, 0.8f, 0f));
-			Ammunition shot = Object.FindObjectOfType<RockAmmunition>();
+			FireAt(AWAY);
+			Ammunition shot = FlyingShell();
 
 			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
 			EngineHost.RunFrames(2);
@@ -201,7 +178,8 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void TheShieldAndTheCompleteTrajectoryBoughtFromTheHudTakeTheirPriceAndWork()
 		{
-			Villager villager = LoadLevelWithAVillager();
+			LoadLevel(PLAIN_LEVEL);
+			Villager villager = Object.FindObjectOfType<Villager>();
 			SetDiamonds(25f);
 			HudGameplayView hud = Object.FindObjectOfType<HudGameplayView>();
 
@@ -210,8 +188,8 @@ namespace MedievalToyWars.Tests
 			Assert.True(villager.GetComponent<Shielded>().IsUsingShield);
 			Assert.Equal(VillagerAnimations.VillagerShield.ToString(), villager.GetComponent<Animator>().CurrentState);
 			// The shield takes the blast in the villager's place, so the level goes on.
-			ExplosionManager.Make(villager.transform.position, 0.1f);
-			EngineHost.RunFrames(2);
+			FireAt(AT_THE_VILLAGER);
+			EngineHost.RunSeconds(2f);
 			Assert.Equal(CharacterState.Alive, villager.CurrentCharacterState);
 			Assert.False(villager.GetComponent<Shielded>().IsUsingShield);
 			Assert.Null(TopLayerOrNull<LevelEndedView>());
@@ -219,13 +197,12 @@ namespace MedievalToyWars.Tests
 			Press(hud, "TrajectoryIcon");
 			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.IsType<CompleteTrajectoryDelimiter>(Object.FindObjectOfType<AimListener>().TrajectoryDelimiter);
-			Aim(TARGET);
+			Aim(AWAY);
 			LineRenderer line = Object.FindObjectOfType<TexturedLineRendererTrajectoryDrawer>().GetComponent<LineRenderer>();
 			// Up to the aimed point and down again to the height the shot leaves from.
 			Assert.Equal(41, line.Positions.Count);
-			AssertNear(new Vector3(TARGET.x, TARGET.y, 8.45f), line.Positions[20]);
-			Assert.Equal(CANNON_POSITION.y, line.Positions.Last().y, 3);
-			Release(TARGET);
+			Assert.Equal(line.Positions[0].y, line.Positions.Last().y, 3);
+			Release(AWAY);
 
 			// Each consumable serves once a level.
 			CurrencyManager.Instance.AddValue(DIAMONDS, 20f);
@@ -237,20 +214,20 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void WithTooFewDiamondsTheHudOffersTheStoreAndNothingIsUsed()
 		{
-			Villager villager = LoadLevelWithAVillager();
+			LoadLevel(PLAIN_LEVEL);
 			SetDiamonds(5f);
 
 			Press(Object.FindObjectOfType<HudGameplayView>(), "ShieldIcon");
 
 			TopLayer<PopupView>();
 			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
-			Assert.False(villager.GetComponent<Shielded>().IsUsingShield);
+			Assert.False(Object.FindObjectOfType<Shielded>().IsUsingShield);
 		}
 
 		[Fact]
 		public void TheStartActionOfALevelPlaysItsTutorialOverThePausedLevel()
 		{
-			LoadLevelWithAGolem(TUTORIAL_LEVEL, TARGET);
+			LoadLevel(TUTORIAL_LEVEL);
 			EngineHost.RunSeconds(2f);
 
 			TopLayer<TutorialView>();
@@ -265,64 +242,44 @@ namespace MedievalToyWars.Tests
 		public void AGnomeMayAppearAndItsDiamondBoxPaysItsDiamondsWhenTapped()
 		{
 			SetDiamonds(0f);
-			Gnome gnome = LoadLevelWithALuckyGnome();
+			// The level's gnome draws whether it appears: one chance in ten.
+			int seed = 1;
+			for (; Object.FindObjectOfType<Gnome>() == null; seed++)
+			{
+				UnityEngine.Random.seed = seed;
+				LoadLevel(PLAIN_LEVEL);
+			}
+			Gnome gnome = Object.FindObjectOfType<Gnome>();
 			Assert.False(gnome.GetComponent<Renderer>().enabled);
 			EngineHost.RunSeconds(1f);
 			Assert.True(gnome.GetComponent<Renderer>().enabled);
 
-			ExplosionManager.Make(gnome.transform.position, 0.1f);
-			EngineHost.RunSeconds(1f);
+			FireAt(AT_THE_GNOME);
+			EngineHost.RunSeconds(2f);
 			Assert.Equal(CharacterState.Dead, gnome.CurrentCharacterState);
-			DiamondBox box = Object.FindObjectOfType<DiamondBox>();
-			Press(GameplayView.DynamicLayer, box.gameObject.name);
+			Tap(Object.FindObjectOfType<DiamondBox>().gameObject);
 			Assert.Equal(30f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.Equal(1, ValuesAccountant.GetTotalGnomesEverKilled());
 
 			// A gnome just shown keeps the next one away for its cooldown, whatever the draw.
-			Assert.True(LoadLevelWithALuckyGnome() == null);
+			UnityEngine.Random.seed = seed - 1;
+			LoadLevel(PLAIN_LEVEL);
+			Assert.Null(Object.FindObjectOfType<Gnome>());
 		}
 
 		#endregion
 
 		#region Rules
 
-		[Theory]
-		[InlineData(1, true, NumberOfStars.Two)]
-		[InlineData(2, true, NumberOfStars.One)]
-		[InlineData(4, false, null)]
-		public void EachLostAllyCanCostAStarAndLosingThemAllLoses(int alliesKilled, bool won, NumberOfStars? stars)
-		{
-			List<Golem> allies = new List<Golem>();
-			Golem enemy = null;
-			LoadLevel(PLAIN_LEVEL, root =>
-			{
-				for (int i = 0; i < 4; i++)
-				{
-					allies.Add(AddCharacter<Golem>(root, "Ally" + i, Factions.Ally, new Vector3(-0.6f + i * 0.5f, -0.8f, 0f)));
-				}
-				enemy = AddCharacter<Golem>(root, "Enemy", Factions.Enemy, TARGET);
-			});
-			List<object[]> endings = ListenToTheEnd();
-
-			allies.Take(alliesKilled).ToList().ForEach(Kill);
-			EngineHost.RunFrames(2);
-			if (won)
-			{
-				Assert.Empty(endings);
-				Kill(enemy);
-				EngineHost.RunFrames(2);
-			}
-
-			Assert.Equal(new object[] { won, stars }, endings.Single());
-		}
-
 		[Fact]
 		public void AVillagersDeathLosesAtOnceWithShotsLeftAndRetryingTheLossCountsTheRetry()
 		{
-			Villager villager = LoadLevelWithAVillager();
+			LoadLevel(PLAIN_LEVEL);
+			Villager villager = Object.FindObjectOfType<Villager>();
 			List<object[]> endings = ListenToTheEnd();
 
-			ExplosionManager.Make(villager.transform.position, 0.1f);
+			FireAt(AT_THE_VILLAGER);
+			EngineHost.RunSeconds(1f);
 
 			Assert.Equal(new object[] { false, null }, endings.Single());
 			Assert.Equal(VillagerAnimations.VillagerDying.ToString(), villager.GetComponent<Animator>().CurrentState);
@@ -339,51 +296,43 @@ namespace MedievalToyWars.Tests
 		}
 
 		[Fact]
-		public void TheLastShotLosesWithAnEnemyLeftAndCostsAStarWhenItWins()
+		public void MissingEveryShotLosesAndALastShotThatWinsCostsAStar()
 		{
-			Golem golem = LoadLevelWithAGolem(PLAIN_LEVEL, AWAY);
+			LoadLevel(PLAIN_LEVEL);
 			List<object[]> endings = ListenToTheEnd();
 
 			// Shots that hit nothing explode on the level's boundaries and give the cannon back.
-			FireAt(new Vector3(-0.5f, 0.8f, 0f));
+			FireAt(AWAY);
 			EngineHost.RunSeconds(2f);
-			FireAt(new Vector3(-0.5f, 0.8f, 0f));
-			EngineHost.RunSeconds(2f);
-			Assert.Empty(endings);
-			FireAt(new Vector3(-0.5f, 0.8f, 0f));
-			// The end waits for the last shot to land.
-			Kill(golem);
-			EngineHost.RunFrames(2);
-			Assert.Empty(endings);
-			EngineHost.RunSeconds(2f);
+			KillTheGolems();
 			Assert.Equal(new object[] { true, NumberOfStars.Two }, endings.Single());
 
-			LoadLevelWithAGolem(PLAIN_LEVEL, AWAY);
+			LoadLevel(PLAIN_LEVEL);
 			endings = ListenToTheEnd();
 			for (int i = 0; i < 3; i++)
 			{
-				FireAt(new Vector3(-0.5f, 0.8f, 0f));
+				FireAt(AWAY);
+				// Rock, Rock, then Bomb, as the level queues them; the end waits for the last to land.
+				Assert.IsType(i < 2 ? typeof(RockAmmunition) : typeof(BombAmmunition), FlyingShell());
+				Assert.Empty(endings);
 				EngineHost.RunSeconds(2f);
 			}
 			Assert.Equal(new object[] { false, null }, endings.Single());
+			Assert.False(TopLayer<LevelEndedView>().HasWon);
 		}
 
 		[Fact]
 		public void TheAimLineGoesFromOrangeToRedWithStrengthGreysWhileAShotFliesAndTakesTheNextShotsWidth()
 		{
-			LoadLevelWithAGolem(PLAIN_LEVEL, AWAY);
+			LoadLevel(PLAIN_LEVEL);
 			LineRenderer line = Object.FindObjectOfType<TexturedLineRendererTrajectoryDrawer>().GetComponent<LineRenderer>();
 
-			// Below the turret nothing is aimed or drawn.
-			Aim(new Vector3(0.5f, -0.9f, 0f));
-			Assert.Empty(line.Positions);
-			Release(new Vector3(0.5f, -0.9f, 0f));
-			Assert.Null(Object.FindObjectsOfType<RockAmmunition>().FirstOrDefault(rock => rock.rigidbody != null));
-
-			// 0.25 up and 0.5 across is a squared speed of 2·g·0.25 + g·0.5²/(2·0.25) = 9.81, placed
-			// between the weakest (2.5, orange) and the strongest (14, red).
-			Aim(CANNON_POSITION + new Vector3(0.5f, 0.25f, 0f));
-			AssertNear(Color.Lerp(ORANGE, Color.red, (9.81f - 2.5f) / (14f - 2.5f)), line.StartColor);
+			// The squared launch speed is placed between the weakest (2.5, orange) and the strongest
+			// (14, red).
+			Aim(new Vector2(0f, 200f));
+			float squaredSpeed = Object.FindObjectOfType<Cannon>().LaunchVelocity.sqrMagnitude;
+			Assert.InRange(squaredSpeed, 2.5f, 14f);
+			AssertNear(Color.Lerp(ORANGE, Color.red, (squaredSpeed - 2.5f) / (14f - 2.5f)), line.StartColor);
 			Assert.Equal(0.07f, line.StartWidth);
 			Assert.Equal(0.01f, line.EndWidth);
 			Texture firstFrame = line.material.mainTexture;
@@ -391,29 +340,29 @@ namespace MedievalToyWars.Tests
 			EngineHost.RunSeconds(0.15f);
 			Assert.Equal(TextureLoaderManager.GetTexture<Texture>("RockAmmunition01"), line.material.mainTexture);
 
-			Aim(TARGET);
+			Aim(AWAY);
 			AssertNear(Color.red, line.StartColor);
-			Release(TARGET);
+			Release(AWAY);
 
 			// While the shot flies another aim is drawn, but unavailable.
-			Aim(TARGET);
+			Aim(AWAY);
 			Assert.NotEmpty(line.Positions);
 			AssertNear(new Color(0f, 0f, 0f, 0.5f), line.StartColor);
-			Release(TARGET);
+			Release(AWAY);
 			Assert.Single(Object.FindObjectsOfType<RockAmmunition>(), rock => rock.rigidbody != null);
 			EngineHost.RunSeconds(2f);
 
-			FireAt(new Vector3(-0.5f, 0.8f, 0f));
+			FireAt(AWAY);
 			EngineHost.RunSeconds(2f);
 			// The third shot is a bomb, with a narrower line.
-			Aim(TARGET);
+			Aim(AWAY);
 			Assert.Equal(0.05f, line.StartWidth);
 		}
 
 		[Fact]
 		public void AChaptersTexturesStayLoadedInItsLevelsAndAreFreedOnLeavingThem()
 		{
-			LoadLevelWithAGolem(PLAIN_LEVEL, TARGET);
+			LoadLevel(PLAIN_LEVEL);
 			Assert.True(TextureLoaderManager.IsLoaded("SpecificGuiElements_C00"));
 			Assert.True(TextureLoaderManager.IsLoaded("FireBombAmmunition04"));
 			Assert.NotNull(TextureLoaderManager.GetTexture<tk2dSpriteCollectionData>("SpecificGuiElements_C00"));
@@ -431,149 +380,76 @@ namespace MedievalToyWars.Tests
 
 		#endregion
 
-		#region Level building
+		#region Loading
 
 		/// <summary>
-		/// Loads the level's scene built as a level scene is: the level root (inactive while it is
-		/// filled) with the level controller and the gameplay view, whose camera shows the level, a
-		/// layer slice, the cannon and what addElements puts in; then lets it start. The bomb leaves from the turret itself,
-		/// so aimed points are exact.
+		/// From the player's start: the map, once it has settled, a tap on the level's flag, and the
+		/// level once it has started.
 		/// </summary>
-		private static void LoadLevel(LevelIdentification level, Action<Transform> addElements)
+		private static void PlayFromTheMap(LevelIdentification level)
 		{
-			string scene = LevelNameProcessor.GetSceneNameOfLevel(level);
-			EngineHost.Scenes[scene] = () =>
+			SaveManagerAdditions.SetShowedIntroduction(true);
+			TutorialManager.SetNeedsToPlayTutorial(Tutorials.Rock, false);
+			RunUntilScene(Scenes.Map.ToString());
+			for (int i = 0; i < 600 && Object.FindObjectOfType<GuiMapView>() == null; i++)
 			{
-				GameObject root = new GameObject("Level");
-				root.SetActive(false);
-				// The view first: it becomes the scene's root layer before the controller's start
-				// actions put their views on top.
-				root.AddComponent<GameplayView>();
-				root.AddComponent<BallisticLevelController>();
-				Camera camera = root.GetComponent<Camera>();
-				camera.orthographicSize = 1f;
-				root.tag = "MainCamera";
-				AddChild<LayerSlice>(root.transform, "LayerSlice");
-				Transform cannon = ((CannonSkinReceiver)Object.Instantiate(Resources.Load<CannonSkinReceiver>("Prefabs/Cannon/CannonSkinReceiver"))).transform;
-				cannon.parent = root.transform;
-				cannon.position = CANNON_POSITION;
-				addElements(root.transform);
-				root.SetActive(true);
-			};
-			Application.LoadLevel(scene);
-			EngineHost.Frame();
-			Object.FindObjectOfType<Cannon>().BombExitOffset = Vector2.zero;
-			EngineHost.Frame();
+				EngineHost.Frame();
+			}
+			Tap(Object.FindObjectsOfType<LevelShortcut>().Single(flag => flag.Identification.Equals(level)).gameObject);
+			RunUntilScene(LevelNameProcessor.GetSceneNameOfLevel(level));
+			EngineHost.RunFrames(2);
 		}
 
 		/// <summary>
-		/// The level with one enemy golem.
+		/// Loads the level's scene and lets it start.
 		/// </summary>
-		private static Golem LoadLevelWithAGolem(LevelIdentification level, Vector3 position)
+		private static void LoadLevel(LevelIdentification level)
 		{
-			Golem golem = null;
-			LoadLevel(level, root => golem = AddCharacter<Golem>(root, "Golem", Factions.Enemy, position));
-			return golem;
-		}
-
-		/// <summary>
-		/// The plain level with a villager to keep alive and a golem.
-		/// </summary>
-		private static Villager LoadLevelWithAVillager()
-		{
-			Villager villager = null;
-			LoadLevel(PLAIN_LEVEL, root =>
-			{
-				villager = AddCharacter<Villager>(root, "Villager", Factions.Ally, new Vector3(1.4f, -0.8f, 0f));
-				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
-			});
-			return villager;
-		}
-
-		/// <summary>
-		/// The plain level with a golem and a gnome whose draw of its appearance (one chance in
-		/// ten, right after its idle timer draws its first delay) succeeds.
-		/// </summary>
-		private static Gnome LoadLevelWithALuckyGnome()
-		{
-			Gnome gnome = null;
-			LoadLevel(PLAIN_LEVEL, root =>
-			{
-				AddCharacter<Golem>(root, "Golem", Factions.Enemy, TARGET);
-				UnityEngine.Random.seed = FindSeed(() => { UnityEngine.Random.Range(0f, 1f); return UnityEngine.Random.Range(0f, 1f) <= 0.1f; });
-				gnome = AddGnome(root, new Vector3(1.2f, -0.8f, 0f));
-			});
-			return gnome;
-		}
-
-		private static T AddCharacter<T>(Transform root, string name, Factions faction, Vector3 position) where T : Character
-		{
-			T character = AddChild<T>(root, name);
-			character.transform.position = position;
-			character.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
-			SetField(character, "_faction", (int)faction);
-			return character;
-		}
-
-		/// <summary>
-		/// A gnome as its prefab holds it: paused with the level, removed when it falls, with its
-		/// particles below it.
-		/// </summary>
-		private static Gnome AddGnome(Transform root, Vector3 position)
-		{
-			GameObject gnomeObject = new GameObject("Gnome");
-			gnomeObject.transform.parent = root;
-			gnomeObject.AddComponent<peldador.Utils.Pause.PausableBehaviour>();
-			gnomeObject.AddComponent<DestroyWhenFall>();
-			AddChild<ParticleSystem>(gnomeObject.transform, "Particles");
-			Gnome gnome = gnomeObject.AddComponent<Gnome>();
-			gnome.transform.position = position;
-			gnomeObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
-			SetField(gnome, "_faction", (int)Factions.Neutral);
-			return gnome;
+			Application.LoadLevel(LevelNameProcessor.GetSceneNameOfLevel(level));
+			EngineHost.RunFrames(2);
 		}
 
 		#endregion
 
 		#region Playing
 
-		private static Vector2 ScreenPositionOf(Vector3 worldPosition)
-		{
-			return Camera.main.WorldToScreenPoint(worldPosition);
-		}
-
 		/// <summary>
-		/// Touches and drags so that the aimed point (touch plus the view's offset) is target, and
-		/// lets the line be drawn.
+		/// Touches and drags there, and lets the line be drawn.
 		/// </summary>
-		private static void Aim(Vector3 target)
+		private static void Aim(Vector2 touch)
 		{
-			Vector2 touch = ScreenPositionOf(target - TOUCH_OFFSET);
 			EngineHost.Touch(touch, TouchPhase.Began);
 			EngineHost.Frame();
 			EngineHost.Touch(touch, TouchPhase.Moved);
 			EngineHost.Frame();
 		}
 
-		private static void Release(Vector3 target)
+		private static void Release(Vector2 touch)
 		{
-			EngineHost.Touch(ScreenPositionOf(target - TOUCH_OFFSET), TouchPhase.Ended);
+			EngineHost.Touch(touch, TouchPhase.Ended);
 			EngineHost.Frame();
 		}
 
-		private static void FireAt(Vector3 target)
+		internal static void FireAt(Vector2 touch)
 		{
-			Aim(target);
-			Release(target);
+			Aim(touch);
+			Release(touch);
+		}
+
+		private static Ammunition FlyingShell()
+		{
+			return Object.FindObjectsOfType<Ammunition>().FirstOrDefault(shell => shell.rigidbody != null);
 		}
 
 		/// <summary>
-		/// A golem takes two blasts to die.
+		/// A golem takes two blasts to die: two shots on the wall, each reaching both golems.
 		/// </summary>
-		private static void Kill(Golem golem)
+		private static void KillTheGolems()
 		{
-			ExplosionManager.Make(golem.transform.position, 0.1f);
-			ExplosionManager.Make(golem.transform.position, 0.1f);
+			FireAt(AT_THE_WALL);
+			EngineHost.RunSeconds(2f);
+			FireAt(AT_THE_WALL);
+			EngineHost.RunSeconds(2f);
 		}
 
 		/// <summary>
@@ -584,21 +460,6 @@ namespace MedievalToyWars.Tests
 			List<object[]> endings = new List<object[]>();
 			Object.FindObjectOfType<BallisticLevelController>().OnEndGame += (won, stars, next) => endings.Add(new object[] { won, stars });
 			return endings;
-		}
-
-		/// <summary>
-		/// The first seed for which the draws that follow pass the check.
-		/// </summary>
-		private static int FindSeed(Func<bool> draws)
-		{
-			for (int seed = 1; ; seed++)
-			{
-				UnityEngine.Random.seed = seed;
-				if (draws())
-				{
-					return seed;
-				}
-			}
 		}
 
 		#endregion

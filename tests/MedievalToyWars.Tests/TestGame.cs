@@ -268,11 +268,6 @@ namespace MedievalToyWars.Tests
 			return child;
 		}
 
-		public static T AddChild<T>(Transform parent, string name) where T : Component
-		{
-			return Child(parent.gameObject, name).AddComponent<T>();
-		}
-
 		/// <summary>
 		/// A field of the object's class or of a base class, serialized or private.
 		/// </summary>
