@@ -141,11 +141,7 @@ namespace MedievalToyWars.Tests
 			// Two shots on the wall kill both golems, with a shot left: three stars.
 			LoadingManager.LoadAnotherScene(LevelNameProcessor.GetSceneNameOfLevel(level));
 			EngineHost.RunFrames(3);
-			for (int i = 0; i < 2; i++)
-			{
-				GameplayTests.FireAt(GameplayTests.AT_THE_WALL);
-				EngineHost.RunSeconds(2f);
-			}
+			GameplayTests.KillTheGolems();
 
 			Assert.Equal(new[] { tries, finished, triesWith3Stars }, Names(recorder.Events, tries, finished, triesWith3Stars));
 			Assert.Equal(new[] { tries, finished, triesWith3Stars }, Names(FlurryAnalytics.LoggedEvents, tries, finished, triesWith3Stars));

@@ -48,7 +48,7 @@ namespace MedievalToyWars.Tests
 		/// away from everyone.
 		/// </summary>
 		private static readonly Vector2 AT_THE_VILLAGER = new Vector2(0f, 250f);
-		internal static readonly Vector2 AT_THE_WALL = new Vector2(110f, 250f);
+		private static readonly Vector2 AT_THE_WALL = new Vector2(110f, 250f);
 		private static readonly Vector2 AT_THE_GNOME = new Vector2(180f, 250f);
 		private static readonly Vector2 AWAY = new Vector2(600f, 500f);
 
@@ -430,7 +430,7 @@ namespace MedievalToyWars.Tests
 			EngineHost.Frame();
 		}
 
-		internal static void FireAt(Vector2 touch)
+		private static void FireAt(Vector2 touch)
 		{
 			Aim(touch);
 			Release(touch);
@@ -444,7 +444,7 @@ namespace MedievalToyWars.Tests
 		/// <summary>
 		/// A golem takes two blasts to die: two shots on the wall, each reaching both golems.
 		/// </summary>
-		private static void KillTheGolems()
+		internal static void KillTheGolems()
 		{
 			FireAt(AT_THE_WALL);
 			EngineHost.RunSeconds(2f);
