@@ -26,6 +26,9 @@ namespace peldador.MedievalToyWars.Views
 		[SerializeField]
 		private GameObject _restorePurchasesButton;
 
+		[SerializeField]
+		private GameObject _creditsButton;
+
 
 		private bool mPurchasesRestored = false;
 
@@ -73,6 +76,12 @@ namespace peldador.MedievalToyWars.Views
 			}, delegate(GameObject gameobject)
 			{
 				InternalPurchaseManager.BeginRestoringAllPurchases();
+			});
+			RegisterButtonAction(_creditsButton.name, delegate(GameObject gameobject)
+			{
+			}, delegate(GameObject gameobject)
+			{
+				LayerManager.Instance.AddLayerOnTop(ViewLoader.Instance.LoadView(ViewsNames.CreditsView), true);
 			});
 			// The static event is subscribed here and removed in OnDestroy; without the removal,
 			// the handler would keep a destroyed view alive and keep firing.

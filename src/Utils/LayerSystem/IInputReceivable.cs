@@ -106,8 +106,9 @@ namespace peldador.Utils.LayerSystem
 						scrollingArea.BeginDrag(ScreenToWorldPoint(screenPosition));
 						return true;
 					}
-					// A touch on the receiver's own colliders stops here; elsewhere it goes down.
-					Collider[] ownColliders = GetComponentsInChildren<Collider>();
+					// A touch on the receiver's own colliders stops here, but not on those whose input
+					// is off; elsewhere it goes down.
+					Collider[] ownColliders = Array.FindAll(GetComponentsInChildren<Collider>(), ownCollider => IsInputEnabled(ownCollider.name));
 					return ownColliders.Length > 0 && Contains(ownColliders, ScreenToWorldPoint(screenPosition));
 				case InputManager.TouchPhases.Moved:
 					if (!HasFingerPressed || fingerId != mCurrentFingerId)
@@ -212,8 +213,7 @@ namespace peldador.Utils.LayerSystem
 			Vector3 worldPosition = ScreenToWorldPoint(screenPosition);
 			foreach (ButtonAction buttonAction in mButtonActions)
 			{
-				bool enabled;
-				if (mInputStates.TryGetValue(buttonAction.Name, out enabled) && !enabled)
+				if (!IsInputEnabled(buttonAction.Name))
 				{
 					continue;
 				}
@@ -225,6 +225,12 @@ namespace peldador.Utils.LayerSystem
 				}
 			}
 			return null;
+		}
+
+		private bool IsInputEnabled(string childName)
+		{
+			bool enabled;
+			return !mInputStates.TryGetValue(childName, out enabled) || enabled;
 		}
 
 		private static GameObject FindChild(Transform parent, string childName)
