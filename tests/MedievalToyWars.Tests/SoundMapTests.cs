@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using peldador.MedievalToyWars;
+using peldador.MedievalToyWars.Finance.Shopping;
 using peldador.MedievalToyWars.InterfaceElements;
 using peldador.MedievalToyWars.Map;
 using peldador.MedievalToyWars.Messaging;
+using peldador.MedievalToyWars.Store;
 using peldador.MedievalToyWars.Views;
 using peldador.NewToyWars;
 using peldador.NewToyWars.Finance;
@@ -110,7 +112,7 @@ namespace MedievalToyWars.Tests
 			SettingsView settings = OpenSettings();
 			MuteButton muteButton = settings.GetComponentInChildren<MuteButton>();
 
-			Press(settings, muteButton.name);
+			Tap(muteButton.gameObject);
 			Assert.True(SoundController.IsMuted());
 			Assert.Equal(GameConstants.BERRANTE_OFF_INDEX, muteButton.GetComponent<tk2dBaseSprite>().spriteId);
 			Assert.All(Object.FindObjectsOfType<AudioSource>(), source => Assert.True(source.mute));
@@ -119,7 +121,7 @@ namespace MedievalToyWars.Tests
 			Assert.True(SoundController.IsMuted());
 			Assert.True(MusicPlaying(Musics.MAP_MUSIC_INTRO).mute);
 
-			Press(OpenSettings(), "_muteButton");
+			Tap(OpenSettings(), "_muteButton");
 			Restart();
 			Assert.False(SoundController.IsMuted());
 		}
@@ -273,10 +275,11 @@ namespace MedievalToyWars.Tests
 			Unibiller.Own("Campaign01");
 
 			SettingsView settings = OpenSettings();
-			Press(settings, "_restorePurchasesButton");
+			Tap(settings, "_restorePurchasesButton");
 			EngineHost.RunFrames(2);
-			Assert.Equal(Text("PURCHASE_SUCCESSFULLY_RESTORED"), Object.FindObjectOfType<PopupView>().Text);
-			InternalPurchaseManager.ClosePopupView();
+			PopupView popup = Object.FindObjectOfType<PopupView>();
+			Assert.Equal(Text("PURCHASE_SUCCESSFULLY_RESTORED"), popup.Text);
+			Tap(popup, "_closeButton");
 			EngineHost.PressKey(KeyCode.Escape);
 			EngineHost.RunSeconds(3);
 
@@ -284,7 +287,9 @@ namespace MedievalToyWars.Tests
 			Assert.True(SaveManager.IsGroupConstraintFree(new LevelIdentification(1, 1, 0)));
 			Assert.False(SaveManager.IsMapElementVisible(GATE));
 			Assert.Equal(LevelStates.Available, SaveManager.GetLevelState(new LevelIdentification(1, 1, 0)).LevelState);
-			Assert.NotNull(Object.FindObjectOfType<ChapterUnlockView>());
+			Tap(Object.FindObjectOfType<ChapterUnlockView>(), "_closeButton");
+			EngineHost.RunSeconds(1);
+			Assert.Null(Object.FindObjectOfType<ChapterUnlockView>());
 		}
 
 		[Fact]
@@ -304,23 +309,129 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(Text("EXIT_CONFIRMATION_MESSAGE"), popup.Text);
 			Assert.False(Application.QuitRequested);
 
-			PressPopupButton(popup, 1);
+			TapPopupButton(popup, 1);
 			Assert.True(Application.QuitRequested);
 		}
 
 		[Fact]
-		public void CreditsWriteTheLocalizedLanguageNamesAndCloseOnEscape()
+		public void TheSettingsOpenTheCreditsWhichWriteTheLocalizedLanguageNamesAndCloseOnEscape()
 		{
 			BootToMap();
 			WaitForTheMapToSettle();
-			GameObject credits = ViewLoader.Instance.LoadView(ViewsNames.CreditsView);
-			LayerManager.Instance.AddLayerOnTop(credits, true);
-			Assert.Equal("French: Anne Fontaine - Spanish: Pablo Rivera", GetField<tk2dTextMesh>(credits.GetComponent<CreditsView>(), "_languageLine1").text);
-			Assert.Equal("German: Jonas Becker - Italian: Luca Ferri", GetField<tk2dTextMesh>(credits.GetComponent<CreditsView>(), "_languageLine2").text);
+			SettingsView settings = OpenSettings();
+			Tap(settings, "_creditsButton");
+			EngineHost.RunSeconds(0.5f);
+			CreditsView credits = TopLayer<CreditsView>();
+			Assert.Equal("French: Anne Fontaine - Spanish: Pablo Rivera", GetField<tk2dTextMesh>(credits, "_languageLine1").text);
+			Assert.Equal("German: Jonas Becker - Italian: Luca Ferri", GetField<tk2dTextMesh>(credits, "_languageLine2").text);
 
 			EngineHost.PressKey(KeyCode.Escape);
 			EngineHost.RunSeconds(1);
 			Assert.Null(Object.FindObjectOfType<CreditsView>());
+			Assert.Same(settings.gameObject, LayerManager.Instance.GetCurrentTopLayer());
+		}
+
+		[Fact]
+		public void ATapBesideAButtonRunsNothingAndAViewOnTopKeepsItsTouchesFromTheMap()
+		{
+			BootToMap();
+			WaitForTheMapToSettle();
+			GuiMapView gui = Object.FindObjectOfType<GuiMapView>();
+			GameObject storeButton = GetField<GameObject>(gui, "_storeButton");
+			Tap(gui.camera.WorldToScreenPoint(storeButton.transform.position + Vector3.left * 1.2f));
+			EngineHost.RunSeconds(1);
+			Assert.Same(gui.gameObject, LayerManager.Instance.GetCurrentTopLayer());
+
+			SettingsView settings = OpenSettings();
+			GameObject muteButton = GetField<MuteButton>(settings, "_muteButton").gameObject;
+			Tap(settings.camera.WorldToScreenPoint(muteButton.transform.position + Vector3.down * 1.2f));
+			Assert.False(SoundController.IsMuted());
+			Assert.Same(settings.gameObject, LayerManager.Instance.GetCurrentTopLayer());
+			// An available flag under the settings.
+			Tap(Flag(FIRST_LEVEL).gameObject);
+			EngineHost.RunFrames(2);
+			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
+
+			Tap(settings, "_settingsButton");
+			Assert.Same(gui.gameObject, LayerManager.Instance.GetCurrentTopLayer());
+		}
+
+		[Fact]
+		public void TheStoreOpensFromTheMapsCartAndPlusShowsTheBalanceSwitchesTabsAndClosesByFinger()
+		{
+			BootToMap();
+			WaitForTheMapToSettle();
+			SetDiamonds(1000);
+			GuiMapView gui = Object.FindObjectOfType<GuiMapView>();
+			Assert.Equal("1000", GetField<tk2dTextMesh>(gui.DiamondsCurrencyCounter, "_quantityCounter").text);
+
+			Tap(gui, "_storeButton");
+			EngineHost.RunSeconds(1);
+			StoreView store = TopLayer<StoreView>();
+			Assert.Equal("1000", GetField<tk2dTextMesh>(store.GetComponentInChildren<CurrencyCounter>(), "_quantityCounter").text);
+			Assert.True(GetField<ScrollingArea>(store, "_chaptersArea").gameObject.activeSelf);
+			Tap(store, "_hatsTabButton");
+			Assert.True(GetField<ScrollingArea>(store, "_hatsArea").gameObject.activeSelf);
+			Assert.False(GetField<ScrollingArea>(store, "_chaptersArea").gameObject.activeSelf);
+			Tap(store, "_closeButton");
+			EngineHost.RunSeconds(1);
+			Assert.Same(gui.gameObject, LayerManager.Instance.GetCurrentTopLayer());
+
+			Tap(gui, "_moreDiamondsButton");
+			EngineHost.RunSeconds(1);
+			Assert.True(GetField<ScrollingArea>(TopLayer<StoreView>(), "_gemsArea").gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void TheGatesOfferKeepsTheGateFromTapsAndSellsTheChapterForGemsByFinger()
+		{
+			BootToMap();
+			WaitForTheMapToSettle();
+			SetDiamonds("Campaign01".GetPriceInDiamonds().Amount);
+			// The gate is right of the screen: the map is dragged left to it, held still, let go.
+			EngineHost.Touch(new Vector3(800f, 300f, 0f), TouchPhase.Began);
+			EngineHost.Frame();
+			foreach (TouchPhase phase in new[] { TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Ended })
+			{
+				EngineHost.Touch(new Vector3(500f, 300f, 0f), phase);
+				EngineHost.Frame();
+			}
+			Gate gate = Object.FindObjectOfType<Gate>();
+			Tap(gate.gameObject);
+			EngineHost.RunSeconds(1);
+			ChapterAdvertisingView offer = TopLayer<ChapterAdvertisingView>();
+
+			Tap(gate.gameObject);
+			EngineHost.RunSeconds(1);
+			Assert.Single(Object.FindObjectsOfType<ChapterAdvertisingView>());
+
+			Tap(offer.GetComponentInChildren<ChapterCard>(), "_buyWithGemsButton");
+			TapPopupButton(TopLayer<PopupView>(), 1);
+			EngineHost.RunSeconds(1);
+			Assert.True(SaveManager.IsGroupConstraintFree(new LevelIdentification(1, 1, 0)));
+			Assert.Null(Object.FindObjectOfType<ChapterAdvertisingView>());
+		}
+
+		[Fact]
+		public void AMineUnlockAndTheMessagesWithAnImageAndOfAChapterCompletedCloseByTheirButtons()
+		{
+			BootToMap(beforeMap: () =>
+			{
+				MapElementAnimationSetter.Instance.AddPendingAnimation(FIRST_MINE);
+				MapMessageCentral.Instance.Add(new MessageWithImage("KING", "CAMPAIGN_1_UNLOCK", "KING", "CAMPAIGN_1_ADVERTISING", 0));
+				MapMessageCentral.Instance.Add(new CongratulateEndGameMessage(FIRST_LEVEL, false));
+			});
+			foreach (Type viewType in new[] { typeof(MineUnlockView), typeof(KingChatWithImageView), typeof(ChapterCompletedView) })
+			{
+				for (int i = 0; i < 600 && Object.FindObjectOfType(viewType) == null; i++)
+				{
+					EngineHost.Frame();
+				}
+				Tap((Component)Object.FindObjectOfType(viewType), "_closeButton");
+				EngineHost.RunSeconds(1);
+				Assert.Null(Object.FindObjectOfType(viewType));
+			}
+			WaitForTheMapToSettle();
 		}
 
 		#endregion
@@ -520,7 +631,7 @@ namespace MedievalToyWars.Tests
 
 		private static SettingsView OpenSettings()
 		{
-			Press(Object.FindObjectOfType<GuiMapView>(), "_settingsButton");
+			Tap(Object.FindObjectOfType<GuiMapView>(), "_settingsButton");
 			EngineHost.RunSeconds(0.5f);
 			return Object.FindObjectOfType<SettingsView>();
 		}
@@ -541,11 +652,11 @@ namespace MedievalToyWars.Tests
 		}
 
 		/// <summary>
-		/// Escape once the king has said everything closes him.
+		/// A tap on his OK once the king has said everything closes him.
 		/// </summary>
 		private static void CloseKingChat()
 		{
-			EngineHost.PressKey(KeyCode.Escape);
+			Tap(Object.FindObjectOfType<KingChatView>().GetComponentInChildren<KingChat>(), "_okButton");
 			EngineHost.RunSeconds(1);
 		}
 

@@ -65,15 +65,15 @@ namespace MedievalToyWars.Tests
 			SetDiamonds(price + 5);
 			StoreView store = OpenStore(StoreTabs.Hats);
 
-			Press(store, "BuyWithGems_HatCard" + hat.Alias);
+			HatCard card = HatCard(store, hat);
+			Tap(card, "_buyWithGemsButton");
 			Assert.False(SkinCentral.IsHatAvailable(hat.Alias));
-			PressPopupButton(TopLayer<PopupView>(), 1);
+			TapPopupButton(TopLayer<PopupView>(), 1);
 			EngineHost.RunFrames(2);
 
 			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.True(SkinCentral.IsHatAvailable(hat.Alias));
 			Assert.Equal(hat.Alias, SkinCentral.GetActualHat());
-			HatCard card = store.GetComponentsInChildren<HatCard>(true).First(c => c.StoreItem.Alias == hat.Alias);
 			Assert.Equal(SkinCardMode.Equipped, card.Mode);
 		}
 
@@ -86,22 +86,25 @@ namespace MedievalToyWars.Tests
 			// Outside the store, with no video, the gems tab is offered.
 			ShoppingManagerExtensions.TryBuyItWithDiamonds(null, hat.StoreAlias, true, true, () => { }, () => { });
 			Assert.Equal(Text("INSUFICIENT_GEMS_OFFERING_TEXT"), TopLayer<PopupView>().Text);
-			PressPopupButton(TopLayer<PopupView>(), 1);
+			TapPopupButton(TopLayer<PopupView>(), 1);
 			EngineHost.RunSeconds(1);
 			StoreView store = Object.FindObjectOfType<StoreView>();
 			Assert.All(store.GetComponentsInChildren<GemOfferCard>(true), card => Assert.True(card.gameObject.activeInHierarchy));
 
 			// In the store, with no video: only the insufficient gems message.
-			Press(store, "BuyWithGems_HatCard" + hat.Alias);
-			PressPopupButton(TopLayer<PopupView>(), 1);
+			Tap(store, "_hatsTabButton");
+			Tap(HatCard(store, hat), "_buyWithGemsButton");
+			TapPopupButton(TopLayer<PopupView>(), 1);
 			EngineHost.RunFrames(2);
 			Assert.Equal(Text("INSUFICIENT_GEMS_TEXT"), TopLayer<PopupView>().Text);
 
 			Advertisement.GiveAd(ShowResult.Finished);
-			Press(store, "BuyWithGems_HatCard" + hat.Alias);
-			PressPopupButton(TopLayer<PopupView>(), 1);
+			Tap(TopLayer<PopupView>(), "_closeButton");
+			Tap(HatCard(store, hat), "_buyWithGemsButton");
+			TapPopupButton(TopLayer<PopupView>(), 1);
 			EngineHost.RunFrames(2);
-			TopLayer<VideoOfferView>();
+			Tap(TopLayer<VideoOfferView>(), "_closeButton");
+			Assert.Null(Object.FindObjectOfType<VideoOfferView>());
 			Assert.False(SkinCentral.IsHatAvailable(hat.Alias));
 		}
 
@@ -113,8 +116,8 @@ namespace MedievalToyWars.Tests
 			SetDiamonds(price);
 			StoreView store = OpenStore(StoreTabs.Chapters);
 
-			Press(store, "BuyWithGems_1");
-			PressPopupButton(TopLayer<PopupView>(), 1);
+			Tap(store.GetComponentsInChildren<ChapterCard>().Single(card => card.BuyableStoreItem != null), "_buyWithGemsButton");
+			TapPopupButton(TopLayer<PopupView>(), 1);
 			EngineHost.RunFrames(2);
 
 			Assert.True(ShoppingManager.IsDurableGoodBuyed(campaign));
@@ -130,7 +133,8 @@ namespace MedievalToyWars.Tests
 			float diamonds = CurrencyManager.Instance.GetValue(pile.Currency);
 			StoreView store = OpenStore(StoreTabs.Gems);
 
-			Press(store, "BuyCoinPack_PileOfGems");
+			GemOfferCard pileCard = store.GetComponentsInChildren<GemOfferCard>().Single(card => card.StoreItem.Alias == "PileOfGems");
+			Tap(pileCard, "_buyButton");
 			Assert.Equal(Text("BUYING_TEXT"), TopLayer<PopupView>().Text);
 			EngineHost.RunFrames(2);
 			Assert.Equal(Text("PURCHASE_FAILED_TEXT"), TopLayer<PopupView>().Text);
@@ -138,12 +142,16 @@ namespace MedievalToyWars.Tests
 			Assert.False(SaveManagerAdditions.HasMadeInApp());
 
 			Unibiller.Pay("PileOfGems", 0.99m, "USD", "$0.99");
-			Press(store, "BuyCoinPack_PileOfGems");
+			Tap(TopLayer<PopupView>(), "_closeButton");
+			Tap(pileCard, "_buyButton");
 			EngineHost.RunFrames(2);
 			Assert.Equal(diamonds + pile.Quantity, CurrencyManager.Instance.GetValue(pile.Currency));
 			Assert.True(SaveManagerAdditions.HasMadeInApp());
 			Assert.True(SaveManagerAdditions.HasNoAds());
-			TopLayer<DiamondRewardView>();
+			// The reward's diamonds fly to its counter, then it closes.
+			Tap(TopLayer<DiamondRewardView>(), "_collectButton");
+			EngineHost.RunSeconds(4);
+			Assert.Null(Object.FindObjectOfType<DiamondRewardView>());
 
 			Unibiller.Pay("Campaign01", 1.99m, "USD", "$1.99");
 			InternalPurchaseManager.BeginPurchasing("Campaign01");
@@ -324,6 +332,11 @@ namespace MedievalToyWars.Tests
 			StoreView.BeginShowing(new StoreDatapack(tab, OpenStoreIntent.FromMapCartButton));
 			EngineHost.RunSeconds(1);
 			return Object.FindObjectOfType<StoreView>();
+		}
+
+		private static HatCard HatCard(StoreView store, BuyableHatStoreItem hat)
+		{
+			return store.GetComponentsInChildren<HatCard>().Single(card => card.StoreItem.Alias == hat.Alias);
 		}
 
 		private static LevelEndedView ShowLostLevel(LevelIdentification level)

@@ -196,6 +196,15 @@ namespace MedievalToyWars.Tests
 			Tap(GameObjectExtensions.GetParentCamera(target).WorldToScreenPoint(target.GetComponent<Collider>().bounds.center));
 		}
 
+		/// <summary>
+		/// A tap on the button that the view's field holds.
+		/// </summary>
+		public static void Tap(Component view, string buttonField)
+		{
+			object button = GetField<object>(view, buttonField);
+			Tap(button as GameObject ?? ((Component)button).gameObject);
+		}
+
 		public static void Tap(Vector3 screenPosition)
 		{
 			EngineHost.Touch(screenPosition, TouchPhase.Began);
@@ -223,11 +232,11 @@ namespace MedievalToyWars.Tests
 		}
 
 		/// <summary>
-		/// A popup's button by its place: 0 is "no", 1 is "yes" in a two-button popup.
+		/// A tap on a popup's button by its place: 0 is "no", 1 is "yes" in a two-button popup.
 		/// </summary>
-		public static void PressPopupButton(PopupView popup, int index)
+		public static void TapPopupButton(PopupView popup, int index)
 		{
-			Press(popup, GetField<PopupButton[]>(popup, "_buttons")[index].name);
+			Tap(GetField<PopupButton[]>(popup, "_buttons")[index].gameObject);
 		}
 
 		public static T TopLayerOrNull<T>() where T : Component
