@@ -90,33 +90,11 @@ namespace MedievalToyWars.Tests
 		}
 
 		/// <summary>
-		/// A PopupView with the content of its prefab: a close button, a text, a background that
-		/// takes touches, a king and three buttons.
+		/// A PopupView as the game loads it.
 		/// </summary>
 		static GameObject CreatePopupView()
 		{
-			GameObject popupObject = new GameObject("PopupView");
-			popupObject.SetActive(false);
-			PopupView popupView = popupObject.AddComponent<PopupView>();
-			GameObject background = Child(popupObject, "Background");
-			background.AddComponent<BoxCollider>().size = new Vector3(6f, 4f, 1f);
-			PopupButton[] buttons = new PopupButton[3];
-			for (int i = 0; i < buttons.Length; i++)
-			{
-				GameObject button = Child(popupObject, "Button" + i);
-				button.transform.localPosition = new Vector3(0f, -1f, 0f);
-				button.AddComponent<BoxCollider>();
-				Child(button, "Title").AddComponent<tk2dTextMesh>();
-				Child(button, "Back").AddComponent<tk2dSlicedSprite>();
-				buttons[i] = button.AddComponent<PopupButton>();
-			}
-			SetField(popupView, "_closeButton", Child(popupObject, "CloseButton"));
-			SetField(popupView, "_text", Child(popupObject, "Text").AddComponent<tk2dTextMesh>());
-			SetField(popupView, "_popupBackground", background.AddComponent<tk2dSlicedSprite>());
-			SetField(popupView, "_king", Child(popupObject, "King").AddComponent<tk2dBaseSprite>());
-			SetField(popupView, "_buttons", buttons);
-			popupObject.SetActive(true);
-			return popupObject;
+			return (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Views/PopupView"));
 		}
 
 		// ----- jobs -----
@@ -196,12 +174,12 @@ namespace MedievalToyWars.Tests
 			StartServices();
 			Camera camera = CreateCamera();
 			DynamicInputReceivable lower = AddLayer("Lower");
-			GameObject lowerButton = CreateBox("LowerButton", new Vector3(2f, 0f, 0f), Vector3.one);
+			GameObject lowerButton = CreateBox("LowerButton", new Vector3(0f, -1f, 0f), new Vector3(6f, 1f, 1f));
 			Vector3 lowerButtonScreenPosition = camera.WorldToScreenPoint(lowerButton.transform.position);
 			int lowerTaps = 0;
 			lower.AddClickableObject(lowerButton, go => { }, go => lowerTaps++);
 			DynamicInputReceivable upper = AddLayer("Upper");
-			GameObject button = CreateBox("Button", new Vector3(-2f, 0f, 0f), Vector3.one);
+			GameObject button = CreateBox("Button", new Vector3(-2f, -1f, 0f), Vector3.one);
 			button.transform.parent = upper.UniqueLayer.transform;
 			int downs = 0;
 			int ups = 0;
@@ -217,18 +195,20 @@ namespace MedievalToyWars.Tests
 			Tap(camera.WorldToScreenPoint(button.transform.position));
 			Assert.Equal(1, ups);
 
+			// A disabled button takes no touch: it goes down to the button below it.
 			upper.SetInputStateOnComponent("Button", false);
 			Tap(camera.WorldToScreenPoint(button.transform.position));
 			Assert.Equal(2, downs);
 			Assert.Equal(1, ups);
+			Assert.Equal(1, lowerTaps);
 
 			Tap(lowerButtonScreenPosition);
-			Assert.Equal(1, lowerTaps);
+			Assert.Equal(2, lowerTaps);
 
 			LayerManager.Instance.RemoveLayer(lower.gameObject, false, true);
 			EngineHost.Frame();
 			Tap(lowerButtonScreenPosition);
-			Assert.Equal(1, lowerTaps);
+			Assert.Equal(2, lowerTaps);
 		}
 
 		[Fact]
