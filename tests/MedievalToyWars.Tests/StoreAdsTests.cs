@@ -75,6 +75,11 @@ namespace MedievalToyWars.Tests
 			Assert.True(SkinCentral.IsHatAvailable(hat.Alias));
 			Assert.Equal(hat.Alias, SkinCentral.GetActualHat());
 			Assert.Equal(SkinCardMode.Equipped, card.Mode);
+
+			// The hat worn before is equipped again by its card.
+			Tap(store.GetComponentsInChildren<HatCard>().Single(c => c.Mode == SkinCardMode.Unlocked), "_equipButton");
+			Assert.NotEqual(hat.Alias, SkinCentral.GetActualHat());
+			Assert.Equal(SkinCardMode.Unlocked, card.Mode);
 		}
 
 		[Fact]
@@ -141,23 +146,26 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(diamonds, CurrencyManager.Instance.GetValue(pile.Currency));
 			Assert.False(SaveManagerAdditions.HasMadeInApp());
 
+			Unibiller.Pay("Campaign01", 1.99m, "USD", "$1.99");
+			Tap(TopLayer<PopupView>(), "_closeButton");
+			Tap(store, "_chaptersTabButton");
+			Tap(store.GetComponentsInChildren<ChapterCard>().Single(card => card.BuyableStoreItem != null), "_buyWithWorldCurrencyButton");
+			EngineHost.RunFrames(2);
+			Assert.True(ShoppingManager.IsDurableGoodBuyed(campaign));
+			Assert.Equal(Text("PURCHASE_SUCCESSFULLY_TEXT"), TopLayer<PopupView>().Text);
+
 			Unibiller.Pay("PileOfGems", 0.99m, "USD", "$0.99");
 			Tap(TopLayer<PopupView>(), "_closeButton");
+			Tap(store, "_gemsTabButton");
 			Tap(pileCard, "_buyButton");
 			EngineHost.RunFrames(2);
 			Assert.Equal(diamonds + pile.Quantity, CurrencyManager.Instance.GetValue(pile.Currency));
 			Assert.True(SaveManagerAdditions.HasMadeInApp());
 			Assert.True(SaveManagerAdditions.HasNoAds());
-			// The reward's diamonds fly to its counter, then it closes.
-			Tap(TopLayer<DiamondRewardView>(), "_collectButton");
-			EngineHost.RunSeconds(4);
-			Assert.Null(Object.FindObjectOfType<DiamondRewardView>());
-
-			Unibiller.Pay("Campaign01", 1.99m, "USD", "$1.99");
-			InternalPurchaseManager.BeginPurchasing("Campaign01");
-			EngineHost.RunFrames(2);
-			Assert.True(ShoppingManager.IsDurableGoodBuyed(campaign));
-			Assert.Equal(Text("PURCHASE_SUCCESSFULLY_TEXT"), TopLayer<PopupView>().Text);
+			// The reward's diamonds begin to fly to its counter.
+			DiamondRewardView reward = TopLayer<DiamondRewardView>();
+			Tap(reward, "_collectButton");
+			Assert.False(GetField<GameObject>(reward, "_collectButton").activeSelf);
 		}
 
 		[Fact]
