@@ -27,8 +27,9 @@ namespace MedievalToyWars.Tests
 {
 	/// <summary>
 	/// A level played as the player plays it: the game is booted, then a level's scene is loaded
-	/// (the level root with its gameplay view, camera and controller, the cannon, a villager, two
-	/// golems, one behind a wall, and a gnome) and driven through touches and buttons.
+	/// (the level root with its gameplay view, camera and controller, the cannon, an allied
+	/// balloon, a villager, two golems, one behind a wall, and a gnome) and driven through touches
+	/// and buttons.
 	/// </summary>
 	public class GameplayTests : IDisposable
 	{
@@ -44,12 +45,13 @@ namespace MedievalToyWars.Tests
 
 		/// <summary>
 		/// Where a finger, dragged and released, lands the shot: on the villager, on the wall between
-		/// the golems (its blast reaches both), on the gnome, and high on the right edge of the level,
-		/// away from everyone.
+		/// the golems (its blast reaches both), on the gnome, on the balloon nearly straight above the
+		/// cannon, and high on the right edge of the level, away from everyone.
 		/// </summary>
 		private static readonly Vector2 AT_THE_VILLAGER = new Vector2(0f, 250f);
 		private static readonly Vector2 AT_THE_WALL = new Vector2(110f, 250f);
 		private static readonly Vector2 AT_THE_GNOME = new Vector2(180f, 250f);
+		private static readonly Vector2 AT_THE_BALLOON = new Vector2(-150f, 450f);
 		private static readonly Vector2 AWAY = new Vector2(600f, 500f);
 
 		/// <summary>
@@ -125,6 +127,26 @@ namespace MedievalToyWars.Tests
 			}
 			Assert.Equal(GameGUISpritesIndexes.MAP, GetField<tk2dBaseSprite>(levelEnded, "_mapSprite").spriteId);
 			Assert.Null(Object.FindObjectOfType<HudGameplayView>());
+		}
+
+		[Fact]
+		public void ShootingTheAlliedBalloonDownAndThenEveryEnemyWinsWithOneStar()
+		{
+			PlayFromTheMap(TUTORIAL_LEVEL);
+
+			FireAt(AT_THE_BALLOON);
+			EngineHost.RunSeconds(2f);
+			// The first blast makes it fall, and the floor kills it.
+			Assert.Null(Object.FindObjectOfType<AlliedBalloon>());
+			Assert.Null(TopLayerOrNull<LevelEndedView>());
+			KillTheGolems();
+
+			// One ally of two left: one star.
+			LevelEndedView levelEnded = TopLayer<LevelEndedView>();
+			Assert.True(levelEnded.HasWon);
+			Assert.Equal(1f, CurrencyManager.Instance.GetValue(TypeOfCurrencies.Stars.ToString()));
+			Assert.True(GetField<Component>(levelEnded, "_middleStar").gameObject.activeSelf);
+			Assert.False(GetField<Component>(levelEnded, "_leftStar").gameObject.activeSelf);
 		}
 
 		[Fact]
