@@ -21,6 +21,7 @@ using peldador.NewToyWars.Levels.TrajectoryDelimiters;
 using peldador.TextureLoader;
 using static MedievalToyWars.Tests.TestGame;
 using peldador.Utils.LayerSystem;
+using peldador.Utils.Pause;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -147,6 +148,10 @@ namespace MedievalToyWars.Tests
 			}
 			Assert.Equal(GameGUISpritesIndexes.MAP, GetField<tk2dBaseSprite>(levelEnded, "_mapSprite").spriteId);
 			Assert.Null(Object.FindObjectOfType<HudGameplayView>());
+
+			TapButton(levelEnded, "_nextLevelButton");
+			EngineHost.RunFrames(3);
+			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(new LevelIdentification(0, 0, 1)), Application.loadedLevelName);
 		}
 
 		[Fact]
@@ -161,6 +166,10 @@ namespace MedievalToyWars.Tests
 			Assert.True(levelEnded.HasWon);
 			Assert.False(GetField<GameObject>(levelEnded, "_nextLevelButton").activeSelf);
 			Assert.Equal(GameGUISpritesIndexes.MAP_HEALING, GetField<tk2dBaseSprite>(levelEnded, "_mapSprite").spriteId);
+
+			TapButton(levelEnded, "_mapButton");
+			EngineHost.RunFrames(3);
+			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
 		}
 
 		[Fact]
@@ -171,29 +180,28 @@ namespace MedievalToyWars.Tests
 			FireAt(new Vector3(-0.5f, 0.8f, 0f));
 			Ammunition shot = Object.FindObjectOfType<RockAmmunition>();
 
-			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
-			EngineHost.RunFrames(2);
+			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
 			PauseView pause = TopLayer<PauseView>();
 			Vector3 frozenPosition = shot.transform.position;
 			EngineHost.RunSeconds(0.5f);
 			Assert.Equal(frozenPosition, shot.transform.position);
 
-			Press(pause, "_playButton");
+			// Play takes the finger: no shot leaves under it.
+			TapButton(pause, "_playButton");
 			EngineHost.RunFrames(5);
 			Assert.NotEqual(frozenPosition, shot.transform.position);
+			Assert.Single(Object.FindObjectsOfType<RockAmmunition>(), rock => rock.rigidbody != null);
 
-			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
-			EngineHost.RunFrames(2);
-			Press(TopLayer<PauseView>(), "_retryButton");
+			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			TapButton(TopLayer<PauseView>(), "_retryButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(PLAIN_LEVEL), Application.loadedLevelName);
 			Assert.True(firstController == null);
 			Assert.NotNull(Object.FindObjectOfType<BallisticLevelController>());
 
 			EngineHost.RunFrames(2);
-			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
-			EngineHost.RunFrames(2);
-			Press(TopLayer<PauseView>(), "_mapButton");
+			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			TapButton(TopLayer<PauseView>(), "_mapButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
 		}
@@ -201,11 +209,13 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void TheShieldAndTheCompleteTrajectoryBoughtFromTheHudTakeTheirPriceAndWork()
 		{
+			SaveManagerAdditions.SetConsumableAvailable(Consumables.Shield, true);
+			SaveManagerAdditions.SetConsumableAvailable(Consumables.CompleteProjectileTrajectory, true);
 			Villager villager = LoadLevelWithAVillager();
 			SetDiamonds(25f);
 			HudGameplayView hud = Object.FindObjectOfType<HudGameplayView>();
 
-			Press(hud, "ShieldIcon");
+			TapIcon(Consumables.Shield);
 			Assert.Equal(15f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.True(villager.GetComponent<Shielded>().IsUsingShield);
 			Assert.Equal(VillagerAnimations.VillagerShield.ToString(), villager.GetComponent<Animator>().CurrentState);
@@ -216,7 +226,7 @@ namespace MedievalToyWars.Tests
 			Assert.False(villager.GetComponent<Shielded>().IsUsingShield);
 			Assert.Null(TopLayerOrNull<LevelEndedView>());
 
-			Press(hud, "TrajectoryIcon");
+			TapIcon(Consumables.CompleteProjectileTrajectory);
 			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.IsType<CompleteTrajectoryDelimiter>(Object.FindObjectOfType<AimListener>().TrajectoryDelimiter);
 			Aim(TARGET);
@@ -229,7 +239,7 @@ namespace MedievalToyWars.Tests
 
 			// Each consumable serves once a level.
 			CurrencyManager.Instance.AddValue(DIAMONDS, 20f);
-			Press(hud, "ShieldIcon");
+			TapIcon(Consumables.Shield);
 			Assert.Equal(25f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.All(hud.GetComponentsInChildren<ConsumableIcon>(), icon => Assert.False(icon.CanUse));
 		}
@@ -237,28 +247,63 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void WithTooFewDiamondsTheHudOffersTheStoreAndNothingIsUsed()
 		{
+			SaveManagerAdditions.SetConsumableAvailable(Consumables.Shield, true);
 			Villager villager = LoadLevelWithAVillager();
 			SetDiamonds(5f);
 
-			Press(Object.FindObjectOfType<HudGameplayView>(), "ShieldIcon");
+			TapIcon(Consumables.Shield);
 
 			TopLayer<PopupView>();
 			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.False(villager.GetComponent<Shielded>().IsUsingShield);
 		}
 
-		[Fact]
-		public void TheStartActionOfALevelPlaysItsTutorialOverThePausedLevel()
+		[Theory]
+		[InlineData(0, 0, 0, Tutorials.Rock)]
+		[InlineData(0, 1, 1, Tutorials.Crow)]
+		[InlineData(1, 0, 0, Tutorials.KillingOrcs)]
+		public void TheStartActionOfALevelPlaysItsTutorialOverThePausedLevelAndItsOkResumesIt(int chapter, int group, int index, Tutorials expected)
 		{
-			LoadLevelWithAGolem(TUTORIAL_LEVEL, TARGET);
-			EngineHost.RunSeconds(2f);
+			LoadLevelWithAGolem(new LevelIdentification(chapter, group, index), TARGET);
+			EngineHost.RunSeconds(4f);
 
-			TopLayer<TutorialView>();
+			TutorialView view = TopLayer<TutorialView>();
 			TutorialAnimation tutorial = Object.FindObjectOfType<TutorialAnimation>();
-			Assert.Equal(Tutorials.Rock, tutorial.TutorialToPlay);
-			Assert.True(tutorial.GetComponent<Animator>().enabled);
-			Assert.Equal(Tutorials.Rock.ToString(), tutorial.GetComponent<Animator>().CurrentState);
-			Assert.True(Object.FindObjectOfType<BallisticLevelController>().GetComponent<peldador.Utils.Pause.PausableBehaviour>().IsPaused);
+			Assert.Equal(expected, tutorial.TutorialToPlay);
+			Assert.Null(tutorial.GetComponent<Character>());
+			Assert.Equal(expected.ToString(), tutorial.GetComponent<Animator>().CurrentState);
+			PausableBehaviour level = Object.FindObjectOfType<BallisticLevelController>().GetComponent<PausableBehaviour>();
+			Assert.True(level.IsPaused);
+
+			TapButton(view.GetComponentInChildren<KingChat>(), "_okButton");
+			Assert.Null(TopLayerOrNull<TutorialView>());
+			Assert.False(level.IsPaused);
+		}
+
+		[Fact]
+		public void AfterFiveRetriesTheShieldTutorialGrantsTheShieldAndItsDemoUseShieldsTheAlly()
+		{
+			SetDiamonds(0f);
+			LoadLevelWithAVillager();
+			for (int i = 0; i < 5; i++)
+			{
+				TapButton(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
+				EngineHost.RunFrames(3);
+			}
+			EngineHost.RunSeconds(4f);
+
+			TutorialView view = TopLayer<TutorialView>();
+			Assert.Equal(Tutorials.SoldierShield, Object.FindObjectOfType<TutorialAnimation>().TutorialToPlay);
+			Assert.True(GetField<ConsumablesBar>(Object.FindObjectOfType<HudGameplayView>(), "_consumablesBar").GetConsumableButton(Consumables.Shield).gameObject.activeInHierarchy);
+			TapButton(view.GetComponentInChildren<KingChat>(), "_okButton");
+			Assert.Equal(10f, CurrencyManager.Instance.GetValue(DIAMONDS));
+
+			Tap(view.GetComponentsInChildren<ConsumableIcon>().Single(icon => icon.name == "BuyConsumableDemo").gameObject);
+			Assert.True(Object.FindObjectOfType<Villager>().GetComponent<Shielded>().IsUsingShield);
+			Assert.Equal(0f, CurrencyManager.Instance.GetValue(DIAMONDS));
+			EngineHost.RunFrames(2);
+			Assert.Null(TopLayerOrNull<TutorialView>());
+			Assert.False(TutorialManager.NeedsToPlayTutorial(Tutorials.SoldierShield));
 		}
 
 		[Fact]
@@ -332,7 +377,7 @@ namespace MedievalToyWars.Tests
 			Assert.True(GetField<Component>(levelEnded, "_skull").gameObject.activeSelf);
 			Assert.False(GetField<GameObject>(levelEnded, "_nextLevelButton").activeSelf);
 
-			Press(levelEnded, "_retryButton");
+			TapButton(levelEnded, "_retryButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(PLAIN_LEVEL), Application.loadedLevelName);
 			Assert.Equal(1, RetryCounters.LevelRetryCounter.GetCounter(RetryCounters.LevelCountersAliases.INTERSTITIAL_COUNTER));
@@ -418,7 +463,7 @@ namespace MedievalToyWars.Tests
 			Assert.True(TextureLoaderManager.IsLoaded("FireBombAmmunition04"));
 			Assert.NotNull(TextureLoaderManager.GetTexture<tk2dSpriteCollectionData>("SpecificGuiElements_C00"));
 
-			Press(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
+			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
 			EngineHost.RunFrames(3);
 			Assert.True(TextureLoaderManager.IsLoaded("SpecificGuiElements_C00"));
 
@@ -536,6 +581,22 @@ namespace MedievalToyWars.Tests
 		#endregion
 
 		#region Playing
+
+		/// <summary>
+		/// A tap on the consumable's icon in the HUD's bar.
+		/// </summary>
+		private static void TapIcon(Consumables consumable)
+		{
+			Tap(GetField<ConsumablesBar>(Object.FindObjectOfType<HudGameplayView>(), "_consumablesBar").GetConsumableButton(consumable).gameObject);
+		}
+
+		/// <summary>
+		/// A tap on the button that the view's field holds.
+		/// </summary>
+		private static void TapButton(Component view, string field)
+		{
+			Tap(GetField<Object>(view, field) is Component button ? button.gameObject : GetField<GameObject>(view, field));
+		}
 
 		private static Vector2 ScreenPositionOf(Vector3 worldPosition)
 		{
