@@ -18,6 +18,7 @@ using peldador.NewToyWars.Levels.Elements.Pieces;
 using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Levels.TrajectoryDelimiters;
 using peldador.TextureLoader;
+using peldador.Utils.Pause;
 using static MedievalToyWars.Tests.TestGame;
 using UnityEngine;
 using Xunit;
@@ -127,6 +128,10 @@ namespace MedievalToyWars.Tests
 			}
 			Assert.Equal(GameGUISpritesIndexes.MAP, GetField<tk2dBaseSprite>(levelEnded, "_mapSprite").spriteId);
 			Assert.Null(Object.FindObjectOfType<HudGameplayView>());
+
+			TapButton(levelEnded, "_nextLevelButton");
+			EngineHost.RunFrames(3);
+			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(new LevelIdentification(0, 0, 1)), Application.loadedLevelName);
 		}
 
 		[Fact]
@@ -160,6 +165,10 @@ namespace MedievalToyWars.Tests
 			Assert.True(levelEnded.HasWon);
 			Assert.False(GetField<GameObject>(levelEnded, "_nextLevelButton").activeSelf);
 			Assert.Equal(GameGUISpritesIndexes.MAP_HEALING, GetField<tk2dBaseSprite>(levelEnded, "_mapSprite").spriteId);
+
+			TapButton(levelEnded, "_mapButton");
+			EngineHost.RunFrames(3);
+			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
 		}
 
 		[Fact]
@@ -170,29 +179,28 @@ namespace MedievalToyWars.Tests
 			FireAt(AWAY);
 			Ammunition shot = FlyingShell();
 
-			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
-			EngineHost.RunFrames(2);
+			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
 			PauseView pause = TopLayer<PauseView>();
 			Vector3 frozenPosition = shot.transform.position;
 			EngineHost.RunSeconds(0.5f);
 			Assert.Equal(frozenPosition, shot.transform.position);
 
-			Press(pause, "_playButton");
+			// Play takes the finger: no shot leaves under it.
+			TapButton(pause, "_playButton");
 			EngineHost.RunFrames(5);
 			Assert.NotEqual(frozenPosition, shot.transform.position);
+			Assert.Single(Object.FindObjectsOfType<Ammunition>(), shell => shell.rigidbody != null);
 
-			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
-			EngineHost.RunFrames(2);
-			Press(TopLayer<PauseView>(), "_retryButton");
+			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			TapButton(TopLayer<PauseView>(), "_retryButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(PLAIN_LEVEL), Application.loadedLevelName);
 			Assert.True(firstController == null);
 			Assert.NotNull(Object.FindObjectOfType<BallisticLevelController>());
 
 			EngineHost.RunFrames(2);
-			Press(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
-			EngineHost.RunFrames(2);
-			Press(TopLayer<PauseView>(), "_mapButton");
+			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			TapButton(TopLayer<PauseView>(), "_mapButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
 		}
@@ -200,12 +208,14 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void TheShieldAndTheCompleteTrajectoryBoughtFromTheHudTakeTheirPriceAndWork()
 		{
+			SaveManagerAdditions.SetConsumableAvailable(Consumables.Shield, true);
+			SaveManagerAdditions.SetConsumableAvailable(Consumables.CompleteProjectileTrajectory, true);
 			LoadLevel(PLAIN_LEVEL);
 			Villager villager = Object.FindObjectOfType<Villager>();
 			SetDiamonds(25f);
 			HudGameplayView hud = Object.FindObjectOfType<HudGameplayView>();
 
-			Press(hud, "ShieldIcon");
+			TapIcon(Consumables.Shield);
 			Assert.Equal(15f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.True(villager.GetComponent<Shielded>().IsUsingShield);
 			Assert.Equal(VillagerAnimations.VillagerShield.ToString(), villager.GetComponent<Animator>().CurrentState);
@@ -216,7 +226,7 @@ namespace MedievalToyWars.Tests
 			Assert.False(villager.GetComponent<Shielded>().IsUsingShield);
 			Assert.Null(TopLayerOrNull<LevelEndedView>());
 
-			Press(hud, "TrajectoryIcon");
+			TapIcon(Consumables.CompleteProjectileTrajectory);
 			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.IsType<CompleteTrajectoryDelimiter>(Object.FindObjectOfType<AimListener>().TrajectoryDelimiter);
 			Aim(AWAY);
@@ -228,7 +238,7 @@ namespace MedievalToyWars.Tests
 
 			// Each consumable serves once a level.
 			CurrencyManager.Instance.AddValue(DIAMONDS, 20f);
-			Press(hud, "ShieldIcon");
+			TapIcon(Consumables.Shield);
 			Assert.Equal(25f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.All(hud.GetComponentsInChildren<ConsumableIcon>(), icon => Assert.False(icon.CanUse));
 		}
@@ -236,28 +246,63 @@ namespace MedievalToyWars.Tests
 		[Fact]
 		public void WithTooFewDiamondsTheHudOffersTheStoreAndNothingIsUsed()
 		{
+			SaveManagerAdditions.SetConsumableAvailable(Consumables.Shield, true);
 			LoadLevel(PLAIN_LEVEL);
 			SetDiamonds(5f);
 
-			Press(Object.FindObjectOfType<HudGameplayView>(), "ShieldIcon");
+			TapIcon(Consumables.Shield);
 
 			TopLayer<PopupView>();
 			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.False(Object.FindObjectOfType<Shielded>().IsUsingShield);
 		}
 
-		[Fact]
-		public void TheStartActionOfALevelPlaysItsTutorialOverThePausedLevel()
+		[Theory]
+		[InlineData(0, 0, 0, Tutorials.Rock)]
+		[InlineData(0, 1, 1, Tutorials.Crow)]
+		[InlineData(1, 0, 0, Tutorials.KillingOrcs)]
+		public void TheStartActionOfALevelPlaysItsTutorialOverThePausedLevelAndItsOkResumesIt(int chapter, int group, int index, Tutorials expected)
 		{
-			LoadLevel(TUTORIAL_LEVEL);
-			EngineHost.RunSeconds(2f);
+			LoadLevel(new LevelIdentification(chapter, group, index));
+			EngineHost.RunSeconds(4f);
 
-			TopLayer<TutorialView>();
+			TutorialView view = TopLayer<TutorialView>();
 			TutorialAnimation tutorial = Object.FindObjectOfType<TutorialAnimation>();
-			Assert.Equal(Tutorials.Rock, tutorial.TutorialToPlay);
-			Assert.True(tutorial.GetComponent<Animator>().enabled);
-			Assert.Equal(Tutorials.Rock.ToString(), tutorial.GetComponent<Animator>().CurrentState);
-			Assert.True(Object.FindObjectOfType<BallisticLevelController>().GetComponent<peldador.Utils.Pause.PausableBehaviour>().IsPaused);
+			Assert.Equal(expected, tutorial.TutorialToPlay);
+			Assert.Null(tutorial.GetComponent<Character>());
+			Assert.Equal(expected.ToString(), tutorial.GetComponent<Animator>().CurrentState);
+			PausableBehaviour level = Object.FindObjectOfType<BallisticLevelController>().GetComponent<PausableBehaviour>();
+			Assert.True(level.IsPaused);
+
+			TapButton(view.GetComponentInChildren<KingChat>(), "_okButton");
+			Assert.Null(TopLayerOrNull<TutorialView>());
+			Assert.False(level.IsPaused);
+		}
+
+		[Fact]
+		public void AfterFiveRetriesTheShieldTutorialGrantsTheShieldAndItsDemoUseShieldsTheAlly()
+		{
+			SetDiamonds(0f);
+			LoadLevel(PLAIN_LEVEL);
+			for (int i = 0; i < 5; i++)
+			{
+				TapButton(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
+				EngineHost.RunFrames(3);
+			}
+			EngineHost.RunSeconds(4f);
+
+			TutorialView view = TopLayer<TutorialView>();
+			Assert.Equal(Tutorials.SoldierShield, Object.FindObjectOfType<TutorialAnimation>().TutorialToPlay);
+			Assert.True(Icon(Consumables.Shield).activeInHierarchy);
+			TapButton(view.GetComponentInChildren<KingChat>(), "_okButton");
+			Assert.Equal(10f, CurrencyManager.Instance.GetValue(DIAMONDS));
+
+			Tap(view.GetComponentsInChildren<ConsumableIcon>().Single(icon => icon.name == "BuyConsumableDemo").gameObject);
+			Assert.True(Object.FindObjectOfType<Villager>().GetComponent<Shielded>().IsUsingShield);
+			Assert.Equal(0f, CurrencyManager.Instance.GetValue(DIAMONDS));
+			EngineHost.RunFrames(2);
+			Assert.Null(TopLayerOrNull<TutorialView>());
+			Assert.False(TutorialManager.NeedsToPlayTutorial(Tutorials.SoldierShield));
 		}
 
 		[Fact]
@@ -311,7 +356,7 @@ namespace MedievalToyWars.Tests
 			Assert.True(GetField<Component>(levelEnded, "_skull").gameObject.activeSelf);
 			Assert.False(GetField<GameObject>(levelEnded, "_nextLevelButton").activeSelf);
 
-			Press(levelEnded, "_retryButton");
+			TapButton(levelEnded, "_retryButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(PLAIN_LEVEL), Application.loadedLevelName);
 			Assert.Equal(1, RetryCounters.LevelRetryCounter.GetCounter(RetryCounters.LevelCountersAliases.INTERSTITIAL_COUNTER));
@@ -389,7 +434,7 @@ namespace MedievalToyWars.Tests
 			Assert.True(TextureLoaderManager.IsLoaded("FireBombAmmunition04"));
 			Assert.NotNull(TextureLoaderManager.GetTexture<tk2dSpriteCollectionData>("SpecificGuiElements_C00"));
 
-			Press(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
+			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
 			EngineHost.RunFrames(3);
 			Assert.True(TextureLoaderManager.IsLoaded("SpecificGuiElements_C00"));
 
@@ -456,6 +501,24 @@ namespace MedievalToyWars.Tests
 		{
 			Aim(touch);
 			Release(touch);
+		}
+
+		/// <summary>
+		/// A tap on the button that the view's field holds.
+		/// </summary>
+		private static void TapButton(Component view, string field)
+		{
+			Tap(GetField<Object>(view, field) is Component button ? button.gameObject : GetField<GameObject>(view, field));
+		}
+
+		private static GameObject Icon(Consumables consumable)
+		{
+			return GetField<ConsumablesBar>(Object.FindObjectOfType<HudGameplayView>(), "_consumablesBar").GetConsumableButton(consumable).gameObject;
+		}
+
+		private static void TapIcon(Consumables consumable)
+		{
+			Tap(Icon(consumable));
 		}
 
 		private static Ammunition FlyingShell()
