@@ -129,7 +129,7 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(GameGUISpritesIndexes.MAP, GetField<tk2dBaseSprite>(levelEnded, "_mapSprite").spriteId);
 			Assert.Null(Object.FindObjectOfType<HudGameplayView>());
 
-			TapButton(levelEnded, "_nextLevelButton");
+			Tap(levelEnded, "_nextLevelButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(new LevelIdentification(0, 0, 1)), Application.loadedLevelName);
 		}
@@ -166,7 +166,7 @@ namespace MedievalToyWars.Tests
 			Assert.False(GetField<GameObject>(levelEnded, "_nextLevelButton").activeSelf);
 			Assert.Equal(GameGUISpritesIndexes.MAP_HEALING, GetField<tk2dBaseSprite>(levelEnded, "_mapSprite").spriteId);
 
-			TapButton(levelEnded, "_mapButton");
+			Tap(levelEnded, "_mapButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
 		}
@@ -179,28 +179,28 @@ namespace MedievalToyWars.Tests
 			FireAt(AWAY);
 			Ammunition shot = FlyingShell();
 
-			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			Tap(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
 			PauseView pause = TopLayer<PauseView>();
 			Vector3 frozenPosition = shot.transform.position;
 			EngineHost.RunSeconds(0.5f);
 			Assert.Equal(frozenPosition, shot.transform.position);
 
 			// Play takes the finger: no shot leaves under it.
-			TapButton(pause, "_playButton");
+			Tap(pause, "_playButton");
 			EngineHost.RunFrames(5);
 			Assert.NotEqual(frozenPosition, shot.transform.position);
 			Assert.Single(Object.FindObjectsOfType<Ammunition>(), shell => shell.rigidbody != null);
 
-			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
-			TapButton(TopLayer<PauseView>(), "_retryButton");
+			Tap(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			Tap(TopLayer<PauseView>(), "_retryButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(PLAIN_LEVEL), Application.loadedLevelName);
 			Assert.True(firstController == null);
 			Assert.NotNull(Object.FindObjectOfType<BallisticLevelController>());
 
 			EngineHost.RunFrames(2);
-			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
-			TapButton(TopLayer<PauseView>(), "_mapButton");
+			Tap(Object.FindObjectOfType<HudGameplayView>(), "_pauseButton");
+			Tap(TopLayer<PauseView>(), "_mapButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(Scenes.Map.ToString(), Application.loadedLevelName);
 		}
@@ -252,9 +252,16 @@ namespace MedievalToyWars.Tests
 
 			TapIcon(Consumables.Shield);
 
-			TopLayer<PopupView>();
+			TapPopupButton(TopLayer<PopupView>(), 1);
+			EngineHost.RunSeconds(1f);
 			Assert.Equal(5f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.False(Object.FindObjectOfType<Shielded>().IsUsingShield);
+			// The store's close, then the HUD's own store button.
+			Tap(TopLayer<StoreView>(), "_closeButton");
+			EngineHost.RunSeconds(1f);
+			Tap(Object.FindObjectOfType<HudGameplayView>(), "_storeButton");
+			EngineHost.RunSeconds(1f);
+			TopLayer<StoreView>();
 		}
 
 		[Theory]
@@ -274,7 +281,7 @@ namespace MedievalToyWars.Tests
 			PausableBehaviour level = Object.FindObjectOfType<BallisticLevelController>().GetComponent<PausableBehaviour>();
 			Assert.True(level.IsPaused);
 
-			TapButton(view.GetComponentInChildren<KingChat>(), "_okButton");
+			Tap(view.GetComponentInChildren<KingChat>(), "_okButton");
 			Assert.Null(TopLayerOrNull<TutorialView>());
 			Assert.False(level.IsPaused);
 		}
@@ -286,7 +293,7 @@ namespace MedievalToyWars.Tests
 			LoadLevel(PLAIN_LEVEL);
 			for (int i = 0; i < 5; i++)
 			{
-				TapButton(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
+				Tap(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
 				EngineHost.RunFrames(3);
 			}
 			EngineHost.RunSeconds(4f);
@@ -294,7 +301,7 @@ namespace MedievalToyWars.Tests
 			TutorialView view = TopLayer<TutorialView>();
 			Assert.Equal(Tutorials.SoldierShield, Object.FindObjectOfType<TutorialAnimation>().TutorialToPlay);
 			Assert.True(Icon(Consumables.Shield).activeInHierarchy);
-			TapButton(view.GetComponentInChildren<KingChat>(), "_okButton");
+			Tap(view.GetComponentInChildren<KingChat>(), "_okButton");
 			Assert.Equal(10f, CurrencyManager.Instance.GetValue(DIAMONDS));
 
 			Tap(view.GetComponentsInChildren<ConsumableIcon>().Single(icon => icon.name == "BuyConsumableDemo").gameObject);
@@ -356,7 +363,7 @@ namespace MedievalToyWars.Tests
 			Assert.True(GetField<Component>(levelEnded, "_skull").gameObject.activeSelf);
 			Assert.False(GetField<GameObject>(levelEnded, "_nextLevelButton").activeSelf);
 
-			TapButton(levelEnded, "_retryButton");
+			Tap(levelEnded, "_retryButton");
 			EngineHost.RunFrames(3);
 			Assert.Equal(LevelNameProcessor.GetSceneNameOfLevel(PLAIN_LEVEL), Application.loadedLevelName);
 			Assert.Equal(1, RetryCounters.LevelRetryCounter.GetCounter(RetryCounters.LevelCountersAliases.INTERSTITIAL_COUNTER));
@@ -434,7 +441,7 @@ namespace MedievalToyWars.Tests
 			Assert.True(TextureLoaderManager.IsLoaded("FireBombAmmunition04"));
 			Assert.NotNull(TextureLoaderManager.GetTexture<tk2dSpriteCollectionData>("SpecificGuiElements_C00"));
 
-			TapButton(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
+			Tap(Object.FindObjectOfType<HudGameplayView>(), "_restartButton");
 			EngineHost.RunFrames(3);
 			Assert.True(TextureLoaderManager.IsLoaded("SpecificGuiElements_C00"));
 
@@ -501,14 +508,6 @@ namespace MedievalToyWars.Tests
 		{
 			Aim(touch);
 			Release(touch);
-		}
-
-		/// <summary>
-		/// A tap on the button that the view's field holds.
-		/// </summary>
-		private static void TapButton(Component view, string field)
-		{
-			Tap(GetField<Object>(view, field) is Component button ? button.gameObject : GetField<GameObject>(view, field));
 		}
 
 		private static GameObject Icon(Consumables consumable)
