@@ -274,7 +274,7 @@ namespace MedievalToyWars.Tests
 				EngineHost.RunSeconds(1f);
 				EngineHost.PressKey(KeyCode.Escape);
 				EngineHost.RunSeconds(3f);
-				TestGame.Tap(UnityEngine.Object.FindObjectsOfType<LevelShortcut>().Single(flag => flag.Identification.Equals(new LevelIdentification(0, 0, 0))).gameObject);
+				TestGame.Tap(TestGame.Flag(new LevelIdentification(0, 0, 0)).gameObject);
 
 				string action = null;
 				while (action == null)

@@ -469,7 +469,7 @@ namespace MedievalToyWars.Tests
 			{
 				EngineHost.Frame();
 			}
-			Tap(Object.FindObjectsOfType<LevelShortcut>().Single(flag => flag.Identification.Equals(level)).gameObject);
+			Tap(Flag(level).gameObject);
 			RunUntilScene(LevelNameProcessor.GetSceneNameOfLevel(level));
 			EngineHost.RunFrames(2);
 		}

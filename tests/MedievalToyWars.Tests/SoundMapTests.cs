@@ -666,11 +666,6 @@ namespace MedievalToyWars.Tests
 			return peldador.NewToyWars.Databases.ChaptersDatabase.GetAllChapters().SelectMany(chapter => chapter.GetAllLevels());
 		}
 
-		private static LevelShortcut Flag(LevelIdentification level)
-		{
-			return Object.FindObjectsOfType<LevelShortcut>().Single(shortcut => shortcut.Identification.Equals(level));
-		}
-
 		private static bool IsShown(LevelShortcut flag)
 		{
 			return flag.GetComponentsInChildren<tk2dSpriteAnimator>(true)[0].gameObject.activeSelf;

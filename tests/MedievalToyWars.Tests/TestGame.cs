@@ -17,6 +17,8 @@ using peldador.NewToyWars.Databases;
 using peldador.NewToyWars.Finance;
 using peldador.NewToyWars.Finance.Shopping;
 using peldador.NewToyWars.Loading;
+using peldador.NewToyWars.Levels;
+using peldador.NewToyWars.Levels.Identification;
 using peldador.NewToyWars.Map;
 using peldador.NewToyWars.Messaging;
 using peldador.NewToyWars.UpdateSystem;
@@ -243,6 +245,14 @@ namespace MedievalToyWars.Tests
 		public static void TapPopupButton(PopupView popup, int index)
 		{
 			Tap(GetField<PopupButton[]>(popup, "_buttons")[index].gameObject);
+		}
+
+		/// <summary>
+		/// The map's flag of the level.
+		/// </summary>
+		public static LevelShortcut Flag(LevelIdentification level)
+		{
+			return UnityEngine.Object.FindObjectsOfType<LevelShortcut>().Single(shortcut => shortcut.Identification.Equals(level));
 		}
 
 		public static T TopLayerOrNull<T>() where T : Component
