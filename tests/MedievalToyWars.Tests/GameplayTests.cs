@@ -313,6 +313,21 @@ namespace MedievalToyWars.Tests
 		}
 
 		[Fact]
+		public void AWinThatBringsTheStarsAHatCostsUnlocksItAndItsViewNamesTheHatOnce()
+		{
+			// The Centurian hat costs 9 stars.
+			CurrencyManager.Instance.AddValue(TypeOfCurrencies.Stars.ToString(), 6f);
+			PlayFromTheMap(TUTORIAL_LEVEL);
+			FireAt(AT_THE_WALL);
+			EngineHost.RunSeconds(1f);
+			FireAt(AT_THE_WALL);
+			EngineHost.RunSeconds(5f);
+
+			SkinUnlockView unlock = TopLayer<SkinUnlockView>();
+			Assert.Equal("NEW\nHAT!", GetField<tk2dTextMesh>(unlock, "_unlockedTitle").text);
+		}
+
+		[Fact]
 		public void AGnomeMayAppearAndItsDiamondBoxPaysItsDiamondsWhenTapped()
 		{
 			SetDiamonds(0f);
@@ -331,9 +346,15 @@ namespace MedievalToyWars.Tests
 			FireAt(AT_THE_GNOME);
 			EngineHost.RunSeconds(2f);
 			Assert.Equal(CharacterState.Dead, gnome.CurrentCharacterState);
+			tk2dTextMesh hudCounter = GetField<tk2dTextMesh>(Object.FindObjectOfType<HudGameplayView>().DiamondsCurrencyCounter, "_quantityCounter");
+			Assert.Equal("0", hudCounter.text);
 			Tap(Object.FindObjectOfType<DiamondBox>().gameObject);
 			Assert.Equal(30f, CurrencyManager.Instance.GetValue(DIAMONDS));
 			Assert.Equal(1, ValuesAccountant.GetTotalGnomesEverKilled());
+			// The diamonds fly to the HUD's counter, which counts them in, and the box goes.
+			EngineHost.RunSeconds(5f);
+			Assert.Equal("30", hudCounter.text);
+			Assert.Null(Object.FindObjectOfType<DiamondBox>());
 
 			// A gnome just shown keeps the next one away for its cooldown, whatever the draw.
 			UnityEngine.Random.seed = seed - 1;

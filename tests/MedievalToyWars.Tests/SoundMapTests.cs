@@ -207,6 +207,7 @@ namespace MedievalToyWars.Tests
 		{
 			TextWriter console = Console.Out;
 			var log = new StringWriter();
+			var shown = new List<string>();
 			Console.SetOut(log);
 			try
 			{
@@ -228,6 +229,7 @@ namespace MedievalToyWars.Tests
 				{
 					EngineHost.PressKey(KeyCode.Escape);
 					EngineHost.RunSeconds(1);
+					shown.AddRange(Object.FindObjectsOfType<tk2dTextMesh>().Select(text => text.text));
 				}
 			}
 			finally
@@ -236,6 +238,8 @@ namespace MedievalToyWars.Tests
 			}
 			Assert.NotNull(Object.FindObjectOfType<GuiMapView>());
 			Assert.DoesNotContain("No localized text", log.ToString());
+			// Chapter 1's demo message names chapter 1.
+			Assert.Contains("Our scouts have crossed into The Green Valley! Their first battles are yours to fight for free.", shown);
 		}
 
 		[Fact]
