@@ -47,8 +47,8 @@ namespace peldador.MedievalToyWars
 			{
 				var price = alias.GetPriceInDiamonds();
 				var goods = ShoppingManager.GetBuyableGoods(alias);
-				// The full price is added once per good, so a package with several goods counts
-				// its price several times.
+				// The price is shared evenly among the goods, so a package with several goods
+				// counts its price once.
 				foreach (var good in goods)
 				{
 					// Durable goods that are neither hats nor cannons add to no category total.
@@ -56,16 +56,16 @@ namespace peldador.MedievalToyWars
 					{
 						if(good is HatUnlockGood )
 						{
-							IncrementTotalDiamondsEverSpentWithHats(price.Amount);
+							IncrementTotalDiamondsEverSpentWithHats(price.Amount / goods.Length);
 						}
 						else if(good is CannonUnlockGood)
 						{
-							IncrementTotalDiamondsEverSpentWithCannons(price.Amount);
+							IncrementTotalDiamondsEverSpentWithCannons(price.Amount / goods.Length);
 						}
 					}
 					else
 					{
-						IncrementTotalDiamondsEverSpentWithConsumables(price.Amount);
+						IncrementTotalDiamondsEverSpentWithConsumables(price.Amount / goods.Length);
 					}
 				}
 			}

@@ -280,6 +280,15 @@ namespace MedievalToyWars.Tests
 			Assert.Equal(expected.ToString(), tutorial.GetComponent<Animator>().CurrentState);
 			PausableBehaviour level = Object.FindObjectOfType<BallisticLevelController>().GetComponent<PausableBehaviour>();
 			Assert.True(level.IsPaused);
+			if (tutorial.GetComponent<HighlightFirstAmmunition>() != null)
+			{
+				// The copy of the first ammunition stands as far in front of the copy of the
+				// selector, at the tutorial's depth, as the HUD's stands in front of the HUD's.
+				HudGameplayView hud = Object.FindObjectOfType<HudGameplayView>();
+				float hudOffset = GetField<List<DemoAmmunition>>(hud, "mDemoAmmunitions")[0].transform.position.z - GetField<GameObject>(hud, "_ammunitionSelector").transform.position.z;
+				DemoAmmunition copy = tutorial.GetComponentInParent<peldador.Utils.LayerSystem.LayerSlice>().GetComponentsInChildren<DemoAmmunition>().Single();
+				Assert.Equal(hudOffset, copy.transform.position.z - tutorial.transform.position.z, 3);
+			}
 
 			Tap(view.GetComponentInChildren<KingChat>(), "_okButton");
 			Assert.Null(TopLayerOrNull<TutorialView>());

@@ -149,12 +149,14 @@ namespace peldador.MedievalToyWars.Analytics
 
 		private static void OnWinGame (LevelFinishResult levelFinishResult, NumberOfStars numberOfStars)
 		{
-			// The first-win tries event is logged on every win, even though the flag is cleared
-			// here.
+			// The first-win tries event is logged on the first win only; the flag is cleared here.
 			if (levelFinishResult == LevelFinishResult.Won)
 			{
-				SaveManagerAdditions.SetNeedsToCountTriesToBeatLevel (sCurrentLevelIdentification, false);
-				LogEventWithParameters (new NumberOfTriesNeededToBeatLevelForTheFirstTime (sCurrentLevelIdentification));
+				if (SaveManagerAdditions.NeedsToCountTriesToBeatLevel (sCurrentLevelIdentification))
+				{
+					SaveManagerAdditions.SetNeedsToCountTriesToBeatLevel (sCurrentLevelIdentification, false);
+					LogEventWithParameters (new NumberOfTriesNeededToBeatLevelForTheFirstTime (sCurrentLevelIdentification));
+				}
 				
 				//reports an event that gets called when the player wins a level for the first time
 				if (FinishedLevel.NeedsToBroadcast (sCurrentLevelIdentification))

@@ -175,9 +175,9 @@ namespace peldador.MedievalToyWars.Effects
 
         private void CheckEndOfClickFeedback()
         {
-            // Finishes when the arrival count equals the expected gem count: 25, or the rounded
-            // amount.
-            if (mNumberOfDiamondsArrived == (mIsPlayingFixedNumberOfDiamonds ? 25 : Mathf.RoundToInt(mAmount)))
+            // Finishes when the arrival count equals the expected gem count: 25, or the whole
+            // amount, as many as Run spawns.
+            if (mNumberOfDiamondsArrived == (mIsPlayingFixedNumberOfDiamonds ? 25 : (int)mAmount))
             {
                 // Hands the counter back to automatic updates before notifying listeners.
                 mCurrencyCounter.UpdateAutomatically = true;

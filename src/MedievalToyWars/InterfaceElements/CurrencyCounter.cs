@@ -197,8 +197,8 @@ namespace peldador.MedievalToyWars.InterfaceElements
             }
             else
             {
-                // Starts from the number currently shown, so the text must parse as a float.
-                _marqueeBehaviour.StartRunning(Single.Parse(mTextMeshContainer.Text), value, time);
+                // Starts from the number currently shown, the part before any "/limit".
+                _marqueeBehaviour.StartRunning(Single.Parse(mTextMeshContainer.Text.Split('/')[0]), value, time);
             }
         }
     }

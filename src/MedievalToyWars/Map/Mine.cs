@@ -381,6 +381,11 @@ namespace peldador.MedievalToyWars.Map
             mCurrencyGenerator.OnCurrencyProductionStateChanged -= OnCurrencyProductionStateChanged;
             mCurrencyGenerator.OnCurrencyProductionScheduled -= OnCurrencyProductionScheduled;
 
+            if (mMapIndicator != null)
+            {
+                mMapIndicator.StopTrack();
+            }
+
             if (mCurrencyGenerator.CanProduceCurrency)
             {
                 BroadcastWentToTheMapWithMineReady(collectedItsDiamonds: false);

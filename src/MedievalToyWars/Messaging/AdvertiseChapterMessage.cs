@@ -62,7 +62,7 @@ namespace peldador.MedievalToyWars.Messaging
             var mapElementsAssociatedWithConstraint = MapElementsDatabase.Instance.Entries.GetMapElementsAssociatedWithConstraint(_mLevelConstraint);
 
             // Only the first element with a Gate opens the offer; if none has one, no view opens
-            // and the hang-up action is never called, stalling the queue.
+            // and the message is delivered at once, so the queue goes on.
             foreach (MapElementIdentification mapElementIdentification in mapElementsAssociatedWithConstraint)
             {
                 // The indexer is expected to resolve every element returned for the constraint.
@@ -83,11 +83,11 @@ namespace peldador.MedievalToyWars.Messaging
                         var datapack = new ChapterAdvertisingDatapack(this._mLevelConstraint, mIsAfterFreeText, mIsFromEndOfCampaign ? SellChapterIntent.FromOtherCampaignOffer : SellChapterIntent.FromFreeLevelsEndOffer);
                         LayerManager.Instance.AddLayerOnTop(chapterAdvertisingView.gameObject, true, datapack, false, false);
                     });
-                    break;
+                    return true;
                 }
             }
 
-            return true;
+            return false;
         }
 
         private void ChapterAdvertisingViewOnPurchaseWithRealMoney(ChapterAdvertisingView chapterAdvertisingView)

@@ -76,6 +76,7 @@ namespace peldador.MedievalToyWars.Messaging
         private void StoreViewOnCloseStore()
         {
             StoreView.OnCloseStore -= StoreViewOnCloseStore;
+            SkinCentral.OnSkinEquip -= OnSkinEquip;
 
             if (!this.mOpenedStoreAndEquippedSkin)
             {

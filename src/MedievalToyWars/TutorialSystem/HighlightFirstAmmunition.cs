@@ -45,7 +45,7 @@ namespace peldador.MedievalToyWars.TutorialSystem
 				float distanceZBetweenAmmunitionAndSelector = demoAmmunition.transform.localPosition.z - demoAmmunitionSelector.transform.localPosition.z;
 				
 				demoAmmunitionSelector.transform.position = new Vector3(demoAmmunitionSelector.transform.position.x, demoAmmunitionSelector.transform.position.y, transform.position.z);
-				demoAmmunition.transform.position = new Vector3(demoAmmunition.transform.position.x, demoAmmunition.transform.position.y, transform.position.z - distanceZBetweenAmmunitionAndSelector);
+				demoAmmunition.transform.position = new Vector3(demoAmmunition.transform.position.x, demoAmmunition.transform.position.y, transform.position.z + distanceZBetweenAmmunitionAndSelector);
 				
 				demoAmmunition.SetSelected(true);
 				demoAmmunition.RestoreScale();

@@ -29,8 +29,9 @@ namespace peldador.MedievalToyWars.Views
         private Action mOnCloseAction;
         private void Awake()
         {
-            // Only the release callback closes the dialog; the press callback does nothing.
-            this.RegisterButtonAction(this._closeButton.name, (GameObject gameObject) => { }, (GameObject gameobject) => this.Close());
+            // Only the release callback closes the dialog, without the OK action; the press
+            // callback does nothing.
+            this.RegisterButtonAction(this._closeButton.name, (GameObject gameObject) => { }, (GameObject gameobject) => LayerManager.Instance.RemoveLayer(this.gameObject, false, true));
         }
         #region IInputReceivable implementation
 

@@ -134,10 +134,10 @@ namespace peldador.MedievalToyWars.Views
 
                 // Each counter found scene-wide is looked up by its currency in this layer's own
                 // counters. A counter found here is always its own entry, so only counters from
-                // other layers reach the second dictionary. Both Add calls throw on a duplicate
-                // key, so at most one counter per currency may exist in this layer and one in the
-                // other layers.
-                if (!currenciesOfThisLayer[typeOfCurrency].Equals(currencyCounter))
+                // other layers, or of a currency this layer has no counter for, reach the second
+                // dictionary. Both Add calls throw on a duplicate key, so at most one counter per
+                // currency may exist in this layer and one in the other layers.
+                if (!currenciesOfThisLayer.ContainsKey(typeOfCurrency) || !currenciesOfThisLayer[typeOfCurrency].Equals(currencyCounter))
                 {
                     currenciesNotOfCurrentLayer.Add(typeOfCurrency, currencyCounter);
                 }
