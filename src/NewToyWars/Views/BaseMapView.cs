@@ -461,10 +461,9 @@
             protected virtual void OnDestroy()
             {
                 // Running players are interrupted so none outlive the view. Their finish handlers
-                // may remove entries from the list during this loop.
-                for (var i = 0; i < this.mLevelAnimationPlayers.Count; i++)
+                // remove entries from the list, so the loop runs over a copy.
+                foreach (var levelAnimationPlayer in this.mLevelAnimationPlayers.ToArray())
                 {
-                    var levelAnimationPlayer = this.mLevelAnimationPlayers[i];
                     levelAnimationPlayer.Interrupt();
                 }
             }

@@ -37,12 +37,15 @@ namespace peldador.NewToyWars.Levels.Elements
 		}
 
 		/// <summary>
-		/// OnDie is invoked without a null check, so at least one listener must be subscribed.
+		/// OnDie is invoked only when a listener is subscribed.
 		/// </summary>
 		public void Die()
 		{
 			this._mCurrentCharacterState = CharacterState.Dead;
-			this.OnDie(this);
+			if (this.OnDie != null)
+			{
+				this.OnDie(this);
+			}
 		}
 	}
 }

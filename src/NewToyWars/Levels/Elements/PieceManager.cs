@@ -35,7 +35,8 @@ namespace peldador.NewToyWars.Levels.Elements
 
 		public void UndoPiecesFiltering(System.Predicate<BasePiece> filter)
 		{
-			foreach (BasePiece piece in FilterPieces(filter))
+			// Inactive pieces are included, since a hideable piece deactivates its own object.
+			foreach (BasePiece piece in GetComponentsInChildren<BasePiece>(true).Where(filter))
 			{
 				UndoPiece(piece);
 			}

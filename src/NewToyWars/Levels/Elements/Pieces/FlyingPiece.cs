@@ -21,7 +21,7 @@ namespace peldador.NewToyWars.Levels.Elements.Pieces
 
 		public override void CustomizedUndo()
 		{
-			// Undo destroys the Rigidbody, so a later Run finds none unless one is added again.
+			// Undo destroys the Rigidbody, so a later Run adds one again.
 			Destroy(rigidbody);
 			transform.position = mOriginalPosition;
 		}
@@ -32,6 +32,10 @@ namespace peldador.NewToyWars.Levels.Elements.Pieces
 			// where it was.
 			this.mOriginalPosition = transform.position;
 			ExplosionData explosionData = actionPayload.ExplosionData;
+			if (this.rigidbody == null)
+			{
+				this.gameObject.AddComponent<Rigidbody>();
+			}
 			this.rigidbody.isKinematic = false;
 			this.rigidbody.mass = actionPayload.Mass;
 			this.rigidbody.Set2DMode();
