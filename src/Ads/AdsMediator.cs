@@ -112,10 +112,10 @@ namespace peldador.Ads
                                                             .Where(adProvider => adProvider is IVideoProvider)
                                                             .Select(interstitialProvider => interstitialProvider as IVideoProvider));
 
-            // Comparing with a random -1, 0 or 1 gives a different provider order on each Init, so
-            // no network is always asked first.
-            mInterstitialProviderArray.Sort((a, b) => UnityEngine.Random.Range(-1, 2));
-            mVideoProvidersArray.Sort((a, b) => UnityEngine.Random.Range(-1, 2));
+            // Ordering by a random key gives a different provider order on each Init, so no
+            // network is always asked first.
+            mInterstitialProviderArray = new List<IInterstitialProvider>(System.Linq.Enumerable.OrderBy(mInterstitialProviderArray, provider => UnityEngine.Random.value));
+            mVideoProvidersArray = new List<IVideoProvider>(System.Linq.Enumerable.OrderBy(mVideoProvidersArray, provider => UnityEngine.Random.value));
 
             // Only video providers are subscribed to events; interstitial results come back
             // through the callback passed to each show call.
@@ -239,6 +239,12 @@ namespace peldador.Ads
                     mCacheElapsed = 0f;
                     mCaching = true;
                     IsShowingInterstitial = false;
+                }
+                else
+                {
+                    // A provider that fails is passed over as one with no ad cached.
+                    InternalShowInterstitial(index + 1, callback);
+                    return;
                 }
 
                 // Dispatch the finished result

@@ -41,13 +41,13 @@ namespace peldador.UnityAds
                 options.resultCallback = result =>
                 {
                     bool success = (result == ShowResult.Finished);
-                    VideoFinished(this, EventArgs.Empty);
-                    VideoResult(this, new AdsMediator.VideoResultEventArgs(success));
+                    if (VideoFinished != null) VideoFinished(this, EventArgs.Empty);
+                    if (VideoResult != null) VideoResult(this, new AdsMediator.VideoResultEventArgs(success));
                 };
                                 
                 Advertisement.Show(this.mVideoZoneId, options);
                 // Raised as soon as Show is called, not when the SDK reports the video on screen.
-                VideoStarted(this, EventArgs.Empty);
+                if (VideoStarted != null) VideoStarted(this, EventArgs.Empty);
             }            
         }
     }
