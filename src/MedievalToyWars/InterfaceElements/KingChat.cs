@@ -170,7 +170,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 		/// Typing mode only: this writes the text stored by Initialize, 0.0125 seconds per step by
 		/// default.
 		/// </summary>
-		public void StartSaying(float delayToWrite = 0.0125f)
+		public void StartSaying(float delayToWrite = GameConstants.DEFAULT_TYPING_DELAY)
 		{
 			_mAlreadyStartedTyping = true;
 			_typingBehaviour.Begin(mTextToSpeech, delayToWrite);

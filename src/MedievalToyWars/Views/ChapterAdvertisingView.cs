@@ -58,7 +58,7 @@ namespace peldador.MedievalToyWars.Views {
 		/// </summary>
 		public override void OnLayerEffectFinished(bool removing) {
 			if (!removing) {
-				KingChat.StartSaying(0.0125f);
+				KingChat.StartSaying(GameConstants.DEFAULT_TYPING_DELAY);
 			} else {
 				if (OnClose != null) {
 					OnClose(this);

@@ -67,7 +67,7 @@ namespace peldador.MedievalToyWars.Views {
 		public override void OnLayerEffectFinished(bool removing) {
 			if (!removing) {
 				// Typing starts only after the entry effect, so no text runs during the animation.
-				KingChat.StartSaying(0.0125f);
+				KingChat.StartSaying(GameConstants.DEFAULT_TYPING_DELAY);
 				_outerAura.Show();
 			}
 		}

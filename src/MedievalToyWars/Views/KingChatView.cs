@@ -36,7 +36,7 @@ namespace peldador.MedievalToyWars.Views
             {
                 // Typing starts only once the layer's entrance effect has finished, not while it
                 // is being removed.
-                KingChat.StartSaying(0.0125f);
+                KingChat.StartSaying(GameConstants.DEFAULT_TYPING_DELAY);
             }
         }
 

@@ -53,7 +53,7 @@ namespace peldador.MedievalToyWars.Views
         {
             if (!removing)
             {
-                KingChat.StartSaying(0.0125f);
+                KingChat.StartSaying(GameConstants.DEFAULT_TYPING_DELAY);
             }
             else if (mOnCloseAction != null)
             {

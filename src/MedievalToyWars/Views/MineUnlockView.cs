@@ -70,7 +70,7 @@ namespace peldador.MedievalToyWars.Views
             {
                 // Typing starts only once the show effect has finished, so the text isn't typed
                 // while the view slides in.
-                KingChat.StartSaying(0.0125f);
+                KingChat.StartSaying(GameConstants.DEFAULT_TYPING_DELAY);
                 _outerAura.Show();
             }
         }

@@ -149,7 +149,7 @@ namespace peldador.MedievalToyWars.Views
 			mTutorialAnimation.Play();
 			
 			// Typing starts only now, after the board has opened.
-			KingChat.StartSaying(0.0125f);
+			KingChat.StartSaying(GameConstants.DEFAULT_TYPING_DELAY);
 		}		
 
 		public override void OnLayerEffectStarted(bool removing)
