@@ -20,7 +20,7 @@ namespace peldador.MedievalToyWars.Views
 				
 				LoadingManager.LoadAnotherScene(Scenes.Map.ToString(), null);
 				
-			}, 1u, 2f);
+			}, 1u, GameConstants.SPLASH_DELAY);
 
 		}
 

@@ -49,10 +49,10 @@ namespace peldador.MedievalToyWars.Views
             mSpacerXFullValue = _timerSpacer.dimensions.x;
 
 		    // The countdown is 4 s the first time and 2 s once this popup has been seen before.
-		    float runTime = 4.0f;
+		    float runTime = GameConstants.VIDEO_REWARD_OFFERING_TIME_FIRST_TIME;
             if (SaveManagerAdditions.AlreadySawVideoReward())
             {
-                runTime = 2.0f;
+                runTime = GameConstants.VIDEO_REWARD_OFFERING_TIME;
             }
             
 			// The bar keeps its height and its width shrinks from full to 0 over runTime.
