@@ -80,7 +80,7 @@ namespace peldador.MedievalToyWars.Effects
 
             // Large rewards use 25 gems that share the amount: 100 gives 4 per gem. Below 25 (for
             // example 10 gives 0.4), each gem is worth 1 and one gem is sent per unit.
-            mCurrencyIncrement = mAmount / 25;
+            mCurrencyIncrement = mAmount / GameConstants.NUMBER_OF_DIAMONDS_TO_SPAWN;
 
             mIsPlayingFixedNumberOfDiamonds = mCurrencyIncrement >= 1;
 
@@ -103,15 +103,15 @@ namespace peldador.MedievalToyWars.Effects
             diamondQuantityEffect.OnExit += OnDiamondQuantityExit;
 
             diamondQuantityEffect.transform.parent = mParent.transform;
-            diamondQuantityEffect.transform.localPosition = new Vector3(0, 0, -0.01f);
+            diamondQuantityEffect.transform.localPosition = new Vector3(0, 0, GameConstants.DIAMOND_QUANTITY_EFFECT_Z_POSITION_OFFSET);
 
             diamondQuantityEffect.SetDiamondQuantity(mAmount);
             // The label rises 0.13 over 0.6 s, then fades out over 0.3 s.
-            diamondQuantityEffect.Animate(0.13f, 0.6f, 0.3f);
+            diamondQuantityEffect.Animate(GameConstants.DIAMOND_QUANTITY_MOVE_Y_OFFSET, GameConstants.DIAMOND_QUANTITY_MOVE_Y_TIME, GameConstants.DIAMOND_QUANTITY_FADE_OUT_TIME);
 
             // Spawns one gem every 0.08 s. With 25 gems the last one leaves about 1.9 s after the
             // first.
-            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, SpawnDiamondsToHUD, (uint)(mIsPlayingFixedNumberOfDiamonds ? 25 : (uint)mAmount), 0.08f);
+            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, SpawnDiamondsToHUD, (uint)(mIsPlayingFixedNumberOfDiamonds ? GameConstants.NUMBER_OF_DIAMONDS_TO_SPAWN : (uint)mAmount), GameConstants.MINE_DIAMOND_HUD_PARTICLE_SPAWN_INTERVAL);
         }
 
         /// <summary>
@@ -139,11 +139,11 @@ namespace peldador.MedievalToyWars.Effects
 
             DiamondEffect diamondEffect = PoolManager.Instance.PopWithoutPoolElement<DiamondEffect>();
             // z is fixed at 3 for both the start and the end of the flight.
-            diamondEffect.transform.position = new Vector3(parentPosition.x, parentPosition.y + mYOffset, 3);
+            diamondEffect.transform.position = new Vector3(parentPosition.x, parentPosition.y + mYOffset, GameConstants.DIAMOND_HUD_PARTICLE_Z_POSITION);
 
             mRunningDiamondEffects.Add(diamondEffect);
 
-            diamondEffect.MoveTo(new Vector3(diamondIconPosition.x, diamondIconPosition.y, 3), 0.6f, (arrivedDiamond =>
+            diamondEffect.MoveTo(new Vector3(diamondIconPosition.x, diamondIconPosition.y, GameConstants.DIAMOND_HUD_PARTICLE_Z_POSITION), GameConstants.DIAMOND_HUD_PARTICLE_MOVE_TIME, (arrivedDiamond =>
             {
                 mRunningDiamondEffects.Remove(arrivedDiamond);
 
@@ -158,7 +158,7 @@ namespace peldador.MedievalToyWars.Effects
                 {
                     // With fixed gems, the finish check waits for the 0.2 s counter animation, so
                     // OnFinish fires after the last tick is shown.
-                    mCurrencyCounter.SetCounterValueAnimated(mActualCurrencyValue, 0.2f, (() =>
+                    mCurrencyCounter.SetCounterValueAnimated(mActualCurrencyValue, GameConstants.TIME_TO_UPDATE_DIAMOND_COUNTER, (() =>
                     {
                         CheckEndOfClickFeedback();
                     }));
@@ -177,7 +177,7 @@ namespace peldador.MedievalToyWars.Effects
         {
             // Finishes when the arrival count equals the expected gem count: 25, or the whole
             // amount, as many as Run spawns.
-            if (mNumberOfDiamondsArrived == (mIsPlayingFixedNumberOfDiamonds ? 25 : (int)mAmount))
+            if (mNumberOfDiamondsArrived == (mIsPlayingFixedNumberOfDiamonds ? GameConstants.NUMBER_OF_DIAMONDS_TO_SPAWN : (int)mAmount))
             {
                 // Hands the counter back to automatic updates before notifying listeners.
                 mCurrencyCounter.UpdateAutomatically = true;

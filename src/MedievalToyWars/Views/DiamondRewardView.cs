@@ -92,7 +92,7 @@ namespace peldador.MedievalToyWars.Views
 		{
 			// Spawns 25 diamonds, one every 0.08 s; the count must match the divisor of 25 used to
 			// compute the per-diamond increment when the data pack arrives.
-			GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, new Action(SpawnDiamond), 25, 0.08f);
+			GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, new Action(SpawnDiamond), GameConstants.NUMBER_OF_DIAMONDS_TO_SPAWN, 0.08f);
 		}
 
 		private void SetRemainingRewardAmount(float amount)
@@ -113,7 +113,7 @@ namespace peldador.MedievalToyWars.Views
 				// Clamps so float rounding over 25 additions cannot push the counter past the real
 				// balance.
 				this.mCurrentQuantity = Mathf.Min(this.mCurrentQuantity, mQuantityAfterReward);
-				this._diamondCounter.SetCounterValueAnimated(this.mCurrentQuantity, 0.2f, new Action(this.OnMarqueeEnded));
+				this._diamondCounter.SetCounterValueAnimated(this.mCurrentQuantity, GameConstants.TIME_TO_UPDATE_DIAMOND_COUNTER, new Action(this.OnMarqueeEnded));
 				this._diamondCounter.PlayIconScaleAnimation();
 			}));
 		}
@@ -127,7 +127,7 @@ namespace peldador.MedievalToyWars.Views
 			GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, new Action(() =>
 			{
 				LayerManager.Instance.RemoveLayer(this.gameObject, false, true);
-			}), 1, 1f);
+			}), 1, GameConstants.DELAY_TO_CLOSE_DIAMOND_REWARD_VIEW);
 		}
 
 		public override void OnLayerEffectStarted(bool removing)
@@ -177,7 +177,7 @@ namespace peldador.MedievalToyWars.Views
 			mRemainingRewardAmount = diamondRewardDatapack.RewardingAmount;
 			// Splitting the reward into 25 equal steps makes the counter reach the new balance
 			// after the last diamond lands, e.g. 100 gems gives 4 per diamond.
-			mDiamondQuantityIncrement = mRemainingRewardAmount / 25f;
+			mDiamondQuantityIncrement = mRemainingRewardAmount / GameConstants.NUMBER_OF_DIAMONDS_TO_SPAWN;
 			mQuantityAfterReward = CurrencyManager.Instance.GetValue(TypeOfCurrencies.Diamonds.ToString());
 			// The currency already holds the reward, so the counter starts at balance minus reward
 			// and climbs back up to it; e.g. balance 150 with reward 100 starts it at 50.
