@@ -69,7 +69,7 @@ namespace peldador.MedievalToyWars.Views
 			this.mBallisticLevelController.OnEndGame += LevelEnded;
 			this.mAimListener = this.GetComponent<AimListener>();
 			// The trajectory is redrawn at most every 0.1 s while aiming.
-			this.mAimListener.IntervalToDrawTrajectory = 0.1f;
+			this.mAimListener.IntervalToDrawTrajectory = GameConstants.INTERVAL_TO_DRAW_TRAJECTORY;
 			var bombCannon = this.GetComponentInChildren<Cannon>();
 			bombCannon.OnStartAiming += CannonOnStartAiming;
 			bombCannon.OnFire += CannonOnFire;
@@ -78,7 +78,7 @@ namespace peldador.MedievalToyWars.Views
 			TexturedLineRendererTrajectoryDrawer trajectoryDrawer = trajectoryDrawerContainer.AddComponent<TexturedLineRendererTrajectoryDrawer>();
 			trajectoryDrawer.ZPosition = 8.45f;
 			trajectoryDrawer.Material = Resources.Load<Material>(SpecialFolders.Materials + "/TrajectoryLineMaterial");
-			trajectoryDrawer.EndingWidth = 0.01f;
+			trajectoryDrawer.EndingWidth = GameConstants.ENDING_SIZE_LINE_RENDERER_TRAJECTORY;
 			trajectoryDrawer.StartColorUnavailable = GameConstants.STARTING_COLOR_UNAVAILABLE_LINE_RENDERER_TRAJECTORY;
 			trajectoryDrawer.EndColorUnavailable = GameConstants.ENDING_COLOR_UNAVAILABLE_LINE_RENDERER_TRAJECTORY;
 			trajectoryDrawer.Initialize(mBallisticLevelController);
@@ -90,7 +90,7 @@ namespace peldador.MedievalToyWars.Views
 			mAimListener.TrajectoryDelimiter = new BasicTrajectoryDelimiter();
 			// Horizontal offset is scaled freely, but vertical offset is clamped to 0.5–0.7 so the
 			// touch point stays a bounded distance above the cannon exit.
-			mAimListener.TouchOffsetGenerator = (bombExitOffset) => new Vector2(bombExitOffset.x * 2.025f, Mathf.Clamp(bombExitOffset.y * 2.25f, 0.5f, 0.7f));
+			mAimListener.TouchOffsetGenerator = (bombExitOffset) => new Vector2(bombExitOffset.x * GameConstants.X_TOUCH_POINT_MULTIPLIER, Mathf.Clamp(bombExitOffset.y * GameConstants.Y_TOUCH_POINT_MULTIPLIER, GameConstants.Y_TOUCH_POINT_MINIMUM, GameConstants.Y_TOUCH_POINT_MAXIMUM));
 			RestartAdvisor.ClearAdvise();
 			// The dynamic layer is static so other code can reach it through DynamicLayer; each
 			// new gameplay view replaces it.
