@@ -87,7 +87,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 			CodeAnimationManager.Instance.ActivateAnimation(mAlphaAnimation, mHandSprite);
 		}
 		
-		public void SetFadingOutAnimation(float time = 0.3f)
+		public void SetFadingOutAnimation(float time = GameConstants.TUTORIAL_HAND_FADE_OUT_TIME)
 		{
 			_mTutorialHandAnimation = TutorialHandAnimation.FadingOut;	
 			StopAllAnimations();
@@ -97,7 +97,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 			CodeAnimationManager.Instance.ActivateAnimation(mAlphaAnimation, mHandSprite);
 		}
 		
-		public void SetIndicatingAnimation(float stayedTime = 0.3f, float transitionTime = 0.5f)
+		public void SetIndicatingAnimation(float stayedTime = GameConstants.TUTORIAL_HAND_STAYED_ALPHA_TIME, float transitionTime = GameConstants.TUTORIAL_HAND_TRANSITION_ALPHA_TIME)
 		{
 			_mTutorialHandAnimation = TutorialHandAnimation.Indicating;
 			StopAllAnimations();

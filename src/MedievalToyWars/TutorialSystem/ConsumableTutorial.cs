@@ -90,13 +90,13 @@ namespace peldador.MedievalToyWars.TutorialSystem
 			mTargetedConsumableIcon.Unuse();
 			// A small z offset keeps the hand just in front of the icon.
 			_tutorialHand.transform.position = new Vector3(mTargetedConsumableIcon.transform.position.x, mTargetedConsumableIcon.transform.position.y, mTargetedConsumableIcon.transform.position.z - 0.01f);
-			_tutorialHand.SetFadingInAnimation(0.2f);
+			_tutorialHand.SetFadingInAnimation(GameConstants.TUTORIAL_HAND_FADE_IN_TIME);
 		}
 
 		public void OnShieldAppear()
 		{
 			mTargetedConsumableIcon.Use();
-			_tutorialHand.SetFadingOutAnimation(0.3f);
+			_tutorialHand.SetFadingOutAnimation(GameConstants.TUTORIAL_HAND_FADE_OUT_TIME);
 		}
 
 		private void OnTutorialOkClicked()
@@ -115,7 +115,7 @@ namespace peldador.MedievalToyWars.TutorialSystem
 			// Cleared only when OK is clicked, so a tutorial left before OK plays again.
 			TutorialManager.SetNeedsToPlayTutorial(mTutorialAnimation.TutorialToPlay, false);
 
-			_tutorialHand.SetIndicatingAnimation(0.3f, 0.5f);
+			_tutorialHand.SetIndicatingAnimation(GameConstants.TUTORIAL_HAND_STAYED_ALPHA_TIME, GameConstants.TUTORIAL_HAND_TRANSITION_ALPHA_TIME);
 			// Renamed so input state and the button action can be keyed by a name unique to this
 			// demo icon.
 			mTargetedConsumableIcon.gameObject.name = "BuyConsumableDemo";

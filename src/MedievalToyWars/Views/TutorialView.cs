@@ -111,7 +111,7 @@ namespace peldador.MedievalToyWars.Views
 				PhysicsPauseManager.Instance.Pause();
 				// One keyframe at 0.333 s grows the paper from its folded size to the saved opened
 				// size.
-				Tk2dSlicedSpriteDimensionAnimation animation = new Tk2dSlicedSpriteDimensionAnimation(new float[] {0.333f},new ValueType[] { mTutorialPaperOpenedSize },_paperBackground.dimensions,false);
+				Tk2dSlicedSpriteDimensionAnimation animation = new Tk2dSlicedSpriteDimensionAnimation(new float[] {GameConstants.TUTORIAL_PAPER_OPEN_TIME},new ValueType[] { mTutorialPaperOpenedSize },_paperBackground.dimensions,false);
 				animation.AnimationEnded += PaperAnimationEnded;
 				CodeAnimationManager.Instance.ActivateAnimation(animation,new tk2dSlicedSprite[] {_paperBackground},false);
 
@@ -121,16 +121,16 @@ namespace peldador.MedievalToyWars.Views
 				Vector2 titleSize = _backgroundTitle.GetSize(true,false);
 
 				Vector3 titlePosition = _backgroundTitle.transform.position;
-				Vector3 target = new Vector3(titlePosition.x,titlePosition.y-0.1F,titlePosition.z);
+				Vector3 target = new Vector3(titlePosition.x,titlePosition.y-GameConstants.TUTORIAL_TITLE_Y_DISLOCATION,titlePosition.z);
 				
 				// The title starts just above the top edge of the camera view, half its height
 				// clear of the edge.
 				Vector3 titleInitialPosition = new Vector3(_backgroundTitle.transform.position.x,camera.transform.position.y + actualCameraSize.y/2 + titleSize.y/2,titlePosition.z);
 				// The slide waits this long, overshoots 0.1 units below its resting place, then
 				// settles there after 0.333 s.
-				float animationDelay = 0.21644999f;
+				float animationDelay = GameConstants.TUTORIAL_PAPER_OPEN_TIME * GameConstants.TUTORIAL_TITLE_Y_DISLOCATION_MOMENT_PERCENT;
 
-				GameobjectPositionAnimation positionAnimation = new GameobjectPositionAnimation(new float[]{animationDelay, 0.333f}, new ValueType[]{target,titlePosition},titleInitialPosition,false);
+				GameobjectPositionAnimation positionAnimation = new GameobjectPositionAnimation(new float[]{animationDelay, GameConstants.TUTORIAL_PAPER_OPEN_TIME}, new ValueType[]{target,titlePosition},titleInitialPosition,false);
 				CodeAnimationManager.Instance.ActivateAnimation(positionAnimation,new GameObject[]{_backgroundTitle},false);
 			}
 		}
@@ -145,7 +145,7 @@ namespace peldador.MedievalToyWars.Views
 			
 			mTutorialAnimation.gameObject.SetActive(true);
 			mTutorialAnimation.transform.parent = _tutorialBoard.transform;
-			mTutorialAnimation.transform.localPosition = new Vector3(0,-0.0765208F,-0.02F);
+			mTutorialAnimation.transform.localPosition = new Vector3(0,GameConstants.TUTORIAL_ANIMATION_Y_POSITION,GameConstants.TUTORIAL_ANIMATION_Z_POSITION);
 			mTutorialAnimation.Play();
 			
 			// Typing starts only now, after the board has opened.
@@ -219,10 +219,10 @@ namespace peldador.MedievalToyWars.Views
 				
 				// Target puts the panel half its height above the top edge of the view, fully off
 				// screen.
-				GameobjectLocalPositionAnimation panelAnimation = new GameobjectLocalPositionAnimation(new float[] { 0.75F}, new ValueType[] { new Vector3(_panel.transform.localPosition.x,actualCameraSize.y/2 + panelSize.y/2,_panel.transform.localPosition.z) }, _panel.transform.localPosition,false,Coordinate3D.X|Coordinate3D.Y|Coordinate3D.Z);
+				GameobjectLocalPositionAnimation panelAnimation = new GameobjectLocalPositionAnimation(new float[] { GameConstants.TUTORIAL_PANELS_REMOVE_TIME}, new ValueType[] { new Vector3(_panel.transform.localPosition.x,actualCameraSize.y/2 + panelSize.y/2,_panel.transform.localPosition.z) }, _panel.transform.localPosition,false,Coordinate3D.X|Coordinate3D.Y|Coordinate3D.Z);
 				// Target puts the footer half its height below the bottom edge of the view,
 				// mirroring the panel.
-				GameobjectLocalPositionAnimation footerAnimation = new GameobjectLocalPositionAnimation(new float[] { 0.75F }, new ValueType[] { new Vector3(_chatSlice.transform.localPosition.x,- actualCameraSize.y/2 - panelFooterSize.y/2,_chatSlice.transform.localPosition.z) }, _chatSlice.transform.localPosition,false,Coordinate3D.X|Coordinate3D.Y|Coordinate3D.Z);
+				GameobjectLocalPositionAnimation footerAnimation = new GameobjectLocalPositionAnimation(new float[] { GameConstants.TUTORIAL_PANELS_REMOVE_TIME }, new ValueType[] { new Vector3(_chatSlice.transform.localPosition.x,- actualCameraSize.y/2 - panelFooterSize.y/2,_chatSlice.transform.localPosition.z) }, _chatSlice.transform.localPosition,false,Coordinate3D.X|Coordinate3D.Y|Coordinate3D.Z);
 
 				CodeAnimationManager.Instance.ActivateAnimation(panelAnimation,new GameObject[] { _panel },false);
 				CodeAnimationManager.Instance.ActivateAnimation(footerAnimation,new GameObject[] {_chatSlice}, false);
