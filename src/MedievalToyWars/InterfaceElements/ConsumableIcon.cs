@@ -34,9 +34,9 @@ namespace peldador.MedievalToyWars.InterfaceElements
                 _mCanUse = value;
                 // Icon, gem and price dim together to about 27 percent alpha when unusable, and
                 // keep their own RGB.
-                _icon.Sprite.color = new Color(_icon.Sprite.color.r, _icon.Sprite.color.g, _icon.Sprite.color.b, value ? 1.0f : 0.2745f);
-                _gemIcon.color = new Color(_gemIcon.color.r, _gemIcon.color.g, _gemIcon.color.b, value ? 1.0f : 0.2745f);
-                _price.color = new Color(_price.color.r, _price.color.g, _price.color.b, value ? 1.0f : 0.2745f);
+                _icon.Sprite.color = new Color(_icon.Sprite.color.r, _icon.Sprite.color.g, _icon.Sprite.color.b, value ? 1.0f : GameConstants.DISABLED_CONSUMABLE_ALPHA);
+                _gemIcon.color = new Color(_gemIcon.color.r, _gemIcon.color.g, _gemIcon.color.b, value ? 1.0f : GameConstants.DISABLED_CONSUMABLE_ALPHA);
+                _price.color = new Color(_price.color.r, _price.color.g, _price.color.b, value ? 1.0f : GameConstants.DISABLED_CONSUMABLE_ALPHA);
             }
         }
 

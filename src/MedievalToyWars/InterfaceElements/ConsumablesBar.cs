@@ -86,7 +86,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
                     // The 0.03 world-unit gap goes only between icons. For two icons 0.5 wide and
                     // 0.1 borders, the width is 0.1+0.5+0.03+0.5+0.1 = 1.23.
                     if (i < consumablesIcons.Length - 1)
-                        worldWidthUse += 0.03f;
+                        worldWidthUse += GameConstants.SPACING_BETWEEN_CONSUMABLES;
                 }
 
                 worldWidthUse += borderDer;

@@ -149,7 +149,7 @@ namespace peldador.MedievalToyWars.Views
         private void UpdateKingPosition(Vector2 backgroundSize)
         {
             Vector2 kingMeshSize = _king.gameObject.GetSize();
-            _king.transform.localPosition = new Vector3(-backgroundSize.x / 2 - kingMeshSize.x / 2 + 0.12f, 0f, _king.transform.localPosition.z);
+            _king.transform.localPosition = new Vector3(-backgroundSize.x / 2 - kingMeshSize.x / 2 + GameConstants.KING_X_DISLOCATION, 0f, _king.transform.localPosition.z);
         }
 
 		private void Close()
@@ -239,7 +239,7 @@ namespace peldador.MedievalToyWars.Views
 					{
 						// Two buttons sit half a collider width each side of the centre, with a
 						// 0.01 gap.
-						offset = (buttonCollider.size.x / 2 + 0.01f) * (i == 0 ? -1 : 1);      
+						offset = (buttonCollider.size.x / 2 + GameConstants.SPACE_BETWEEN_BUTTONS_IN_POPUP) * (i == 0 ? -1 : 1);      
 					}
 				    else if (datapack.PopupType == PopupType.ThreeButtons)
 				    {
@@ -251,7 +251,7 @@ namespace peldador.MedievalToyWars.Views
 				        {
                             // With three, the outer buttons are a whole collider width from the
                             // central one, plus 0.01.
-                            offset = (buttonCollider.size.x + 0.01f) * (i == 0 ? -1 : 1);      				            
+                            offset = (buttonCollider.size.x + GameConstants.SPACE_BETWEEN_BUTTONS_IN_POPUP) * (i == 0 ? -1 : 1);      				            
 				        }
 				    }
 

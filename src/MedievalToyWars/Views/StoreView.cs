@@ -244,7 +244,7 @@ namespace peldador.MedievalToyWars.Views
                 mChapterCards.Add(chapterCard);
                 // The 0.08 gap is added after every card. Each tab resets x to the marker so every
                 // row starts at the same left edge.
-                x += size.x + 0.08f;
+                x += size.x + GameConstants.SPACE_BETWEEN_STORE_ITEMS;
             }
             #endregion
 
@@ -271,7 +271,7 @@ namespace peldador.MedievalToyWars.Views
                                                      InternalPurchaseManager.ClosePopupView();
                                              }
                                     );
-                x += size.x + 0.08f;
+                x += size.x + GameConstants.SPACE_BETWEEN_STORE_ITEMS;
             }
             #endregion
 
@@ -295,7 +295,7 @@ namespace peldador.MedievalToyWars.Views
                                                                mHatCards.ForEach(lHatCard => lHatCard.CheckUsageState());
                                                            }
                                      );
-                x += size.x + 0.08f;
+                x += size.x + GameConstants.SPACE_BETWEEN_STORE_ITEMS;
             }
             #endregion
 
@@ -316,7 +316,7 @@ namespace peldador.MedievalToyWars.Views
                                                                    mCannonCards.ForEach(lCannonCard => lCannonCard.CheckUsageState());
                                                                }
                                          );
-                x += size.x + 0.08f;
+                x += size.x + GameConstants.SPACE_BETWEEN_STORE_ITEMS;
             }
             #endregion
         }
