@@ -34,7 +34,7 @@ namespace peldador.MedievalToyWars.Effects
 			mObjectDestroyMethod = GetComponent<BaseObjectDestroyMethod>();
 			
 			// Fades alpha to 0 over 0.2 seconds.
-			mAlphaAnimation = new Tk2dSpriteAlphaAnimation(new[]{0.2f}, new System.ValueType[]{0f}, 1f, false);
+			mAlphaAnimation = new Tk2dSpriteAlphaAnimation(new[]{GameConstants.COIN_BREAKING_DISAPPEAR_TIME}, new System.ValueType[]{0f}, 1f, false);
 			mAlphaAnimation.AnimationEnded += AlphaAnimationEnded;
 			
 			mPositionIncrementAnimation = new Utils.Animations.GameobjectPositionIncrementAnimation(GameConstants.COIN_BREAKING_Y_DISLOCATION_VALUES.GetTimes(), GameConstants.COIN_BREAKING_Y_DISLOCATION_VALUES.GetValues(), Vector3.zero, false);

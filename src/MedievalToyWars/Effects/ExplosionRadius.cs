@@ -69,10 +69,10 @@ namespace peldador.MedievalToyWars.Effects
             // Scale that makes the sprite span 2×radius. For example, radius 1 on a sprite of size
             // 4 gives 0.5, and the final scale is 0.6 (20% larger).
             Vector2 originalScale = GetScale(radius);
-            Vector2 finalScale = originalScale + originalScale*0.2f;
+            Vector2 finalScale = originalScale + originalScale*GameConstants.EXPLOSION_RADIUS_SIZE_INCREMENT_PERCENTAGE;
 
-            Vector2 originalCenter = finalScale*0.5f;
-            mScaleAnimation = new GameobjectRelativeScaleAnimation(Providers.SingleTime(0.2f), Providers.Single(new Vector3(finalScale.x, finalScale.y, 1)), Providers.Single(new Vector3(originalCenter.x, originalCenter.y, 1)), false);
+            Vector2 originalCenter = finalScale*GameConstants.EXPLOSION_RADIUS_STARTING_SIZE_PERCENTAGE;
+            mScaleAnimation = new GameobjectRelativeScaleAnimation(Providers.SingleTime(GameConstants.EXPLOSION_RADIUS_SCALE_TIME), Providers.Single(new Vector3(finalScale.x, finalScale.y, 1)), Providers.Single(new Vector3(originalCenter.x, originalCenter.y, 1)), false);
             mScaleAnimation.AnimationEnded += ScaleAnimationEnded;
 
             mAlphaAnimation = new Tk2dSpriteAlphaAnimation(GameConstants.EXPLOSION_RADIUS_FADE_OUT_ANIMATION_TIMES.GetTimes(), GameConstants.EXPLOSION_RADIUS_FADE_OUT_ANIMATION_TIMES.GetValues(), GameConstants.EXPLOSION_RADIUS_FADE_OUT_ANIMATION_TIMES.GetFirstValue(), false);

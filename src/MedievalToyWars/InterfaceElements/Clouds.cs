@@ -62,7 +62,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 
                 // Fades alpha from 1 to 0 over one second.
                 GameobjectAlphaAnimation alphaAnimation = new GameobjectAlphaAnimation(
-                    new float[] { 1f },
+                    new float[] { GameConstants.CLOUDS_FADE_OUT_TIME },
                     new ValueType[] { 0f },
                     1f,
                     false

@@ -511,7 +511,7 @@ namespace peldador.MedievalToyWars.Views
                 {
                     var moveSkullAnimation = new GameobjectLocalPositionAnimation(
                         GameConstants.SKULL_MOVE_TIMES,
-                        new ValueType[] { new Vector3(this.mDestinationSkullPosition.x, this.mDestinationSkullPosition.y - 0.03f, this.mDestinationSkullPosition.z), this.mDestinationSkullPosition },
+                        new ValueType[] { new Vector3(this.mDestinationSkullPosition.x, this.mDestinationSkullPosition.y - GameConstants.SKULL_MOVE_Y_SHAKE, this.mDestinationSkullPosition.z), this.mDestinationSkullPosition },
                         this._skull.transform.localPosition,
                         false,
                         Coordinate3D.X | Coordinate3D.Y | Coordinate3D.Z);
