@@ -111,7 +111,7 @@ namespace peldador.MedievalToyWars.Effects
 
             // Spawns one gem every 0.08 s. With 25 gems the last one leaves about 1.9 s after the
             // first.
-            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, SpawnDiamondsToHUD, (uint)(mIsPlayingFixedNumberOfDiamonds ? GameConstants.NUMBER_OF_DIAMONDS_TO_SPAWN : (uint)mAmount), GameConstants.MINE_DIAMOND_HUD_PARTICLE_SPAWN_INTERVAL);
+            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, SpawnDiamondsToHUD, mIsPlayingFixedNumberOfDiamonds ? GameConstants.NUMBER_OF_DIAMONDS_TO_SPAWN : (uint)mAmount, GameConstants.MINE_DIAMOND_HUD_PARTICLE_SPAWN_INTERVAL);
         }
 
         /// <summary>
