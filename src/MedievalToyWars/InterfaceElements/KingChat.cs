@@ -96,7 +96,7 @@ namespace peldador.MedievalToyWars.InterfaceElements
 			_okPositionsSetter.SetPositionsOfGroup(OkPosition.ToString());
 		}
 
-		private void OnFinishedTyping(bool obj)
+		private void OnFinishedTyping(bool completed)
 		{
 			_king.PlayAnimation(KingAnimations.Idle);
 			// mShowOk is set only in typing mode. In instant mode the button is shown directly by
