@@ -62,10 +62,10 @@ namespace peldador.MedievalToyWars.Messaging
 
             this.mHangUpAction = hangUpAction;
 
-            BaseMapView guiMapView = UnityEngine.Object.FindObjectOfType<BaseMapView>();
+            BaseMapView mapView = UnityEngine.Object.FindObjectOfType<BaseMapView>();
 
-            Vector2 pos = guiMapView[mCompletedLevelIdentification].transform.position;
-            guiMapView.FocusWithVelocity(pos, 0.8f, () =>
+            Vector2 pos = mapView[mCompletedLevelIdentification].transform.position;
+            mapView.FocusWithVelocity(pos, 0.8f, () =>
             {
                 GameObject view = ViewLoader.Instance.LoadView(ViewsNames.ChapterCompletedView);
                 ChapterCompletedView chapterCompletedView = view.GetComponent<ChapterCompletedView>();
@@ -83,13 +83,13 @@ namespace peldador.MedievalToyWars.Messaging
 
             if (FocusOnNextAvailableFlag)
             {
-                BaseMapView guiMapView = UnityEngine.Object.FindObjectOfType<BaseMapView>();
+                BaseMapView mapView = UnityEngine.Object.FindObjectOfType<BaseMapView>();
 
                 // When nothing is found the queue resumes at once, without a camera move.
                 LevelIdentification flagToPoint = this.FindNextFlagToPoint();
                 if (flagToPoint != null)
                 {
-                    guiMapView.FocusWithVelocity(guiMapView[flagToPoint].transform.position, 0.8f, mHangUpAction);
+                    mapView.FocusWithVelocity(mapView[flagToPoint].transform.position, 0.8f, mHangUpAction);
                 }
                 else
                 {
