@@ -22,15 +22,15 @@ namespace peldador.MedievalToyWars.TutorialSystem
 			// The prefab path ends in the enum name, so each Tutorials value needs a prefab of
 			// that exact name.
 			var prefab = Resources.Load<TutorialAnimation>(Folders.Prefabs + "/" + SpecialFolders.Tutorials + "/" + tutorialIdentifier);
-			var tutorial = (TutorialAnimation) UnityEngine.Object.Instantiate(prefab);
-			tutorial.TutorialToPlay = tutorialIdentifier;
+			var tutorialAnimation = (TutorialAnimation) UnityEngine.Object.Instantiate(prefab);
+			tutorialAnimation.TutorialToPlay = tutorialIdentifier;
 
 			// Text keys follow the pattern TUTORIAL_<name>_TITLE and TUTORIAL_<name>, read from
 			// the KING table.
 			var title = LocalizationManager.GetText("KING", string.Format("TUTORIAL_{0}_TITLE", tutorialIdentifier));
 			var speech = LocalizationManager.GetText("KING", string.Format("TUTORIAL_{0}", tutorialIdentifier));
 
-			return new Tutorial(tutorial, title, speech);
+			return new Tutorial(tutorialAnimation, title, speech);
 		}
 	}
 }
