@@ -161,12 +161,12 @@ namespace peldador.MedievalToyWars.Views
 			bool showAdvertising = RetryCounters.LevelRetryCounter.IsCounterReached("CONSUMABLE_ADVERTISING_COUNTER");
 
 			PlayTutorialAction playTutorialAction = null;
-			var ls = this.mBallisticLevelController.LevelData.OnLevelStartedActions;
-			if (ls != null)
+			var levelStartedActions = this.mBallisticLevelController.LevelData.OnLevelStartedActions;
+			if (levelStartedActions != null)
 			{			
 				// First returns null here when no tutorial action exists, so that case falls
 				// through to the checks below.
-				var storedAction = ls.First(action => action is PlayTutorialAction);
+				var storedAction = levelStartedActions.First(action => action is PlayTutorialAction);
 				if (storedAction != null)
 				{
 					playTutorialAction = (PlayTutorialAction)storedAction;
