@@ -17,11 +17,11 @@ namespace peldador.MedievalToyWars.Views {
 		/// </summary>
 		private LevelIdentification _mNextLevelToGo;
 		
-		public LevelEndedDatapack(bool won, NumberOfStars? numberOfStars, LevelIdentification levelIdentification, LevelIdentification nextToLevelToGo) {
+		public LevelEndedDatapack(bool won, NumberOfStars? numberOfStars, LevelIdentification levelIdentification, LevelIdentification nextLevelToGo) {
 			_mWon = won;
 			_mNumberOfStars = numberOfStars;
 			_mLevelIdentification = levelIdentification;
-			_mNextLevelToGo = nextToLevelToGo;
+			_mNextLevelToGo = nextLevelToGo;
 		}
 		
 		public bool Won {
