@@ -45,14 +45,14 @@ namespace peldador.MedievalToyWars.Store
 		/// </summary>
 		static StoreConfiguration()
 		{
-			string[] sHatNames = new string[] { "NORMAL", "CENTURIAN", "SARACEN", "FULL_PLATE", "CHINESE", "GUARDIAN", "ORCISH", "SPARTAN", "TEMPLAR", "SAMURAI", "PALADIN", "DWARVEN" };
+			string[] hatNames = new string[] { "NORMAL", "CENTURIAN", "SARACEN", "FULL_PLATE", "CHINESE", "GUARDIAN", "ORCISH", "SPARTAN", "TEMPLAR", "SAMURAI", "PALADIN", "DWARVEN" };
 
 			HATS_ITEMS = new Dictionary<string, HatStoreItem>();
 			List<HatStoreItem> items = new List<HatStoreItem>();
 			
-			for (int i = 0; i < sHatNames.Length; i++)
+			for (int i = 0; i < hatNames.Length; i++)
 			{
-				string hatName = sHatNames[i];
+				string hatName = hatNames[i];
 
 				// Throws KeyNotFoundException, failing the whole type initializer, if a name below
 				// is missing from the hats database.
@@ -64,20 +64,20 @@ namespace peldador.MedievalToyWars.Store
 				else
 					hatItem = new BuyableHatStoreItem(hatName,skin.StoreSpriteId);
 
-				// Add throws on a duplicate name, so each entry in sHatNames must be unique.
+				// Add throws on a duplicate name, so each entry in hatNames must be unique.
 				HATS_ITEMS.Add(hatName, hatItem);
 				items.Add(hatItem);
 			}
 			HAT_STORE_BUILDER = new PoolManagerStoreBuilder<HatStoreItem, HatCard>(items.ToArray());
 
-			string[] sCannonNames = new string[] { "NORMAL", "VICTORIAN", "ARABIC", "PRUSSIAN", "CHINESE", "LEGENDARY", "EPIC" };
+			string[] cannonNames = new string[] { "NORMAL", "VICTORIAN", "ARABIC", "PRUSSIAN", "CHINESE", "LEGENDARY", "EPIC" };
 
 			CANNONS_ITEMS = new Dictionary<string, CannonStoreItem>();
 			List<CannonStoreItem> cannonItems = new List<CannonStoreItem>();
 			
-			for (int i = 0; i < sCannonNames.Length; i++)
+			for (int i = 0; i < cannonNames.Length; i++)
 			{
-				string cannonName = sCannonNames[i];
+				string cannonName = cannonNames[i];
 
 				// A cannon name absent from the database throws here and makes StoreConfiguration
 				// unusable for the rest of the run.
