@@ -27,8 +27,8 @@ namespace peldador.MedievalToyWars.TutorialSystem
 
 			// Text keys follow the pattern TUTORIAL_<name>_TITLE and TUTORIAL_<name>, read from
 			// the KING table.
-			var title = LocalizationManager.GetText("KING", string.Format("TUTORIAL_{0}_TITLE", tutorialIdentifier));
-			var speech = LocalizationManager.GetText("KING", string.Format("TUTORIAL_{0}", tutorialIdentifier));
+			var title = LocalizationManager.GetText("KING", string.Format(GameConstants.TUTORIAL_TITLE_LOCALIZED_STRING_FORMAT, tutorialIdentifier));
+			var speech = LocalizationManager.GetText("KING", string.Format(GameConstants.TUTORIAL_LOCALIZED_STRING_FORMAT, tutorialIdentifier));
 
 			return new Tutorial(tutorialAnimation, title, speech);
 		}

@@ -77,7 +77,7 @@ namespace peldador.MedievalToyWars.Views
 			var trajectoryDrawerContainer = new GameObject("TrajectoryDrawer");
 			TexturedLineRendererTrajectoryDrawer trajectoryDrawer = trajectoryDrawerContainer.AddComponent<TexturedLineRendererTrajectoryDrawer>();
 			trajectoryDrawer.ZPosition = 8.45f;
-			trajectoryDrawer.Material = Resources.Load<Material>(SpecialFolders.Materials + "/TrajectoryLineMaterial");
+			trajectoryDrawer.Material = Resources.Load<Material>(SpecialFolders.Materials + "/" + GameConstants.MATERIAL_LINE_RENDERER_TRAJECTORY);
 			trajectoryDrawer.EndingWidth = GameConstants.ENDING_SIZE_LINE_RENDERER_TRAJECTORY;
 			trajectoryDrawer.StartColorUnavailable = GameConstants.STARTING_COLOR_UNAVAILABLE_LINE_RENDERER_TRAJECTORY;
 			trajectoryDrawer.EndColorUnavailable = GameConstants.ENDING_COLOR_UNAVAILABLE_LINE_RENDERER_TRAJECTORY;

@@ -165,7 +165,7 @@ namespace peldador.MedievalToyWars.Views
             // The star text shows the chapter currency value over its limit, e.g. "7/15".
             var currency = ChapterCurrencyManager.Instance.ChapterCurrencyTranslator.GetCurrencyFromChapter(this.mCurrentLevelIdentification);
             this._numberOfStarsTextMesh.text = string.Format(
-                "{0}/{1}",
+                GameConstants.COLLECTED_STARS_FORMAT,
                 CurrencyManager.Instance.GetValue(currency),
                 CurrencyManager.Instance.GetLimit(currency).Value);
         }
@@ -193,10 +193,10 @@ namespace peldador.MedievalToyWars.Views
             // The aura and mark swap collections inversely: on a win the aura comes from gameplay
             // and the mark from GUI elements, on a loss the other way round.
             this._auraBackground.SetSprite(
-                this._mHasWon ? gameplayCollection : this.mGuiElementsSpriteCollection, this._mHasWon ? "gradiente_gamwin" : "gradiente_gameover");
+                this._mHasWon ? gameplayCollection : this.mGuiElementsSpriteCollection, this._mHasWon ? GameConstants.WIN_AURA_SPRITE_NAME : GameConstants.LOST_AURA_SPRITE_NAME);
 
             this._mark.SetSprite(
-                this._mHasWon ? this.mGuiElementsSpriteCollection : gameplayCollection, this._mHasWon ? "won_mark" : "lost_mark");
+                this._mHasWon ? this.mGuiElementsSpriteCollection : gameplayCollection, this._mHasWon ? GameConstants.WIN_MARK_SPRITE_NAME : GameConstants.LOST_MARK_SPRITE_NAME);
         }
 
         private void PlayNextLevel()
