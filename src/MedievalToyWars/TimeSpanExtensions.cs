@@ -31,7 +31,7 @@ namespace peldador.MedievalToyWars
 			string stringTime = string.Format(TIME_FORMAT, timeSpan.Seconds);
 			
 			// Minutes and seconds are always shown, so 45 seconds prints "00:45".
-			stringTime = string.Format(TIME_FORMAT, (int) timeSpan.Minutes) + TIME_SEPARATOR + stringTime;
+			stringTime = string.Format(TIME_FORMAT, timeSpan.Minutes) + TIME_SEPARATOR + stringTime;
 			
 			if (timeSpan.TotalHours >= 1)
 			{
@@ -47,7 +47,7 @@ namespace peldador.MedievalToyWars
 			// Days are only prefixed when at least one whole day exists, so shorter spans keep the
 			// shorter format even with includeDays set.
 			if (timeSpan.TotalDays >= 1 && includeDays)
-				stringTime = string.Format(TIME_FORMAT, (int) timeSpan.Days) + TIME_SEPARATOR + stringTime;
+				stringTime = string.Format(TIME_FORMAT, timeSpan.Days) + TIME_SEPARATOR + stringTime;
 			
 			return stringTime;
 			
