@@ -108,8 +108,8 @@ namespace peldador.MedievalToyWars.Analytics
 			bool? sawAGnome = null;
 			// If a gnome spawned in this play-through, the answer is true. Otherwise it is false
 			// only outside cooldown, and in cooldown it stays null (unknown).
-			bool isNotInPlayThrough = GnomeAppearanceManager.SpawnedGnomeInThisPlayThrough ();
-			if (isNotInPlayThrough)
+			bool spawnedGnomeInThisPlayThrough = GnomeAppearanceManager.SpawnedGnomeInThisPlayThrough ();
+			if (spawnedGnomeInThisPlayThrough)
 				sawAGnome = true;
 			else
 			if (!GnomeAppearanceManager.IsInCooldown())
