@@ -19,7 +19,7 @@ namespace peldador.MedievalToyWars.Serializables.Actions
                 ShowInterstitialMessage message = new ShowInterstitialMessage();
                 // The queue check keeps a second interstitial from stacking when several actions
                 // fire together.
-                if (!MapMessageCentral.Instance.ContainsAny(messag => messag is ShowInterstitialMessage))
+                if (!MapMessageCentral.Instance.ContainsAny(queuedMessage => queuedMessage is ShowInterstitialMessage))
                 {
                     MapMessageCentral.Instance.Add(message);
                 }
