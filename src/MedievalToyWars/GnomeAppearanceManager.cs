@@ -58,7 +58,7 @@ namespace peldador.MedievalToyWars
         public static void SetOnKillCooldown()
         {
             // 36000 seconds is 10 hours.
-            UpdateGnomeCooldownTime(36000);
+            UpdateGnomeCooldownTime(GameConstants.GNOME_COOLDOWN_IN_SECONDS_ON_KILL);
         }
 
         public static bool CanAppear()
@@ -66,7 +66,7 @@ namespace peldador.MedievalToyWars
             if (!IsInCooldown())
             {
                 float randomValue = UnityEngine.Random.Range(0f, 1f);
-                float appearanceProbability = 0.1f;
+                float appearanceProbability = GameConstants.GNOME_MAXIMUM_CHANCE_TO_APPEAR;
 
                 // Roughly a 10% chance per call, and only when outside the cooldown.
                 if (randomValue <= appearanceProbability)
@@ -74,7 +74,7 @@ namespace peldador.MedievalToyWars
                     UpdateGnomeLastTimeShown();
                     // A normal appearance blocks further ones for 60 seconds; SetOnKillCooldown
                     // can replace this with the longer cooldown.
-                    UpdateGnomeCooldownTime(60);
+                    UpdateGnomeCooldownTime(GameConstants.GNOME_COOLDOWN_IN_SECONDS_ON_APPEARANCE);
                     sSpawnedGnomeInThisPlayThrough = true;
                     return true;
                 }
