@@ -73,20 +73,20 @@ namespace peldador.MedievalToyWars.Levels.Elements
         {
             Vector3 spawnEffectPosition = new Vector3(transform.position.x,
                                                       transform.position.y + mAnimator.Sprite.CurrentSprite.GetUntrimmedBounds().extents.y,
-                                                      transform.position.z - 0.0001f);
+                                                      transform.position.z - GameConstants.GNOME_COME_IN_EFFECT_Z_OFFSET);
             GnomeComeInEffect gnomeComeInEffect = PoolManager.Instance.PopWithoutPoolElement<GnomeComeInEffect>();
             gnomeComeInEffect.Run(spawnEffectPosition);
 
             SoundController.PlayGnomeIn();
 
-            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, ShowSprite, 1, .7f);
+            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, ShowSprite, 1, GameConstants.GNOME_TIME_TO_SHOW_SPRITE);
         }
 
         private void ShowSprite()
         {
             mAnimator.Sprite.renderer.enabled = true;
 
-            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, AdviseEscape, 1, 3f);
+            GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, AdviseEscape, 1, GameConstants.GNOME_TIME_TO_ADVISE_ESCAPE);
         }
 
         private void PlayStartAnimation()
@@ -100,7 +100,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             if (clip.name.Equals(GnomeAnimations.Prerun_Single.ToString()))
             {
                 animator.Play(GnomeAnimations.Prerun_Loop.ToString());
-                GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, BeginEscaping, 1, 3f);
+                GameTimeScheduler.Schedule(GameTimeScheduler.ScheduleType.Normal, BeginEscaping, 1, GameConstants.GNOME_TIME_TO_ESCAPE_AFTER_ADVISE);
             }
             else if (clip.name.Equals(GnomeAnimations.Run.ToString()))
                 Disappear();
@@ -137,7 +137,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             mDiamondBox = PoolManager.Instance.PopWithoutPoolElement<DiamondBox>();
             mDiamondBox.OnReward += DiamondBoxOnReward;
             mDiamondBox.Show(Views.GameplayView.DynamicLayer,
-                             new Vector3(mInitialLocalPosition.x, mInitialLocalPosition.y, transform.position.z - 0.0002f), 30f);
+                             new Vector3(mInitialLocalPosition.x, mInitialLocalPosition.y, transform.position.z - GameConstants.GNOME_DIAMOND_BOX_Z_OFFSET), GameConstants.GNOME_NUMBER_OF_DIAMONDS_PER_KILL);
 
             base.OnExplode(point, radius);
 
