@@ -19,12 +19,12 @@ namespace peldador.MedievalToyWars
 				uint increment = value <= 1 ? 0 : value - 1;
 				// Written with unsigned math; value - 1 at value 0 would wrap, which the guard
 				// above prevents.
-				float cooldown = 120f + 60 * increment;
-				sCooldown = Mathf.Clamp(cooldown, 120f, 300f);
+				float cooldown = GameConstants.VIDEO_REWARD_INITIAL_COOLDOWN + GameConstants.VIDEO_REWARD_COOLDOWN_INCREMENT_PER_CANCEL * increment;
+				sCooldown = Mathf.Clamp(cooldown, GameConstants.VIDEO_REWARD_INITIAL_COOLDOWN, GameConstants.VIDEO_REWARD_MAXIMUM_COOLDOWN);
 			}
 		}
 
-		private static float sCooldown = 120f;
+		private static float sCooldown = GameConstants.VIDEO_REWARD_INITIAL_COOLDOWN;
 		private static float sTime = 0f;
 		private static bool sIsPaused = false;
 
