@@ -34,7 +34,7 @@ namespace peldador.MedievalToyWars
 
 		public static void Initialize ()
 		{
-			// The trailing 60f goes to the mediator together with the providers.
+			// The interstitial cooldown goes to the mediator together with the providers.
 			AdsMediator.Instance.Init (
 				new List<IAdProvider> 
 				{
@@ -44,7 +44,7 @@ namespace peldador.MedievalToyWars
 					new AdColonyProvider( string.Empty, "YOUR_ADCOLONY_APP_ID", new string[] { "YOUR_ADCOLONY_ZONE_ID" }),
 					new UnityAdsProvider( "YOUR_UNITYADS_GAME_ID", "rewardedVideoZone", false )
 				},
-				60f
+				GameConstants.INTERSTITIAL_COOLDOWN
 			);
 			// Initialize must run before any other member, since every one of them reads
 			// AdsMediator.Instance.
@@ -66,7 +66,7 @@ namespace peldador.MedievalToyWars
 			sLoadingLayerForVideos = ViewLoader.Instance.LoadView (ViewsNames.PopupView) as GameObject;
 			PopupView popup = sLoadingLayerForVideos.GetComponent<PopupView> ();
 			// The close button on the waiting popup shows up after the given timeout.
-			popup.SetCloseButtonTimeout (10);
+			popup.SetCloseButtonTimeout (GameConstants.DEFAULT_TIMEOUT);
 			LayerManager.Instance.AddLayerOnTop(sLoadingLayerForVideos, true, new PopupDatapack(PopupType.Waiting, PopupSizes.Tiny,
 			                                                                                    Utils.LocalizationManager.GetText("INTERFACE", "LOADING_VIDEO_TEXT")));
 
