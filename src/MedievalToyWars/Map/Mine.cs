@@ -123,7 +123,7 @@ namespace peldador.MedievalToyWars.Map
                     mHand.OnHandAnimationEnded += OnHandAnimationEnded;
                     mHand.transform.parent = transform;
                     mHand.transform.localPosition = GameConstants.MINE_HAND_OFFSET;
-                    mHand.SetIndicatingAnimation(0.3f, 0.5f);
+                    mHand.SetIndicatingAnimation(GameConstants.TUTORIAL_HAND_STAYED_ALPHA_TIME, GameConstants.TUTORIAL_HAND_TRANSITION_ALPHA_TIME);
                 }
 
                 mMapIndicator = MapIndicatorManager.CreateMapIndicator();
@@ -310,7 +310,7 @@ namespace peldador.MedievalToyWars.Map
                 if (SaveManagerAdditions.NeedsToInstructMine())
                 {
                     SaveManagerAdditions.SetNeedsToInstructMine(false);
-                    mHand.SetFadingOutAnimation(0.3f);
+                    mHand.SetFadingOutAnimation(GameConstants.TUTORIAL_HAND_FADE_OUT_TIME);
                 }
 
                 GuiMapView guiMapView = FindObjectOfType<GuiMapView>();

@@ -117,7 +117,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             if (SaveManagerAdditions.NeedsToInstructDiamondBox()) 
             {
                 mTutorialHand.gameObject.SetActive(true);
-                mTutorialHand.SetIndicatingAnimation(0.3f, 0.5f);
+                mTutorialHand.SetIndicatingAnimation(GameConstants.TUTORIAL_HAND_STAYED_ALPHA_TIME, GameConstants.TUTORIAL_HAND_TRANSITION_ALPHA_TIME);
             }
         }
 
@@ -152,7 +152,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             if (SaveManagerAdditions.NeedsToInstructDiamondBox()) 
             {
                 mTutorialHand.Recover();
-                mTutorialHand.SetFadingOutAnimation(0.3f);
+                mTutorialHand.SetFadingOutAnimation(GameConstants.TUTORIAL_HAND_FADE_OUT_TIME);
                 SaveManagerAdditions.SetNeedsToInstructDiamondBox(false);
             }
 
