@@ -56,7 +56,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             mInitialDiamondPosition = mShinningDiamond.transform.localPosition;
 
             Vector3 initialDiamondPositionAbove = new Vector3(mInitialDiamondPosition.x,
-                                                              mInitialDiamondPosition.y + 0.02f,
+                                                              mInitialDiamondPosition.y + GameConstants.DIAMOND_BOX_DIAMOND_OFFSET,
                                                               mInitialDiamondPosition.z);
 
             mBoxScaleAnimation = new GameobjectRelativeScaleAnimation(GameConstants.DIAMOND_BOX_APPEAR_ANIMATION_TIMES.GetTimes(),
@@ -205,7 +205,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
             // The box starts 0.134 above its target. It falls to the target, bounces up 0.067
             // (half the drop) and lands again.
             Vector3 localPositionAbove = new Vector3(localPosition.x,
-                                                    localPosition.y + 0.134f,
+                                                    localPosition.y + GameConstants.DIAMOND_BOX_Y_DROP_OFFSET,
                                                     localPosition.z);
 
             mBoxFallingAnimation = new GameobjectLocalPositionAnimation(GameConstants.DIAMOND_BOX_DROP_TIMES,
