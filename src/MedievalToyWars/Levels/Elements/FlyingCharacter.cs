@@ -115,7 +115,7 @@ namespace peldador.MedievalToyWars.Levels.Elements
                 // Physics takes over from the disabled movement; z is forced to 8.3 for the fall.
                 gameObject.AddComponent<Rigidbody>();
                 gameObject.rigidbody.Set2DMode();
-                transform.position = new Vector3(transform.position.x, transform.position.y, 8.3f);
+                transform.position = new Vector3(transform.position.x, transform.position.y, GameConstants.Z_POSITION_ON_DIE);
                 OnExplode(point);
                 // Set after OnExplode, so overrides still see IsFalling as false there.
                 _mIsFalling = true;
