@@ -19,7 +19,7 @@ namespace peldador.MedievalToyWars
 			sAllConsumables = Enum.GetValues(typeof(Consumables)).Cast<Consumables>().ToArray();
 			
 			// The evaluator returns true only when every consumable is available.
-			RetryCounters.LevelRetryCounter.SetEvaluator("CONSUMABLE_ADVERTISING_COUNTER",
+			RetryCounters.LevelRetryCounter.SetEvaluator(RetryCounters.LevelCountersAliases.CONSUMABLE_ADVERTISING_COUNTER,
 				delegate ()
 				{
 					for (int i = 0; i < sAllConsumables.Length; i++)

@@ -55,8 +55,8 @@ namespace peldador.MedievalToyWars.Serializables.Actions
             {
                 // Shows on a zero counter or once the retry counter is reached; otherwise the
                 // tutorial is held back but still counts as shown.
-                if (RetryCounters.LevelRetryCounter.GetCounter("RETRIES_TO_SHOW_TUTORIAL_COUNTER") == 0 || 
-                    RetryCounters.LevelRetryCounter.IsCounterReached("RETRIES_TO_SHOW_TUTORIAL_COUNTER"))
+                if (RetryCounters.LevelRetryCounter.GetCounter(RetryCounters.LevelCountersAliases.RETRIES_TO_SHOW_TUTORIAL_COUNTER) == 0 || 
+                    RetryCounters.LevelRetryCounter.IsCounterReached(RetryCounters.LevelCountersAliases.RETRIES_TO_SHOW_TUTORIAL_COUNTER))
                 {
                     GameObject tutorialView = ViewLoader.Instance.LoadView(ViewsNames.TutorialView);
 
