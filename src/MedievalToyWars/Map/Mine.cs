@@ -180,11 +180,11 @@ namespace peldador.MedievalToyWars.Map
 
             var parameters = new LocalNotificationPayload
             {
-                alertTitle = "Tiny Empire",
+                alertTitle = GameConstants.APP_NAME,
                 alertBody = LocalizationManager.GetText("KING", localizationKey),
                 fireDate = System.DateTime.Now.AddMinutes(currencyGenerator.MinutesToGenerate),
-                iconPath = "ic_stat_icon_notification",
-                largeIconPath = "ic_notification_large",
+                iconPath = GameConstants.MINE_LOCAL_NOTIFICATION_ICON,
+                largeIconPath = GameConstants.MINE_LOCAL_NOTIFICATION_LARGE_ICON,
                 userInfo = new Hashtable()
             };
 
