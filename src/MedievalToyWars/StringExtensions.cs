@@ -17,7 +17,7 @@ namespace peldador.MedievalToyWars
 		/// </summary>
 		public static string GetIconAlias(this string typeOfCurrency)
 		{
-			return string.Format("{0}Coin_Frame00", typeOfCurrency);
+			return string.Format(GameConstants.CURRENCY_SPRITE_NAME_FORMAT, typeOfCurrency);
 		}
 	}
 }
