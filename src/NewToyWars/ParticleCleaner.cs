@@ -16,11 +16,11 @@ namespace peldador.NewToyWars
             this.mParticleSystems = base.GetComponentsInChildren<ParticleSystem>(true);
             this.mTrailRenderers = base.GetComponentsInChildren<TrailRenderer>(true);
             this.mTrailFadeTimes = new float[this.mTrailRenderers.Length];
-            for (uint i = 0u; (ulong)i < (ulong)((long)this.mTrailRenderers.Length); i += 1u)
+            for (int i = 0; i < this.mTrailRenderers.Length; i++)
             {
                 // Keeps each trail's authored time, because the disable handler zeroes it and the
                 // enable handler must put it back.
-                this.mTrailFadeTimes[(int)i] = this.mTrailRenderers[(int)i].time;
+                this.mTrailFadeTimes[i] = this.mTrailRenderers[i].time;
             }
         }
 
@@ -32,11 +32,11 @@ namespace peldador.NewToyWars
                 ParticleSystem particleSystem = array[i];
                 particleSystem.Play();
             }
-            for (uint i = 0u; (ulong)i < (ulong)((long)this.mTrailRenderers.Length); i += 1u)
+            for (int i = 0; i < this.mTrailRenderers.Length; i++)
             {
                 // Restores the authored trail length that the disable handler set to zero, so
                 // trails draw normally again.
-                this.mTrailRenderers[(int)i].time = this.mTrailFadeTimes[(int)i];
+                this.mTrailRenderers[i].time = this.mTrailFadeTimes[i];
             }
         }
 
