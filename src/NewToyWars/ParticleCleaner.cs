@@ -26,10 +26,9 @@ namespace peldador.NewToyWars
 
         private void OnEnable()
         {
-            ParticleSystem[] array = this.mParticleSystems;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < this.mParticleSystems.Length; i++)
             {
-                ParticleSystem particleSystem = array[i];
+                ParticleSystem particleSystem = this.mParticleSystems[i];
                 particleSystem.Play();
             }
             for (int i = 0; i < this.mTrailRenderers.Length; i++)
@@ -42,19 +41,17 @@ namespace peldador.NewToyWars
 
         private void OnDisable()
         {
-            ParticleSystem[] array = this.mParticleSystems;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < this.mParticleSystems.Length; i++)
             {
-                ParticleSystem particleSystem = array[i];
+                ParticleSystem particleSystem = this.mParticleSystems[i];
                 // Stop and then Clear, so that when the object is re-enabled it starts fresh and
                 // not with particles left from the last use.
                 particleSystem.Stop();
                 particleSystem.Clear();
             }
-            TrailRenderer[] array2 = this.mTrailRenderers;
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < this.mTrailRenderers.Length; i++)
             {
-                TrailRenderer trailRenderer = array2[i];
+                TrailRenderer trailRenderer = this.mTrailRenderers[i];
                 // A zero time drops every trail segment, so no streak jumps from the old position
                 // when the object is enabled again.
                 trailRenderer.time = 0f;
