@@ -21,14 +21,12 @@ namespace peldador.NewToyWars.Levels
         {
             // Objects with several colliders show up more than once, so the set makes sure each
             // receiver gets the explosion only once.
-            Collider[] array = UnityEngine.Physics.OverlapSphere(position, radius);
+            Collider[] colliders = UnityEngine.Physics.OverlapSphere(position, radius);
             var hashSet = new HashSet<ExplosionReceiver>();
 
-            Collider[] array2 = array;
-
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < colliders.Length; i++)
             {
-                Collider collider = array2[i];
+                Collider collider = colliders[i];
                 ExplosionReceiver component = collider.GetComponent<ExplosionReceiver>();
 
                 if (component != null && hashSet.Add(component))
