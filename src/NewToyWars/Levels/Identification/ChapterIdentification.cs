@@ -99,7 +99,7 @@ namespace peldador.NewToyWars.Levels.Identification
 		/// </summary>
 		public static bool operator ==(ChapterIdentification identification1, ChapterIdentification identification2)
 		{
-			if ((System.Object)identification1 is ChapterIdentification)
+			if (identification1 is ChapterIdentification)
 			{
 				return identification1.Equals(identification2);
 			}
@@ -112,7 +112,7 @@ namespace peldador.NewToyWars.Levels.Identification
 
 		public static bool operator !=(ChapterIdentification identification1, ChapterIdentification identification2)
 		{
-			if ((System.Object)identification1 is ChapterIdentification)
+			if (identification1 is ChapterIdentification)
 			{
 				return !identification1.Equals(identification2);
 			}
