@@ -48,9 +48,9 @@ namespace peldador.NewToyWars.Levels.Identification
 		{
 			if (obj is ChapterIdentification)
 			{
-				ChapterIdentification group = (ChapterIdentification)obj;
+				ChapterIdentification other = (ChapterIdentification)obj;
 
-				if(group.ChapterId.Equals(this.ChapterId))
+				if(other.ChapterId.Equals(this.ChapterId))
 				{
 					return true;
 				}
