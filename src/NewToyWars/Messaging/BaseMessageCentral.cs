@@ -63,7 +63,7 @@ namespace peldador.NewToyWars.Messaging
             // Matches by reference, not by Equals.
             this.mMessagesAndPrioritiesToDeliver.RemoveAll((MessageWithPriority messageWithPriority) =>
                 {
-                    return (object)messageWithPriority.Message == (object)baseMessage;
+                    return messageWithPriority.Message == baseMessage;
                 });
         }
 
