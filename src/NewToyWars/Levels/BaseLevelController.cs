@@ -106,7 +106,7 @@ namespace peldador.NewToyWars.Levels
 		{
 			this._mState = LevelControllerState.Ended;
 			LevelIdentification levelIdentification = null;
-			bool flag = false;
+			bool needsToExit = false;
 			LevelStateContainer levelState = SaveManager.GetLevelState(this.LevelIdentification);
 			if (won || levelState.LevelState == LevelStates.Accomplished)
 			{
@@ -118,12 +118,12 @@ namespace peldador.NewToyWars.Levels
 					if (levelState.NumberOfStars == null || levelState.NumberOfStars < numberOfStars)
 					{
 						string currencyFromChapter = ChapterCurrencyManager.Instance.ChapterCurrencyTranslator.GetCurrencyFromChapter(this.LevelIdentification);
-						int num = (int)numberOfStars;
+						int starsToPay = (int)numberOfStars;
 						if (levelState.NumberOfStars != null)
 						{
-							num -= (int)levelState.NumberOfStars.Value;
+							starsToPay -= (int)levelState.NumberOfStars.Value;
 						}
-						CurrencyManager.Instance.AddValue(currencyFromChapter, num);
+						CurrencyManager.Instance.AddValue(currencyFromChapter, starsToPay);
 						// Runs only after the currency was added, so the new balance decides which
 						// packages can now be bought.
 						this.UnlockShopItems(currencyFromChapter);
@@ -143,7 +143,7 @@ namespace peldador.NewToyWars.Levels
 							BaseExitToMapAction baseExitToMapAction = (BaseExitToMapAction)levelCompletedAction;
 							if (baseExitToMapAction.NeedsToExit)
 							{
-								flag = true;
+								needsToExit = true;
 							}
 						}
 						else if (levelIdentification == null && levelCompletedAction is BaseGoToLevelAction)
@@ -163,16 +163,16 @@ namespace peldador.NewToyWars.Levels
 				}
 				if (won)
 				{
-					if (flag)
+					if (needsToExit)
 					{
 						UnlockAdvisor.IsPending = true;
 					}
 					// numberOfStars must have a value on a win, since Value is read here and
 					// above.
-					LevelFinishResult obj = MapUnlocker.FinishLevel(this.LevelIdentification, numberOfStars.Value);
+					LevelFinishResult levelFinishResult = MapUnlocker.FinishLevel(this.LevelIdentification, numberOfStars.Value);
 					if (this.OnWinGame != null)
 					{
-						this.OnWinGame(obj, numberOfStars.Value);
+						this.OnWinGame(levelFinishResult, numberOfStars.Value);
 					}
 				}
 			}
@@ -208,20 +208,20 @@ namespace peldador.NewToyWars.Levels
 			LevelIdentification levelIdentification = ChaptersDatabase.GetChapter(this.LevelIdentification).TryGetNextLevel(this.LevelIdentification);
 			if (levelIdentification != null)
 			{
-				bool flag = false;
+				bool isReachable = false;
 				if (levelIdentification.GroupId.Equals(this.LevelIdentification.GroupId))
 				{
-					flag = MapUnlocker.TryUnlockLevel(levelIdentification);
+					isReachable = MapUnlocker.TryUnlockLevel(levelIdentification);
 				}
 				else
 				{
 					LevelStateContainer levelState = SaveManager.GetLevelState(levelIdentification);
 					if (levelState.LevelState >= LevelStates.Blocked)
 					{
-						flag = true;
+						isReachable = true;
 					}
 				}
-				if (flag)
+				if (isReachable)
 				{
 					return levelIdentification;
 				}
