@@ -235,21 +235,20 @@ namespace peldador.NewToyWars.Map
         public static LevelFinishResult FinishLevel(LevelIdentification levelIdentification, NumberOfStars numberOfStars)
         {
             var levelState = SaveManager.GetLevelState(levelIdentification);
-            // The name is inverted: this is true when the level had already been accomplished
-            // before, i.e. a replay.
-            var firstTimeFinished = levelState.LevelState == LevelStates.Accomplished;
+            // True when the level had already been accomplished before, i.e. a replay.
+            var alreadyAccomplished = levelState.LevelState == LevelStates.Accomplished;
             // The cast relies on LevelFinishResult values 0 and 1: 0 for the first completion, 1
             // for a replay.
-            var result = (LevelFinishResult)(firstTimeFinished ? 1 : 0);
+            var result = (LevelFinishResult)(alreadyAccomplished ? 1 : 0);
 
-            if (!firstTimeFinished)
+            if (!alreadyAccomplished)
             {
                 SaveManager.SetLevelState(levelIdentification, LevelStates.Accomplished);
             }
 
             // Stars are written on the first completion, or on a replay that beats the stored
             // count; a replay with an equal or lower count changes nothing.
-            if ((!firstTimeFinished || levelState.NumberOfStars.Value < numberOfStars))
+            if ((!alreadyAccomplished || levelState.NumberOfStars.Value < numberOfStars))
             {
                 SaveManager.SetLevelStars(levelIdentification, numberOfStars);
 
@@ -261,7 +260,7 @@ namespace peldador.NewToyWars.Map
                 // level is dropped.
                 FlagAnimationSetter.Instance.RemovePendingAnimations(levelIdentification, (flagAnimationType) => { return flagAnimationType != FlagAnimationType.StarAppearance; });
 
-                if (firstTimeFinished)
+                if (alreadyAccomplished)
                 {
                     if (!needToKeepStarAppearance)
                     {
