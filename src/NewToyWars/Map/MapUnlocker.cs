@@ -237,9 +237,7 @@ namespace peldador.NewToyWars.Map
             var levelState = SaveManager.GetLevelState(levelIdentification);
             // True when the level had already been accomplished before, i.e. a replay.
             var alreadyAccomplished = levelState.LevelState == LevelStates.Accomplished;
-            // The cast relies on LevelFinishResult values 0 and 1: 0 for the first completion, 1
-            // for a replay.
-            var result = (LevelFinishResult)(alreadyAccomplished ? 1 : 0);
+            var result = alreadyAccomplished ? LevelFinishResult.Upgrade : LevelFinishResult.Accomplish;
 
             if (!alreadyAccomplished)
             {
