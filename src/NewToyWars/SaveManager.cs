@@ -159,12 +159,12 @@ namespace peldador.NewToyWars
             // with Int32, float and string here.
             var ticksAsString = PersistenceBridge.PersistenceManager.GetString(GetCurrencyGeneratorLastUsedKey(currencyGeneratorIdentification), 0.ToString());
 
-            Int64 defaultValue;
-            // If parsing fails, TryParse sets defaultValue to 0, so unreadable text reads as never
+            Int64 ticks;
+            // If parsing fails, TryParse sets ticks to 0, so unreadable text reads as never
             // used.
-            var success = Int64.TryParse(ticksAsString, out defaultValue);
+            var success = Int64.TryParse(ticksAsString, out ticks);
 
-            return defaultValue;
+            return ticks;
         }
 
         public static Boolean IsGroupConstraintFree(LevelIdentification levelIdentification)
