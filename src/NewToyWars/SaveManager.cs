@@ -162,7 +162,7 @@ namespace peldador.NewToyWars
             Int64 ticks;
             // If parsing fails, TryParse sets ticks to 0, so unreadable text reads as never
             // used.
-            var success = Int64.TryParse(ticksAsString, out ticks);
+            Int64.TryParse(ticksAsString, out ticks);
 
             return ticks;
         }
