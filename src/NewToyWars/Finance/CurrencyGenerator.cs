@@ -200,9 +200,9 @@ namespace peldador.NewToyWars.Finance
                 return null;
             }
 
-            float x = (_minutesToGenerate * 60) - (float)timeSpanFromLastGenerate.TotalSeconds;
+            float remainingSeconds = (_minutesToGenerate * 60) - (float)timeSpanFromLastGenerate.TotalSeconds;
 
-            return x;
+            return remainingSeconds;
         }
 
         private void ScheduleOpenCurrencyProduction(float timeInSeconds)
