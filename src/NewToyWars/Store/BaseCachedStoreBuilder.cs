@@ -25,7 +25,7 @@ namespace peldador.NewToyWars.Store
 			// return value is discarded here.
 			foreach (TStoreItem storeItem in mStoreItems)
 			{
-				var view = CreateModel (storeItem);
+				CreateModel (storeItem);
 			}
 		}
 
