@@ -5,7 +5,7 @@ namespace peldador.NewToyWars.Levels.Elements
 {
 	public abstract class Character : MonoBehaviour
 	{
-		public delegate void CharacterHandler(Character characterIdentifier);
+		public delegate void CharacterHandler(Character character);
 
 		private CharacterState _mCurrentCharacterState;
 
