@@ -38,7 +38,7 @@ namespace peldador.NewToyWars.Movements
         {
             // Gizmo limits are drawn relative to the camera, while runtime limits are relative to
             // the parent; they match only when the two coincide.
-            var parentCamera = (gameObject).GetParentCamera(false);
+            var parentCamera = gameObject.GetParentCamera(false);
 
             Gizmos.color = Color.magenta;
             Gizmos.DrawCube(new Vector3(this._direction == LinearMovementDirection.Horizontal ? parentCamera.transform.position.x + this.MinimumLimit : transform.position.x, this._direction == LinearMovementDirection.Vertical ? parentCamera.transform.position.y + this.MinimumLimit : transform.position.y, Constants.LINEAR_MOVEMENT_CUBE_Z_POSITION), Constants.LINEAR_MOVEMENT_CUBE_SIZE);
@@ -57,16 +57,16 @@ namespace peldador.NewToyWars.Movements
             switch (this._direction)
             {
                 case LinearMovementDirection.Horizontal:
-                    position = (transform.position).x;
-                    parentPosition = (transform.parent.position).x;
+                    position = transform.position.x;
+                    parentPosition = transform.parent.position.x;
                     // Limits are recomputed each frame, so they follow a moving parent.
                     minimumLimit = parentPosition + this.MinimumLimit;
                     maximumLimit = parentPosition + this.MaximumLimit;
                     break;
 
                 case LinearMovementDirection.Vertical:
-                    position = (transform.position).y;
-                    parentPosition = (transform.parent.position).y;
+                    position = transform.position.y;
+                    parentPosition = transform.parent.position.y;
                     minimumLimit = parentPosition + this.MinimumLimit;
                     maximumLimit = parentPosition + this.MaximumLimit;
                     break;

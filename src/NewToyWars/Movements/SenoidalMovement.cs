@@ -54,8 +54,8 @@ namespace peldador.NewToyWars.Movements
             base.Awake();
             this.mIsDisabled = false;
 
-            this.mMinimumLimit = (transform.parent.position).x + this.MinimumLimit;
-            this.mMaximumLimit = (transform.parent.position).x + this.MaximumLimit;
+            this.mMinimumLimit = transform.parent.position.x + this.MinimumLimit;
+            this.mMaximumLimit = transform.parent.position.x + this.MaximumLimit;
             this.mLimitDifference = this.mMaximumLimit - this.mMinimumLimit;
             // Speed covers the full range in _timeToTravel seconds, e.g. a range of 6 over 3 s is
             // 2 units/s. A zero range or a zero time gives no usable speed.
@@ -68,25 +68,25 @@ namespace peldador.NewToyWars.Movements
             // period per crossing.
             var xProportion = (xPosition - minimumLimit) / limitDifference;
             var radianInput = xProportion * Mathf.PI * 2f;
-            var result = (transform.parent.position).y + this.YOffset + Mathf.Sin(radianInput * this._frequencyMultiplier) * this.WaveLengthMultiplier * directionMultiplier;
+            var result = transform.parent.position.y + this.YOffset + Mathf.Sin(radianInput * this._frequencyMultiplier) * this.WaveLengthMultiplier * directionMultiplier;
 
             return result;
         }
 
         private void OnDrawGizmosSelected()
         {
-            var camera = (gameObject).GetParentCamera(false);
+            var camera = gameObject.GetParentCamera(false);
 
             Gizmos.color = Color.magenta;
-            Gizmos.DrawCube(new Vector3(camera.transform.position.x + this.MinimumLimit, (transform.position).y, Constants.LINEAR_MOVEMENT_CUBE_Z_POSITION), Constants.LINEAR_MOVEMENT_CUBE_SIZE);
-            Gizmos.DrawCube(new Vector3(camera.transform.position.x + this.MaximumLimit, (transform.position).y, Constants.LINEAR_MOVEMENT_CUBE_Z_POSITION), Constants.LINEAR_MOVEMENT_CUBE_SIZE);
+            Gizmos.DrawCube(new Vector3(camera.transform.position.x + this.MinimumLimit, transform.position.y, Constants.LINEAR_MOVEMENT_CUBE_Z_POSITION), Constants.LINEAR_MOVEMENT_CUBE_SIZE);
+            Gizmos.DrawCube(new Vector3(camera.transform.position.x + this.MaximumLimit, transform.position.y, Constants.LINEAR_MOVEMENT_CUBE_Z_POSITION), Constants.LINEAR_MOVEMENT_CUBE_SIZE);
         }
 
         protected override void CustomUpdate()
         {
             var change = false;
-            var xPosition = (transform.position).x;
-            var yPosition = (transform.position).y;
+            var xPosition = transform.position.x;
+            var yPosition = transform.position.y;
 
             switch (this.CurrentWay)
             {
@@ -141,7 +141,7 @@ namespace peldador.NewToyWars.Movements
 
             xPosition = newXPosition;
 
-            transform.position = new Vector3(xPosition, yPosition, (transform.position).z);
+            transform.position = new Vector3(xPosition, yPosition, transform.position.z);
         }
 
         #region Métodos e Funções Next-Level Methods
