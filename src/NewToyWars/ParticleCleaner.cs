@@ -16,45 +16,42 @@ namespace peldador.NewToyWars
             this.mParticleSystems = base.GetComponentsInChildren<ParticleSystem>(true);
             this.mTrailRenderers = base.GetComponentsInChildren<TrailRenderer>(true);
             this.mTrailFadeTimes = new float[this.mTrailRenderers.Length];
-            for (uint i = 0u; (ulong)i < (ulong)((long)this.mTrailRenderers.Length); i += 1u)
+            for (int i = 0; i < this.mTrailRenderers.Length; i++)
             {
                 // Keeps each trail's authored time, because the disable handler zeroes it and the
                 // enable handler must put it back.
-                this.mTrailFadeTimes[(int)i] = this.mTrailRenderers[(int)i].time;
+                this.mTrailFadeTimes[i] = this.mTrailRenderers[i].time;
             }
         }
 
         private void OnEnable()
         {
-            ParticleSystem[] array = this.mParticleSystems;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < this.mParticleSystems.Length; i++)
             {
-                ParticleSystem particleSystem = array[i];
+                ParticleSystem particleSystem = this.mParticleSystems[i];
                 particleSystem.Play();
             }
-            for (uint i = 0u; (ulong)i < (ulong)((long)this.mTrailRenderers.Length); i += 1u)
+            for (int i = 0; i < this.mTrailRenderers.Length; i++)
             {
                 // Restores the authored trail length that the disable handler set to zero, so
                 // trails draw normally again.
-                this.mTrailRenderers[(int)i].time = this.mTrailFadeTimes[(int)i];
+                this.mTrailRenderers[i].time = this.mTrailFadeTimes[i];
             }
         }
 
         private void OnDisable()
         {
-            ParticleSystem[] array = this.mParticleSystems;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < this.mParticleSystems.Length; i++)
             {
-                ParticleSystem particleSystem = array[i];
+                ParticleSystem particleSystem = this.mParticleSystems[i];
                 // Stop and then Clear, so that when the object is re-enabled it starts fresh and
                 // not with particles left from the last use.
                 particleSystem.Stop();
                 particleSystem.Clear();
             }
-            TrailRenderer[] array2 = this.mTrailRenderers;
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < this.mTrailRenderers.Length; i++)
             {
-                TrailRenderer trailRenderer = array2[i];
+                TrailRenderer trailRenderer = this.mTrailRenderers[i];
                 // A zero time drops every trail segment, so no streak jumps from the old position
                 // when the object is enabled again.
                 trailRenderer.time = 0f;

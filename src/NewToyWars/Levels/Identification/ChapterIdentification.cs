@@ -48,9 +48,9 @@ namespace peldador.NewToyWars.Levels.Identification
 		{
 			if (obj is ChapterIdentification)
 			{
-				ChapterIdentification group = (ChapterIdentification)obj;
+				ChapterIdentification other = (ChapterIdentification)obj;
 
-				if(group.ChapterId.Equals(this.ChapterId))
+				if(other.ChapterId.Equals(this.ChapterId))
 				{
 					return true;
 				}
@@ -99,7 +99,7 @@ namespace peldador.NewToyWars.Levels.Identification
 		/// </summary>
 		public static bool operator ==(ChapterIdentification identification1, ChapterIdentification identification2)
 		{
-			if ((System.Object)identification1 is ChapterIdentification)
+			if (identification1 is ChapterIdentification)
 			{
 				return identification1.Equals(identification2);
 			}
@@ -112,7 +112,7 @@ namespace peldador.NewToyWars.Levels.Identification
 
 		public static bool operator !=(ChapterIdentification identification1, ChapterIdentification identification2)
 		{
-			if ((System.Object)identification1 is ChapterIdentification)
+			if (identification1 is ChapterIdentification)
 			{
 				return !identification1.Equals(identification2);
 			}
