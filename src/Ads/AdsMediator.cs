@@ -181,7 +181,7 @@ namespace peldador.Ads
                         // Whichever arrives first, the timeout or the provider callback, is
                         // handled, and mWaitingProviderReturn turns the later one into a no-op.
                         InterstitialProviderReturn(index, callback, failureResult);
-                    }, (uint)1, PROVIDER_RETURN_TIMEOUT);
+                    }, 1, PROVIDER_RETURN_TIMEOUT);
 
                     // Show the interstitial and pass the on-return-callback
                     mInterstitialProviderArray[index].ShowInterstitial(result =>
