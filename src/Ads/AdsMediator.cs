@@ -110,7 +110,7 @@ namespace peldador.Ads
             
             mVideoProvidersArray = new List<IVideoProvider>(adsProviderArray
                                                             .Where(adProvider => adProvider is IVideoProvider)
-                                                            .Select(interstitialProvider => interstitialProvider as IVideoProvider));
+                                                            .Select(videoProvider => videoProvider as IVideoProvider));
 
             // Ordering by a random key gives a different provider order on each Init, so no
             // network is always asked first.
