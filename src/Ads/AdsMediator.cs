@@ -110,7 +110,7 @@ namespace peldador.Ads
             
             mVideoProvidersArray = new List<IVideoProvider>(adsProviderArray
                                                             .Where(adProvider => adProvider is IVideoProvider)
-                                                            .Select(interstitialProvider => interstitialProvider as IVideoProvider));
+                                                            .Select(videoProvider => videoProvider as IVideoProvider));
 
             // Ordering by a random key gives a different provider order on each Init, so no
             // network is always asked first.
@@ -181,7 +181,7 @@ namespace peldador.Ads
                         // Whichever arrives first, the timeout or the provider callback, is
                         // handled, and mWaitingProviderReturn turns the later one into a no-op.
                         InterstitialProviderReturn(index, callback, failureResult);
-                    }, (uint)1, PROVIDER_RETURN_TIMEOUT);
+                    }, 1, PROVIDER_RETURN_TIMEOUT);
 
                     // Show the interstitial and pass the on-return-callback
                     mInterstitialProviderArray[index].ShowInterstitial(result =>
