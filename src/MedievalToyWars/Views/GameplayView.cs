@@ -158,7 +158,7 @@ namespace peldador.MedievalToyWars.Views
 		{
 			bool showComplexTrajectoryTutorial = RetryCounters.LevelRetryCounter.IsCounterReached("COMPLETE_PROJECTILE_TRAJECTORY_COUNTER");
 			bool showShieldTutorial = RetryCounters.LevelRetryCounter.IsCounterReached("SHIELD_COUNTER");
-			bool showAdvertising = RetryCounters.LevelRetryCounter.IsCounterReached("CONSUMABLE_ADVERTISING_COUNTER");
+			bool showAdvertising = RetryCounters.LevelRetryCounter.IsCounterReached(RetryCounters.LevelCountersAliases.CONSUMABLE_ADVERTISING_COUNTER);
 
 			PlayTutorialAction playTutorialAction = null;
 			var levelStartedActions = this.mBallisticLevelController.LevelData.OnLevelStartedActions;
